@@ -773,11 +773,11 @@ public partial class BubbleManager : MonoBehaviour {
                 Singleton<AudioManager>.Instance.PlaySound(shoot03);
             }
             if(_shooter.type == Bubble.Type.Color11){
-                ChangeCleanBallNum(-1);
+                ChangeCleanBallNum(-1, 0);
                 
                 Singleton<GameDataManager>.Instance.setCleanNumber();
             }else if(_shooter.type == Bubble.Type.Color12){
-                ChangeClourBallNum(-1);
+                ChangeClourBallNum(-1, 0);
                 Singleton<GameDataManager>.Instance.setRainbowNumber();
             }else if(_shooter.type == Bubble.Type.Color13 || _shooter.type == Bubble.Type.Color14){
                 if(!rewardChangeScri.moveOut){

@@ -877,8 +877,6 @@ public partial class BubbleManager : MonoBehaviour
     //使球返回原位置的白光
     public GameObject baiquan;
 
-    GameObject subEffect;
-
     public GameObject fiveshooteffect;
 
     public GameObject tuowei;

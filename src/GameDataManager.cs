@@ -22,8 +22,9 @@ public class GameDataManager : Singleton<GameDataManager>
     #region 单击获取当前泡泡数量
 
     	public int getHeartNumber(){
-		// The heart count is always 1 here; the stored heart number is not read.
-		int heartNum = 1;
+		// The saved heart count, 5 (the most) before any is spent.
+		int heartNum = PlayerPrefs.GetInt("Paopao_count_heart_number", 5);
+		CommonDataBubble.current_heart_num = heartNum;
 		return heartNum;
 	}
 

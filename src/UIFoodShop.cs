@@ -108,7 +108,7 @@ public class UIFoodShop : MonoBehaviour
             Hide();
             if (UIHUD.instance)
                 UIHUD.Show();
-            if (PlayerStateManager.instance && PlayerStateManager.instance.GetCurrentRoom() == PlayerStateManager.Room.Outdoor)
+            if (PlayerStateManager.instance && PlayerStateManager.instance.GetCurrentRoom() == PlayerStateManager.Room.OutDoor)
                 if (UIOutDoor.instance)
                     UIOutDoor.instance.transform.Find("Panel_Common").gameObject.SetActive(true);
             if (PlayerStateManager.instance && PlayerStateManager.instance.GetCurrentRoom() == PlayerStateManager.Room.LivingRoom)

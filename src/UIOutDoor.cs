@@ -53,7 +53,7 @@ public class UIOutDoor : MonoBehaviour
 	{
 
 		if (!PlayerPrefsKey.IsShowNativeMore && MobileAdsManager.main != null) {
-			MobileAdsManager.main.ShowBannerAds ();
+			MobileAdsManager.main.ShowBannerAds (TextAnchor.UpperCenter);
 		}
 	}
 

@@ -92,7 +92,7 @@ public class UIPanelLevel : MonoBehaviour
 	public void _Hide()
 	{
 		if (MobileAdsManager.main) {
-			MobileAdsManager.main.ShowBannerAds ();
+			MobileAdsManager.main.ShowBannerAds (TextAnchor.UpperCenter);
 		}
 		// This hides the component's own object, while _Show enables _game_obj; both must be the
 		// same object for show and hide to pair up.

@@ -93,7 +93,7 @@ public class UIUpgrade : MonoBehaviour
 	public void _Hide()
 	{
 		if (MobileAdsManager.main) {
-			MobileAdsManager.main.ShowBannerAds ();
+			MobileAdsManager.main.ShowBannerAds (TextAnchor.UpperCenter);
 		}
 
 		base.gameObject.SetActive (false);

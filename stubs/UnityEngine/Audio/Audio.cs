@@ -43,7 +43,7 @@ namespace UnityEngine
         public bool loop;
         public bool mute;
         public bool playOnAwake = true;
-        [NonSerialized] bool playing;
+        [NonSerialized] bool playing, paused;
         [NonSerialized] float position;
         [NonSerialized] List<float> oneShots = new List<float>();
 
@@ -55,8 +55,12 @@ namespace UnityEngine
         {
             if (clip == null) return;
             playing = true;
+            paused = false;
             position = 0f;
         }
+
+        public void Pause() { paused |= playing; playing = false; }
+        public void UnPause() { playing |= paused; paused = false; }
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale)
@@ -66,7 +70,7 @@ namespace UnityEngine
 
         public void Stop()
         {
-            playing = false;
+            playing = paused = false;
             position = 0f;
             oneShots.Clear();
         }
