@@ -891,7 +891,7 @@ public partial class BubbleManager : MonoBehaviour {
 			// Types 61 to 68 are handed to CheckMoveCloud instead of chain removal.
 			if(_grid.Get(aroundBubblesList[i]) == null || ((int)_grid.Get(aroundBubblesList[i]).type >= 61 && (int)_grid.Get(aroundBubblesList[i]).type <= 68))
 			{
-				CheckMoveCloud(aroundBubblesList[i]);
+				StartCoroutine(CheckMoveCloud(aroundBubblesList[i]));
 			}
 			else
 			{

@@ -632,7 +632,7 @@ public partial class BubbleManager : MonoBehaviour
         TopParent.SetActive(false);
     }
 
-    IEnumerable win_type4()
+    IEnumerator win_type4()
     {
         yield return new WaitForSeconds(1f);
     }

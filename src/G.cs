@@ -11,10 +11,10 @@ public static class G
     public static int movecols { get; set; }
     public static int rowsInData { get; set; }
     public static int rowsMoveData { get; set; }
-    public static float radius = 0.5f;
+    public static float radius = 20f;
 
     //发射
-    public static float bubbleSpeed = 0.5f;
+    public static float bubbleSpeed = 15f;
     public static float shootingMinAngle = 15f;
     public static float shootingMaxAngle = 165f;
 

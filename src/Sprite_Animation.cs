@@ -2,13 +2,16 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The launcher character's animations. A shot animation (left, middle or right, by the aiming
-/// angle) releases the bubble when it ends, and the launcher is ready for the next touch.
+/// The launcher character's animations. The level's opening animation loads the first bubble into
+/// the launcher; a shot animation (left, middle or right, by the aiming angle) releases the bubble
+/// when it ends, and the launcher is ready for the next touch.
 /// </summary>
 public class Sprite_Animation : MonoBehaviour
 {
     // How long the shot animation runs before the bubble leaves.
     public float shootTime = 0.1f;
+    // How long the opening animation runs before the first bubble is loaded.
+    public float beginTime = 0.5f;
     [HideInInspector]
     public string current = "begin";
 
@@ -21,7 +24,15 @@ public class Sprite_Animation : MonoBehaviour
 
     public void Shoot_begin()
     {
+        StopAllCoroutines();
+        StartCoroutine(Begin());
+    }
+
+    IEnumerator Begin()
+    {
         current = "begin";
+        yield return new WaitForSeconds(beginTime);
+        manager.LoadShooterBubble();
     }
 
     public void Shoot_Five()

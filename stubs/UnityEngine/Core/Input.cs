@@ -41,7 +41,7 @@ namespace UnityEngine
         public static int touchCount => touchList.Count;
         public static Touch[] touches => touchList.ToArray();
         public static Touch GetTouch(int index) => touchList[index];
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
+        public static bool GetKey(KeyCode key) => keys.Contains(key) || keysDown.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
         public static bool GetKey(string name) => keys.Contains(KeyOf(name));
