@@ -50,8 +50,10 @@ public static class Program
                 break;
             case "screen": PrintScreen(output); break;
             case "click":
-                var go = Find(w[1]);
-                if (go == null) output.WriteLine("no active object " + w[1]);
+                // The path is the rest of the line: names may hold spaces ("UI Root/...").
+                var path = line.Trim().Substring(w[0].Length).Trim();
+                var go = Find(path);
+                if (go == null) output.WriteLine("no active object " + path);
                 else { UICamera.Click(go); Engine.Step(); }
                 break;
             case "tap":
