@@ -47,9 +47,8 @@ public class Bubble : MonoBehaviour
     public SpriteRenderer render;
     [HideInInspector]
     public GameObject moveColudCh;
-    // Hits an ice or snow bubble still takes before it breaks.
-    [HideInInspector]
-    public int current_level;
+    // Hits a snow bubble still takes before it breaks (two, as the freezing pieces set it).
+    public int current_level = 2;
 
     void Awake()
     {
@@ -120,7 +119,7 @@ public class Bubble : MonoBehaviour
             isCollision = false;
             isEnergyCollision = false;
             moveColudCh = null;
-            current_level = 0;
+            current_level = 2;
             FallEffect falling = GetComponent<FallEffect>();
             if (falling != null)
             {

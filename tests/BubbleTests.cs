@@ -103,7 +103,7 @@ public class BubbleTests : GameTest
         var add = Find(Bubble.Type.Color39);
         int shots = CommonDataBubble.current_bull_number;
         Shoot(add.transform.position, Bubble.Type.Color8);
-        Assert.False(add.gameObject.activeInHierarchy && Bm._grid.Get(add.row, add.col) == add);
+        Assert.NotSame(add, Bm._grid.Get(add.row, add.col));
         Assert.Equal(shots - 1 + 3, CommonDataBubble.current_bull_number);
 
         var bomb = Find(Bubble.Type.Color34);
@@ -116,6 +116,31 @@ public class BubbleTests : GameTest
         shots = CommonDataBubble.current_bull_number;
         Shoot(reduce.transform.position, Bubble.Type.Color8);
         Assert.Equal(shots - 1 - 3, CommonDataBubble.current_bull_number);
+
+        var ice = Find(Bubble.Type.Color37);
+        int count = Bm._grid.Count;
+        Shoot(ice.transform.position, Bubble.Type.Color8);
+        Assert.Null(Bm._grid.Get(ice.row, ice.col));
+        Assert.Equal(count - 1, Bm._grid.Count);
+
+        // Snow takes two hits: the first cracks it, the second breaks it.
+        var snow = Find(Bubble.Type.Color38);
+        Shoot(snow.transform.position, Bubble.Type.Color8);
+        Assert.Same(snow, Bm._grid.Get(snow.row, snow.col));
+        Assert.Equal(Bm._bubble_38_0, snow.GetComponent<SpriteRenderer>().sprite);
+        Shoot(snow.transform.position, Bubble.Type.Color8);
+        Assert.Null(Bm._grid.Get(snow.row, snow.col));
+
+        // A rainbow ball beside a cloud sends the cloud on to another bubble, uncovering this one.
+        var cloudy = Find(Bubble.Type.Color61);
+        var cloud = cloudy.moveColudCh;
+        Shoot(cloudy.transform.position, Bubble.Type.Color12, 2.5f);
+        Assert.Equal(Bubble.Type.Color1, cloudy.type);
+        Assert.Null(cloudy.moveColudCh);
+        var covered = cloud.transform.parent.GetComponent<Bubble>();
+        Assert.Same(cloud, covered.moveColudCh);
+        Assert.InRange((int)covered.type, 61, 68);
+        Assert.Equal(1, cloud.GetComponent<cloudMoveControl>().lives);
     }
 
     [Fact]
@@ -158,6 +183,7 @@ public class BubbleTests : GameTest
         // The level's goal is its two animals: rescuing them wins.
         Bm.RemoveBubbles(new List<Index> { new Index(1, 4), new Index(3, 7) }, BubbleManager.RemoveType.OtherRemoval);
         Run("wait 0.2");
+        Assert.Equal("02/02", Text("UI Root/PanelMain/TargetCount/Score"));
         Assert.True(Bm.iswinorlose);
         Assert.False(Shown("UI Root/Panelwin"));
         Run("wait 14");
