@@ -5,7 +5,7 @@
 public static class G
 {
     //网格
-    public static int rows = 60;
+    public static int rows = 20;
     public static int cols = 11;
     public static int moverows { get; set; }
     public static int movecols { get; set; }

@@ -396,8 +396,10 @@ public class BubbleTests : GameTest
         Play(level);
         int type = CommonDataBubble.current_game_type;
         Assert.False(Bm.iswinorlose);
-        Shoot(new Vector3(0, 100, 0));
+        int count = Bm._grid.Count;
+        Shoot(new Vector3(40, 100, 0), Bubble.Type.Color8);
         Assert.False(Bm.iswinorlose);
+        Assert.Equal(count + 1, Bm._grid.Count);
         if (type == G.gameTypeOne)
         {
             Run("wait 60");
@@ -419,6 +421,8 @@ public class BubbleTests : GameTest
         }
         else if (type == G.gameTypeFour || type == G.gameTypeSeven)
         {
+            // The shot landed right of the turning board's centre and turned it.
+            Assert.NotEqual(0f, GameObject.Find("-Meshes").transform.eulerAngles.z);
             var all = new List<Index>();
             for (int r = 0; r < G.rows; r++) for (int c = 0; c < G.cols; c++) if (Bm._grid.Get(r, c)) all.Add(new Index(r, c));
             Bm.RemoveBubbles(all.Skip(1).ToList(), BubbleManager.RemoveType.OtherRemoval);
