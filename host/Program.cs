@@ -11,7 +11,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        Start(args.Length > 0 ? args[0] : "Logo");
+        Start(args.Length > 0 ? args[0] : "Boot");
         string line;
         while ((line = Console.ReadLine()) != null && !Application.quitRequested)
             Console.Out.Write(Execute(line));

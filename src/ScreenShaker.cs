@@ -14,8 +14,8 @@ public class ScreenShaker : MonoBehaviour {
 	
     void Update () {
         // A damped spring that pulls x and z toward world zero. Y keeps its start value.
-        velocity.x -= position.x*Elasticity + velocity.x*Drag; 
-        velocity.z -= position.z*Elasticity + velocity.z*Drag;
+        velocity.x -= (position.x*Elasticity + velocity.x*Drag)*Time.deltaTime; 
+        velocity.z -= (position.z*Elasticity + velocity.z*Drag)*Time.deltaTime;
 
         position.x += velocity.x*Time.deltaTime;
         position.z += velocity.z*Time.deltaTime;

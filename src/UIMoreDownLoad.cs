@@ -18,17 +18,17 @@ public class UIMoreDownLoad : MonoBehaviour
 	/// same app, so all three must keep the same length and order.
 	/// </summary>
 	private string[] GamesList = {
-		"com.lily.talking.dinosaur","com.talkingpuppy.bubbles","com.talkingkitten.bubbles","com.pet.mania.puzzle",
-		"com.lily.talking.puppy","com.talkingpet.pop","com.pet.go","com.lily.times.tiger1.all",
-		"com.lily.times.chick1.all","com.lily.times.dragon1.all","com.lily.times.pony1.all","com.lily.times.calf1.all",
-		"com.lily.times.sheep1.all","com.lily.times.snake1.all","com.lily.times.mouse1.all","com.lily.times.rabbit1.all",
-		"com.lily.times.piggy1.all","com.lily.times.dog1.all","com.talking.pony.dash","com.talking.monkey.run",
-		"com.talking.petpinball","com.talking.chick.run","com.talkingpuppy.runner","com.lily.times.monkey1.all",
+		"com.example.talking.dinosaur","com.talkingpuppy.bubbles","com.talkingkitten.bubbles","com.pet.mania.puzzle",
+		"com.example.talking.puppy","com.talkingpet.pop","com.pet.go","com.example.times.tiger1.all",
+		"com.example.times.chick1.all","com.example.times.dragon1.all","com.example.times.pony1.all","com.example.times.calf1.all",
+		"com.example.times.sheep1.all","com.example.times.snake1.all","com.example.times.mouse1.all","com.example.times.rabbit1.all",
+		"com.example.times.piggy1.all","com.example.times.dog1.all","com.talking.pony.dash","com.talking.monkey.run",
+		"com.talking.petpinball","com.talking.chick.run","com.talkingpuppy.runner","com.example.times.monkey1.all",
 
-		"com.lily.talking.dog","com.lily.candy.cats","com.lily.talking.parrot","com.lily.talking.bird",
-		"com.lily.times.cat3.all","com.lily.times.tweenshusky.all","com.lily.times.puppychick.all","com.lily.times.basset2.all",
-		"com.talkingpet.home","com.talking.dog.run","com.talkingdog.bubble","com.lily.ar.cat","com.lily.dinosaur.mania",
-		"com.lily.dog.mania","com.dinosaur.bubble","com.lily.talking.unicorn"
+		"com.example.talking.dog","com.example.candy.cats","com.example.talking.parrot","com.example.talking.bird",
+		"com.example.times.cat3.all","com.example.times.tweenshusky.all","com.example.times.puppychick.all","com.example.times.basset2.all",
+		"com.talkingpet.home","com.talking.dog.run","com.talkingdog.bubble","com.example.ar.cat","com.example.dinosaur.mania",
+		"com.example.dog.mania","com.dinosaur.bubble","com.example.talking.unicorn"
 	};
 
 	/// <summary>

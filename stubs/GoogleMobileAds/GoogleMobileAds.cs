@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads API: nothing is shown, and a load fails unless a test lets it succeed.
 using System;
+using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -48,12 +49,17 @@ namespace GoogleMobileAds.Api
         public void Destroy() => loaded = false;
     }
 
+    /// <summary>Test record: every banner made (All), its position and whether the game last asked to show it (IsShown).</summary>
     public class BannerView : AdBase
     {
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+        public static readonly List<BannerView> All = new List<BannerView>();
+        public readonly AdPosition Position;
+        public bool IsShown { get; private set; }
 
-        public void Show() { }
-        public void Hide() { }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { Position = position; All.Add(this); }
+
+        public void Show() => IsShown = true;
+        public void Hide() => IsShown = false;
     }
 
     public class InterstitialAd : AdBase

@@ -57,7 +57,8 @@ namespace UnityEngine
         static Camera frameCamera;
         static int cameraFrame = -1;
 
-        // Visible while enabled and the bounds' centre is inside the main camera's view; changes are sent as messages.
+        // Visible while enabled and the bounds' centre is inside the main camera's view; changes are sent as messages,
+        // and OnWillRenderObject each frame it is drawn.
         void LateUpdate()
         {
             if (cameraFrame != Time.frameCount || frameCamera == null) { frameCamera = Camera.main; cameraFrame = Time.frameCount; }
@@ -67,6 +68,7 @@ namespace UnityEngine
                 var p = frameCamera.WorldToViewportPoint(bounds.center);
                 now = p.z > 0 && p.x >= 0 && p.x <= 1 && p.y >= 0 && p.y <= 1;
             }
+            if (now) SendMessage("OnWillRenderObject", SendMessageOptions.DontRequireReceiver);
             if (now == visible) return;
             visible = now;
             SendMessage(now ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
