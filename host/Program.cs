@@ -68,6 +68,11 @@ public static class Program
                 Engine.Step();
                 break;
             case "key": Input.TapKey(Input.KeyOf(w[1])); Engine.Step(); break;
+            case "type":
+                var input = Find(w[1])?.GetComponent<UIInput>();
+                if (input == null) output.WriteLine("no input field at " + w[1]);
+                else { input.Type(string.Join(" ", w.Skip(2))); Engine.Step(); }
+                break;
             case "anim":
                 var animator = Find(w[1])?.GetComponentInChildren<Animator>();
                 if (animator == null) output.WriteLine("no animator at " + w[1]);
