@@ -6,10 +6,12 @@ using System;
 [Serializable]
 public class FurnitureData
 {
-	public string furniture_name;
-	public int furniture_unlocklevel;
+    public string furniture_name;
+    public bool furniture_is_slelect;
+    public int furniture_price;
+    public int furniture_unlocklevel;
 
-	public virtual void SpecificInit()
-	{
-	}
+    public virtual void SpecificInit()
+    {
+    }
 }

@@ -1,27 +1,25 @@
 using UnityEngine;
 
 /// <summary>
-/// The HUD's more-apps button. UIHUD and UIUpgrade show it in the indoor rooms and hide it outdoors,
-/// in the dress room and while a full-screen panel is open.
+/// The HUD's more-apps button, shown in the indoor rooms and hidden with the HUD.
 /// </summary>
 public class MoreAppsHandler : MonoBehaviour
 {
-	public static MoreAppsHandler Instance;
+    public static MoreAppsHandler Instance;
+    public GameObject button;
 
-	public GameObject button;
+    void Awake()
+    {
+        Instance = this;
+    }
 
-	void Awake()
-	{
-		Instance = this;
-	}
+    public void ShowButton()
+    {
+        button.SetActive(true);
+    }
 
-	public void ShowButton()
-	{
-		button.SetActive(true);
-	}
-
-	public void HideButton()
-	{
-		button.SetActive(false);
-	}
+    public void HideButton()
+    {
+        button.SetActive(false);
+    }
 }

@@ -1,30 +1,45 @@
-using UnityEngine;
 using RootMotion.FinalIK;
+using UnityEngine;
 
 /// <summary>
-/// The kitchen pet's mouth zone. Start is public: the HUD and the food shop call it again after a
-/// sleep boost or when the shop closes, so that CanEatFood follows the saved hunger. PlayerChangeSet
-/// hands it the new pet's animator, renderer and aim IK when the model changes.
+/// The pet's mouth zone in the kitchen: food dragged or clicked to it is eaten when the pet can
+/// eat.
 /// </summary>
 public class MouseZoon : MonoBehaviour
 {
-	public static MouseZoon instance;
+    public static MouseZoon instance;
+    public Transform FoodMovePos;
+    public Animator PlayerAnimator { get; set; }
+    public SkinnedMeshRenderer playerRender { get; set; }
+    public AimIK AimIKSet { get; set; }
 
-	public Animator PlayerAnimator;
-	public SkinnedMeshRenderer playerRender;
-	public AimIK AimIKSet;
+    void Awake()
+    {
+        instance = this;
+    }
 
-	[HideInInspector]
-	public bool CanEatFood = true;
+    public void Start()
+    {
+    }
 
-	void Awake()
-	{
-		instance = this;
-	}
+    public bool CanEatFood
+    {
+        get { return PlayerPrefsKey.GetStateHungerData() < 100; }
+    }
 
-	public void Start()
-	{
-		// A full pet (hunger 100) refuses food.
-		CanEatFood = PlayerPrefsKey.GetStateHungerData() < 100f;
-	}
+    public void MoveBegin(Transform food)
+    {
+    }
+
+    public void MoveEnd()
+    {
+    }
+
+    public void MoveEndFull()
+    {
+    }
+
+    public void OnPickUp(GameObject food)
+    {
+    }
 }

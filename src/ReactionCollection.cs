@@ -1,10 +1,7 @@
-using UnityEngine;
-
 /// <summary>
-/// A list of reactions set in the inspector. The furniture collections hold a ReplacFurnitureReaction
-/// first, which UIUpgrade and PlayerChangeSet read.
+/// A collection of reactions for the furniture and dress items (hats, glasses, skins, eyes);
+/// its first reaction is a ReplacFurnitureReaction.
 /// </summary>
-public class ReactionCollection : MonoBehaviour
+public class ReactionCollection : PLayerReactionCollection
 {
-	public Reaction[] reactions = new Reaction[0];
 }

@@ -1,82 +1,42 @@
 using UnityEngine;
 
 /// <summary>
-/// Decoration and dress panel. UIHUD opens it from the decoration button and when the dress room
-/// opens; the back button closes it, brings the HUD back and, from the dress room, returns to the
-/// room it was opened from (PlayerPrefsKey.BeforeRoom).
+/// The decoration (furniture and dress) panel: shown from the HUD, which it hides; back returns
+/// to the HUD and the pet's idle state.
 /// </summary>
 public class UIFurnitureInfo : MonoBehaviour
 {
-	public static UIFurnitureInfo instance;
+    public static UIFurnitureInfo instance;
+    public GameObject _game_obj;
 
-	public GameObject _game_obj;
+    void Awake()
+    {
+        instance = this;
+    }
 
-	void Awake()
-	{
-		instance = this;
-	}
+    static public void Show()
+    {
+        instance._Show();
+    }
 
-	public static void Show()
-	{
-		instance._Show();
-	}
+    public void _Show()
+    {
+        _game_obj.SetActive(true);
+    }
 
-	public void _Show()
-	{
-		if (_game_obj != null)
-		{
-			_game_obj.SetActive(true);
-		}
-	}
+    public void _Hide()
+    {
+        _game_obj.SetActive(false);
+    }
 
-	public static void Hide()
-	{
-		instance._Hide();
-	}
-
-	public void _Hide()
-	{
-		if (_game_obj != null)
-		{
-			_game_obj.SetActive(false);
-		}
-	}
-
-	public void Buttonback()
-	{
-		_Hide();
-		if (PlayerStateManager.instance && PlayerStateManager.instance.GetCurrentRoom() == PlayerStateManager.Room.DressRoom)
-		{
-			if (UIDressUp.instance)
-			{
-				UIDressUp.instance.HideCommon();
-			}
-			switch (PlayerPrefsKey.BeforeRoom)
-			{
-				case PlayerStateManager.Room.LivingRoom:
-					UIHUD.instance.OpenLivingRoomScene();
-					break;
-				case PlayerStateManager.Room.Kitchenroom:
-					UIHUD.instance.OpenKitchenScene();
-					break;
-				case PlayerStateManager.Room.BedRoom:
-					UIHUD.instance.OpenBedRoomScene();
-					break;
-				case PlayerStateManager.Room.BathRoom:
-					UIHUD.instance.OpenBathScene();
-					break;
-				default:
-					UIHUD.instance.OpenOutDoorScene();
-					break;
-			}
-		}
-		UIHUD.Show();
-
-		// The decoration button stopped the pet; it goes back to Idle.
-		RepeatStateMachine _AniMachine = FindObjectOfType<RepeatStateMachine>();
-		if (_AniMachine)
-		{
-			_AniMachine.currentState = RepeatStateMachine.AnimalsStates.Idle;
-		}
-	}
+    public void Buttonback()
+    {
+        _Hide();
+        UIHUD.Show();
+        RepeatStateMachine _AniMachine = FindObjectOfType<RepeatStateMachine>();
+        if (_AniMachine)
+        {
+            _AniMachine.currentState = RepeatStateMachine.AnimalsStates.Idle;
+        }
+    }
 }
