@@ -134,7 +134,7 @@ public class UIPanelLevel : MonoBehaviour
 		// A second press while the middle panel is open goes to the rename panel instead of
 		// replaying the tween.
 		if (buttonhide && buttonhide.activeSelf) {
-			UIHUD.instance.LoadName.gameObject.SetActive(true);
+			UIHUD.instance.LoadName._Show();
 		} else {
 			if (buttonhide) {
 				buttonhide.SetActive (true);

@@ -27,8 +27,8 @@ public static class MainScene
         hud.bedroom_camera2 = BuildBedRoom("BedRoomCamera2");
         hud.dress_camera = BuildDressRoom();
         hud.bath_camera = BuildBathRoom();
-        BuildOutDoorUI(root.transform, hud.outdoor_camera.GetComponentInChildren<PlayerAniController>());
-        BuildLivingRoomUI(root.transform, hud.livingroom_camera.GetComponentInChildren<PlayerAniController>());
+        BuildOutDoorUI(root.transform, hud.outdoor_camera.GetComponentInChildren<PlayerAniController>(true));
+        BuildLivingRoomUI(root.transform, hud.livingroom_camera.GetComponentInChildren<PlayerAniController>(true));
         BuildDressRoomUI(root.transform);
     }
 
@@ -358,7 +358,7 @@ public static class MainScene
         tree.SetVariable("IsAction", new SharedBool());
 
         var pet = go.AddComponent<PlayerAniController>();
-        pet.CurrentPlayerType = PlayerPrefsKey.GetPlayerType();
+        pet.CurrentPlayerType = PlayerAniController.PlayerType.Bird;
         pet.CurrentScene = scene;
         pet.AudioSet = voice;
         pet.PlayerPos = pos;
