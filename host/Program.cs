@@ -68,6 +68,10 @@ public static class Program
                 Engine.Step();
                 break;
             case "key": Input.TapKey(Input.KeyOf(w[1])); Engine.Step(); break;
+            case "mic":
+                Microphone.SuppliedSamples = Num(w[1]) == 0 ? null : Speech(Num(w[1]), w.Length > 2 ? Num(w[2]) : 1f);
+                Engine.Step();
+                break;
             case "type":
                 var input = Find(w[1])?.GetComponent<UIInput>();
                 if (input == null) output.WriteLine("no input field at " + w[1]);
@@ -86,6 +90,15 @@ public static class Program
             default: output.WriteLine("unknown command " + w[0]); break;
         }
         return output.ToString();
+    }
+
+    // What the microphone hears from its next start: half a second of quiet, then a sound of that amplitude, then quiet
+    // (15 s at 10 kHz, the talk-back's recording).
+    static float[] Speech(float amplitude, float seconds)
+    {
+        var samples = new float[150000];
+        for (int i = 5000; i < Math.Min(samples.Length, 5000 + (int)(seconds * 10000)); i++) samples[i] = i % 2 == 0 ? amplitude : -amplitude;
+        return samples;
     }
 
     static object Arg(string s)

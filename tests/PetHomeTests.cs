@@ -473,6 +473,31 @@ public class PetHomeTests : GameTest
     }
 
     [Fact]
+    public void TheBallStaysLockedUntilARewardedVideoFinishesThenItsButtonResetsTheBall()
+    {
+        StartHome();
+        Assert.Null(Go("UIRoot/UIOutDoor/Panel_Common/Ball/ButtonBall"));
+        Advertisement.TestReady = true;
+        Advertisement.TestResult = ShowResult.Skipped;
+        Run("click UIRoot/HUD/ButtonLivingRoom");
+        Run("click UIRoot/HUD/ButtonOutDoor");
+        Run("click UIRoot/UIOutDoor/Panel_Common/Ball/ButtonBall");
+        Run("click UIRoot/UIOutDoor/PanelUnlock/ButtonWatch");
+        Assert.Equal(0, PlayerPrefs.GetInt("HaveBuyBall"));
+        Assert.NotNull(Go("UIRoot/UIOutDoor/PanelUnlock"));
+        Assert.Null(Go("OutDoorCamera/Ball"));
+
+        Advertisement.TestResult = ShowResult.Finished;
+        Run("click UIRoot/UIOutDoor/PanelUnlock/ButtonWatch");
+        Assert.Equal(1, PlayerPrefs.GetInt("HaveBuyBall"));
+        Assert.Null(Go("UIRoot/UIOutDoor/PanelUnlock"));
+        Assert.Equal(new Vector3(1.8f, 1.5f, -6), Go("OutDoorCamera/Ball").transform.localPosition);
+        Assert.NotNull(Go("UIRoot/UIOutDoor/Panel_Common/Ball/Light"));
+        Run("wait 3.1");
+        Assert.Null(Go("UIRoot/UIOutDoor/Panel_Common/Ball/Light"));
+    }
+
+    [Fact]
     public void TheCameraButtonFreezesTheGameShowsThePreviewSavesAPngAndCloseRestores()
     {
         var folder = Path.Combine(Path.GetTempPath(), "pet-shots-" + Guid.NewGuid().ToString("N"));

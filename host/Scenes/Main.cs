@@ -30,6 +30,11 @@ public static class MainScene
         BuildOutDoorUI(root.transform, hud.outdoor_camera.GetComponentInChildren<PlayerAniController>(true));
         BuildLivingRoomUI(root.transform, hud.livingroom_camera.GetComponentInChildren<PlayerAniController>(true));
         BuildDressRoomUI(root.transform);
+
+        // The talk-back state shows on the HUD.
+        var state = root.transform.Find("HUD/LabelState").GetComponent<UILabel>();
+        foreach (var room in new[] { hud.outdoor_camera, hud.livingroom_camera, hud.kitchen_camera, hud.bedroom_camera1, hud.bedroom_camera2, hud.dress_camera, hud.bath_camera })
+            foreach (var machine in room.GetComponentsInChildren<RepeatStateMachine>(true)) machine.statelbl = state;
     }
 
     static void BuildSounds()
@@ -57,6 +62,7 @@ public static class MainScene
         hud.pro_currentExp = Bar(level.transform, "SpriteExp");
         hud.labelcoin = Label(panel.transform, "LabelCoin");
         hud.labelDeco = Label(panel.transform, "LabelDeco");
+        Label(panel.transform, "LabelState");
 
         var shop = Button(panel.transform, "ButtonShop", hud, "ButtonShop");
         Sprite(shop.transform, "Sprite");
