@@ -4,33 +4,15 @@ using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
-    public static UIInput current;
-
     public UILabel label;
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     [System.NonSerialized] public bool isSelected;
 
-    public string value
-    {
-        get { return label != null ? label.text : ""; }
-        set { if (label != null) label.text = value; }
-    }
-
-    void OnClick() { isSelected = true; }
-
-    // Host/test entry: the keyboard typing text into the selected field.
+    // Host/test entry: the keyboard typing text into the field (which selects it).
     public void Type(string text)
     {
         isSelected = true;
-        value = text;
-    }
-
-    public void Submit()
-    {
-        UIInput previous = current;
-        current = this;
-        EventDelegate.Execute(onSubmit);
-        current = previous;
+        label.text = text;
     }
 
     void Update()
@@ -38,7 +20,7 @@ public class UIInput : MonoBehaviour
         if (isSelected && Input.GetKeyDown(KeyCode.Return))
         {
             isSelected = false;
-            Submit();
+            EventDelegate.Execute(onSubmit);
         }
     }
 }
