@@ -108,29 +108,19 @@ public class BootTests : GameTest, System.IDisposable
     [Fact]
     public void TappingAnAppShowsItsNameIconAndPosterAndDownloadOpensTheStore()
     {
-        StartAt("Logo");
-        GameObject more, download;
-        using (Engine.LoadScope())
-        {
-            var root = new GameObject("Panels");
-            more = new GameObject("PanelMoreApp");
-            more.transform.SetParent(root.transform);
-            download = new GameObject("PanelDownLoad");
-            download.transform.SetParent(more.transform);
-            download.SetActive(false);
-            MoreAppsPanels.Fill(more, download);
-            MoreAppsPanels.FillGames(root);
-        }
-
-        Run("click Panels/PanelMoreApp/Apps/3");
-        Assert.True(download.activeSelf);
+        StartAt("Main");
+        Run("click UIRoot/HUD/ButtonLivingRoom");
+        Run("click UIRoot/HUD/MoreApps/ButtonMoreApp");
+        Run("click UIRoot/PanelMoreApp/Apps/3");
+        var download = GameObject.Find("UIRoot/PanelMoreApp/PanelDownLoad");
         var panel = download.GetComponent<UIMoreDownLoad>();
         Assert.Equal("Talking Monkey", panel.GameName.text);
         Assert.Equal("More_1", panel.GameIcon.spriteName);
         Assert.Equal("Talking Monkey", panel.GamePoster.mainTexture.name);
-        Run("click Panels/PanelMoreApp/PanelDownLoad/ButtonDownLoad");
+        Run("click UIRoot/PanelMoreApp/PanelDownLoad/ButtonDownLoad");
         Assert.False(download.activeSelf);
 
+        using (Engine.LoadScope()) MoreAppsPanels.FillGames(new GameObject("Panels"));
         Run("click com.pet.go");
         var games = Object.FindObjectOfType<UIDownLoad>();
         Assert.Equal("Pet GO", games.GameName.text);

@@ -134,6 +134,7 @@ public static class MainScene
         hud.MoreAppPanel2 = Child(root, "PanelMoreApp", false);
         Button(hud.MoreAppPanel2.transform, "ButtonClose", hud, "CloseMoreApp");
         hud.DownLoadPanel = Child(hud.MoreAppPanel2.transform, "PanelDownLoad", false);
+        MoreAppsPanels.Fill(hud.MoreAppPanel2, hud.DownLoadPanel);
 
         shot.ScreenShotPanel = Child(root, "PanelScreenShot", false);
         shot.TextureShot = Child(shot.ScreenShotPanel.transform, "TextureShot").AddComponent<UITexture>();
