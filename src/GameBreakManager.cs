@@ -142,11 +142,11 @@ public class GameBreakManager : MonoBehaviour {
                     }                                            
                 }
                 
-                // The round is lost once no Ball object is left in the scene.
-                if(FindObjectOfType(typeof(Ball)) == null) {
+                // The round is lost once no Ball object is left in the scene, unless the last
+                // block went in the same frame: then only Completed below runs.
+                if(FindObjectOfType(typeof(Ball)) == null && !allBlocksAreDestroyed) {
                     SwitchTo(GameState.Failed);
                 }
-                // This runs after the fail check, so Completed wins when both happen in one frame.
                 if(allBlocksAreDestroyed) {
                     SwitchTo(GameState.Completed);
                 }

@@ -1,4 +1,5 @@
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 
     public partial class PianoTouchScript_v01 : MonoBehaviour
@@ -6,6 +7,86 @@ using UnityEngine;
     
 // ///////////////////////////////////////////////////////////////////////////////////////////
 // MOUSE EVENT
+
+// Presses are read in GUI space (y down), against the key rects OnGUI laid out on its last pass.
+// A press on a key plays it once; a release of the mouse calls MouseUpMethod.
+void Update()
+{
+    if (Input.GetMouseButtonDown(0))
+    {
+        mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+        PressKeyAt(mouse);
+    }
+    // Each of up to ten fingers keeps its own position slot.
+    for (fingerID = 0; fingerID < Input.touchCount && fingerID < 10; fingerID++)
+    {
+        Touch touch = Input.GetTouch(fingerID);
+        if (touch.phase != TouchPhase.Began) continue;
+        Vector2 pos = new Vector2(touch.position.x, Screen.height - touch.position.y);
+        switch (fingerID)
+        {
+        case 0: fingerPos1 = pos; break;
+        case 1: fingerPos2 = pos; break;
+        case 2: fingerPos3 = pos; break;
+        case 3: fingerPos4 = pos; break;
+        case 4: fingerPos5 = pos; break;
+        case 5: fingerPos6 = pos; break;
+        case 6: fingerPos7 = pos; break;
+        case 7: fingerPos8 = pos; break;
+        case 8: fingerPos9 = pos; break;
+        default: fingerPos10 = pos; break;
+        }
+        PressKeyAt(pos);
+    }
+    if (Input.GetMouseButtonUp(0))
+    {
+        MouseUpMethod();
+    }
+}
+
+// Black keys lie over the white keys' upper half, so they are tried first. White key i owns
+// Rect{i} and RectTop{i}, playedSound{i} and Sound{i}/Sound{i}x; black key j owns Rect{j}b and
+// index 52 + j.
+void PressKeyAt(Vector2 pos)
+{
+    for (int j = 0; j < 36; j++)
+    {
+        if (((Rect)KeyField("Rect" + j + "b").GetValue(this)).Contains(pos))
+        {
+            PlayKey(52 + j);
+            return;
+        }
+    }
+    for (int i = 0; i < 52; i++)
+    {
+        FieldInfo top = KeyField("RectTop" + i);
+        if (((Rect)KeyField("Rect" + i).GetValue(this)).Contains(pos) || top != null && ((Rect)top.GetValue(this)).Contains(pos))
+        {
+            PlayKey(i);
+            return;
+        }
+    }
+}
+
+// A key already down is not played again until MouseUpMethod clears its flag.
+void PlayKey(int key)
+{
+    string n = key == 0 ? "" : key.ToString();
+    FieldInfo played = KeyField("playedSound" + n);
+    if ((bool)played.GetValue(this)) return;
+    played.SetValue(this, true);
+    foreach (string voice in new[] { "Sound" + n, "Sound" + n + "x" })
+    {
+        AudioSource source = ((GameObject)KeyField(voice).GetValue(this)).GetComponent<AudioSource>();
+        source.volume = CurrentVol;
+        source.Play();
+    }
+}
+
+static FieldInfo KeyField(string name)
+{
+    return typeof(PianoTouchScript_v01).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+}
 
 void MouseUpMethod()
 {

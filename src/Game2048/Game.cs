@@ -636,10 +636,10 @@ namespace Game2048
                         //means the tile moved
                         if (grid[col, target] != 0) //the tile hit another tile of the same value
                         {
-                            // The score gain is the value before doubling, which is half of the
-                            // new tile. Example: merging two 8s adds 8 points and 0 coins, and
+                            // The score gain is the new tile's value, twice the value before
+                            // doubling. Example: merging two 8s adds 16 points and 0 coins, and
                             // makes a 16.
-                            score += grid[col, target]; //only add to score when collided with a tile
+                            score += grid[col, target] * 2; //only add to score when collided with a tile
                             if (grid[col, target] == 2)
                                 coin += 0;
                             else if (grid[col, target] == 4)

@@ -43,7 +43,7 @@ namespace UnityEngine
         public bool loop;
         public bool mute;
         public bool playOnAwake = true;
-        [NonSerialized] bool playing;
+        [NonSerialized] bool playing, paused;
         [NonSerialized] float position;
         [NonSerialized] List<float> oneShots = new List<float>();
 
@@ -55,6 +55,7 @@ namespace UnityEngine
         {
             if (clip == null) return;
             playing = true;
+            paused = false;
             position = 0f;
         }
 
@@ -64,9 +65,13 @@ namespace UnityEngine
             if (clip != null) oneShots.Add(clip.length);
         }
 
+        // A paused source keeps its position; UnPause goes on from there.
+        public void Pause() { if (playing) { playing = false; paused = true; } }
+        public void UnPause() { if (paused) { paused = false; playing = true; } }
+
         public void Stop()
         {
-            playing = false;
+            playing = paused = false;
             position = 0f;
             oneShots.Clear();
         }

@@ -27,7 +27,7 @@ namespace UnityEngine
     {
         static Vector3 mouse, lastMouse;
         static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         static readonly HashSet<string> buttonsUp = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly List<Touch> touchList = new List<Touch>();
@@ -82,8 +82,8 @@ namespace UnityEngine
         }
         public static void PressKey(KeyCode key) { keys.Add(key); keysDown.Add(key); }
         public static void ReleaseKey(KeyCode key) { if (keys.Remove(key)) keysUp.Add(key); }
-        /// <summary>A key pressed and released within one frame.</summary>
-        public static void TapKey(KeyCode key) { keysDown.Add(key); keysUp.Add(key); }
+        /// <summary>A key pressed and released within one frame (held for that frame).</summary>
+        public static void TapKey(KeyCode key) { keysDown.Add(key); keysUp.Add(key); if (keys.Add(key)) tapped.Add(key); }
         public static void ReleaseButton(string name) => buttonsUp.Add(name);
         public static void SetAxis(string name, float value) => axes[name] = value;
 
@@ -106,6 +106,7 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             for (int i = 0; i < 3; i++) down[i] = up[i] = false;
+            keys.ExceptWith(tapped); tapped.Clear();
             keysDown.Clear(); keysUp.Clear(); buttonsUp.Clear();
             lastMouse = mouse;
             touchList.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);

@@ -1,0 +1,32 @@
+// The music game's scene: MainMenu and GuitarGameplay with a two-song playlist, the SongPlayer and its IMGUI pause menu, and the menu panels.
+using UnityEngine;
+
+static class MusicGameScene
+{
+    [Scene("MusicGame")]
+    static void Build()
+    {
+        var go = new GameObject("MusicGame");
+        go.AddComponent<AudioSource>().playOnAwake = false;
+        go.AddComponent<SongPlayer>();
+        var gameplay = go.AddComponent<GuitarGameplay>();
+        gameplay.Playlist = new[]
+        {
+            new SongData { Name = "Song 1", Clip = Resources.Load<AudioClip>("Songs/Song1") },
+            new SongData { Name = "Song 2", Clip = Resources.Load<AudioClip>("Songs/Song2") },
+        };
+        var pause = go.AddComponent<InGameMenu>();
+        pause.CustomSkin = ScriptableObject.CreateInstance<GUISkin>();
+        pause.CustomSkin.button.fixedHeight = 80;
+        pause.TextStyle = new GUIStyle();
+        var menu = go.AddComponent<MainMenu>();
+
+        var root = new GameObject("UI Root");
+        menu.play_panel = MiniUI.Panel(root, "PlayPanel", false);
+        MiniUI.Button(menu.play_panel, "Start", menu, "PlayStartGame");
+        MiniUI.Button(root, "Pause", pause, "ShowMenu");
+        menu.finished_panel = MiniUI.Panel(root, "FinishedPanel", false);
+        MiniUI.Button(menu.finished_panel, "Restart", menu, "RestartGame");
+        MiniUI.Button(menu.finished_panel, "Back", menu, "EndLittleGame");
+    }
+}
