@@ -59,6 +59,9 @@ namespace UnityEngine
             position = 0f;
         }
 
+        public void Pause() { paused |= playing; playing = false; }
+        public void UnPause() { playing |= paused; paused = false; }
+
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
