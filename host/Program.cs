@@ -50,8 +50,9 @@ public static class Program
                 break;
             case "screen": PrintScreen(output); break;
             case "click":
-                var go = Find(w[1]);
-                if (go == null) output.WriteLine("no active object " + w[1]);
+                var path = line.Trim().Substring(w[0].Length).Trim();   // a path may hold spaces ("UI Root/...")
+                var go = Find(path);
+                if (go == null) output.WriteLine("no active object " + path);
                 else { UICamera.Click(go); Engine.Step(); }
                 break;
             case "tap":
@@ -104,6 +105,8 @@ public static class Program
         var line = new string(' ', depth * 2) + t.name + string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z);
         var label = t.GetComponent<UILabel>();
         if (label != null && label.enabled) line += " text=\"" + label.text + "\"";
+        var uiText = t.GetComponent<UnityEngine.UI.Text>();
+        if (uiText != null && uiText.enabled) line += " text=\"" + uiText.text + "\"";
         var sprite = t.GetComponent<UISprite>();
         if (sprite != null && sprite.enabled) line += " sprite=" + sprite.spriteName + (sprite.fillAmount < 1 ? string.Format(CultureInfo.InvariantCulture, " fill={0:0.##}", sprite.fillAmount) : "");
         output.WriteLine(line);

@@ -63,7 +63,7 @@ static class GameBreakScene
                 var animation = brick.AddComponent<Animation>();
                 animation.playAutomatically = false;
                 animation.clip = woggle;
-                brick.AddComponent<Block>().FallDown = row == 1;
+                brick.AddComponent<Block>().FallDown = (row + col) % 2 == 0;
                 brick.AddComponent<PlaySoundOnHit_Pitch>().Sound = hitSound;
                 if (row == 0 && (col == 1 || col == 3))
                     brick.AddComponent<DropPowerUpOnHit>().effect_obj = col == 1 ? extraBall : grow;

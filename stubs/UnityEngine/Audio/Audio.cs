@@ -68,10 +68,6 @@ namespace UnityEngine
             if (clip != null) oneShots.Add(clip.length);
         }
 
-        // A paused source keeps its position; UnPause goes on from there.
-        public void Pause() { if (playing) { playing = false; paused = true; } }
-        public void UnPause() { if (paused) { paused = false; playing = true; } }
-
         public void Stop()
         {
             playing = paused = false;
