@@ -120,12 +120,12 @@ public class BootTests : GameTest, System.IDisposable
         Run("click UIRoot/PanelMoreApp/PanelDownLoad/ButtonDownLoad");
         Assert.False(download.activeSelf);
 
-        using (Engine.LoadScope()) MoreAppsPanels.FillGames(new GameObject("Panels"));
+        StartAt("Games");
         Run("click com.pet.go");
         var games = Object.FindObjectOfType<UIDownLoad>();
         Assert.Equal("Pet GO", games.GameName.text);
         Assert.Equal("Games_Icon_17", games.GameIcon.spriteName);
-        Run("click Panels/PanelGameDownLoad/ButtonDownLoad");
+        Run("click UI Root/PanelGameDownLoad/ButtonDownLoad");
 
         var popup = new GameObject("PanelMoreGames").AddComponent<UIMoreGames>();
         PlayerPrefsKey.IsShowNativeMore = true;

@@ -22,6 +22,7 @@ static class GamesScene
         games.Video = MiniUI.Button(games.NoEnergyPanel, "Video", games, "WatchTv");
         games.CostCoin = MiniUI.Button(games.NoEnergyPanel, "CostCoin", games, "BuyEnergy");
         MiniUI.Button(games.NoEnergyPanel, "Close", games, "CloseEnergy");
+        MoreAppsPanels.FillGames(root);
     }
 }
 
