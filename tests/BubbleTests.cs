@@ -13,11 +13,6 @@ public class BubbleTests : GameTest
 
     public BubbleTests()
     {
-        // The menus leave for the picker; its own builder is used when the host has it.
-        foreach (var name in new[] { "Games", "SmallGamesScene" })
-            if (!typeof(Program).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
-                .Any(m => m.GetCustomAttributes<SceneAttribute>().Any(a => a.Names.Contains(name))))
-                UnityEngine.SceneManagement.SceneManager.AddScene(name, () => { });
         CommonDataBubble.game_music = 1;
         CommonDataBubble.game_sound = 1;
         Advertisement.TestReady = false;
@@ -26,7 +21,10 @@ public class BubbleTests : GameTest
     // The bubble game from the picker's button, at a level, with the board scrolled in and a bubble loaded.
     static void Play(int level = 1)
     {
-        StartAt("BubbleGame");
+        StartAt("Games");
+        Run("click UI Root/BubbleGame");
+        Run("wait 0.1");
+        Assert.Equal("BubbleGame", ActiveScene);
         if (level != 1)
         {
             CommonDataBubble.level_number = level;
