@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The launcher character's animations. The level's opening animation loads the first bubble into
 /// the launcher; a shot animation (left, middle or right, by the aiming angle) releases the bubble
-/// when it ends, and the launcher is ready for the next touch.
+/// when it ends, and the launcher is ready for the next touch. The other animations (the combo
+/// reward, win and loss) only change how the launcher looks.
 /// </summary>
 public class Sprite_Animation : MonoBehaviour
 {
@@ -12,8 +13,6 @@ public class Sprite_Animation : MonoBehaviour
     public float shootTime = 0.1f;
     // How long the opening animation runs before the first bubble is loaded.
     public float beginTime = 0.5f;
-    [HideInInspector]
-    public string current = "begin";
 
     BubbleManager manager;
 
@@ -30,44 +29,39 @@ public class Sprite_Animation : MonoBehaviour
 
     IEnumerator Begin()
     {
-        current = "begin";
         yield return new WaitForSeconds(beginTime);
         manager.LoadShooterBubble();
     }
 
     public void Shoot_Five()
     {
-        current = "five";
     }
 
     public void Shoot_right()
     {
-        StartCoroutine(Shoot("right"));
+        StartCoroutine(Shoot());
     }
 
     public void Shoot_middle()
     {
-        StartCoroutine(Shoot("middle"));
+        StartCoroutine(Shoot());
     }
 
     public void Shoot_left()
     {
-        StartCoroutine(Shoot("left"));
+        StartCoroutine(Shoot());
     }
 
     public void Shoot_win()
     {
-        current = "win";
     }
 
     public void Shoot_faild()
     {
-        current = "faild";
     }
 
-    IEnumerator Shoot(string side)
+    IEnumerator Shoot()
     {
-        current = side;
         yield return new WaitForSeconds(shootTime);
         manager.ball_is_fire = false;
         manager.StartFire();
