@@ -12,6 +12,7 @@ public class PlayerChangeSet : MonoBehaviour {
 	public PLayerReactionCollection SleepReaction;
 
 	public UIOutDoor UIOut;
+	public UILivingRoom UILiving;
 
 	public MouseZoon MouseSet;
 	public AimBoxing AimSet;
@@ -91,7 +92,8 @@ public class PlayerChangeSet : MonoBehaviour {
 		UIOut.playerSet = oldobj.GetComponentInChildren<PlayerAniController>();
 
 		NGUITools.DestroyChildren(LivingPos);
-		NGUITools.AddChild(LivingPos.gameObject, LivingPlayers[playerid]);
+		GameObject objLiving = NGUITools.AddChild(LivingPos.gameObject, LivingPlayers[playerid]);
+		UILiving.playerSet = objLiving.GetComponentInChildren<PlayerAniController>();
 
 		NGUITools.DestroyChildren(BedPos);
 		GameObject objBed = NGUITools.AddChild(BedPos.gameObject, BedPlayers[playerid]);
@@ -214,7 +216,8 @@ public class PlayerChangeSet : MonoBehaviour {
 		this.DragPlayer.DragPlayerSet = oldobj.GetComponentInChildren<DragPlayerAni> ();
 
 		NGUITools.DestroyChildren(LivingPos);
-		NGUITools.AddChild(LivingPos.gameObject, LivingPlayers[playerid]);
+		GameObject objLiving = NGUITools.AddChild(LivingPos.gameObject, LivingPlayers[playerid]);
+		UILiving.playerSet = objLiving.GetComponentInChildren<PlayerAniController>();
 
 		NGUITools.DestroyChildren(BedPos);
 		GameObject objBed = NGUITools.AddChild(BedPos.gameObject, BedPlayers[playerid]);

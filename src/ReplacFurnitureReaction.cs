@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Puts the selected furniture or dress item in place under its parent: a prefab replaces the
-/// parent's children, a material goes on the parent's renderers.
+/// parent's children, a material goes on the parent's renderers. A dress item (SaveKey set) is
+/// also saved under its key, which the pets of the other rooms dress from (PlayerDressControl).
 /// </summary>
 public class ReplacFurnitureReaction : PlayerReaction
 {
@@ -14,6 +15,8 @@ public class ReplacFurnitureReaction : PlayerReaction
     //按宠物加在帽子和眼镜名字后面
     public string AddHat = string.Empty;
     public string AddGlasses = string.Empty;
+    //装扮保存的键: PlayerHat, PlayerGlasses, PlayerSkin, PlayerEye (家具为空)
+    public string SaveKey = string.Empty;
 
     public string GetFurntureTypeName()
     {
@@ -23,6 +26,23 @@ public class ReplacFurnitureReaction : PlayerReaction
     public string GetFurntureSceneName()
     {
         return furniture_scene_name;
+    }
+
+    /// <summary>
+    /// The saved dress item is the selected one.
+    /// </summary>
+    protected override void SpecificInit()
+    {
+        base.SpecificInit();
+        if (string.IsNullOrEmpty(SaveKey))
+        {
+            return;
+        }
+        string _saved = PlayerPrefs.GetString(SaveKey, string.Empty);
+        for (int i = 0; i < furnituredatas.Length; i++)
+        {
+            furnituredatas[i].furniture_is_slelect = furnituredatas[i].furniture_name == _saved;
+        }
     }
 
     protected override void ImmediateReaction()
@@ -47,6 +67,11 @@ public class ReplacFurnitureReaction : PlayerReaction
                 {
                     render.material = materialData.furniture_material;
                 }
+            }
+            // The name is the item's Resources path (without the pet's hat/glasses suffix).
+            if (!string.IsNullOrEmpty(SaveKey))
+            {
+                PlayerPrefs.SetString(SaveKey, furnituredatas[i].furniture_name);
             }
         }
     }

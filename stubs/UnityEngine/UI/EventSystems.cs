@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems: the event system, event data and EventTrigger, whose handlers the host and tests call.
+// Stand-in for UnityEngine.EventSystems: the event system (the mouse, through each PhysicsRaycaster's camera, onto 3D colliders' EventTriggers), event data and EventTrigger.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -13,8 +13,75 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject() => false;
         public bool IsPointerOverGameObject(int pointerId) => false;
 
+        public int pixelDragThreshold = 10;
+
         void OnEnable() { if (current == null) current = this; }
         void OnDisable() { if (current == this) current = null; }
+
+        // The standalone input module's part for the left button: press, drag and click go to the EventTriggers of the object hit under the pointer.
+        GameObject pressed;
+        Vector2 pressPosition, lastPosition;
+        bool dragging;
+
+        void Update()
+        {
+            if (current != this) return;
+            Vector2 position = Input.mousePosition;
+            var data = new PointerEventData(this) { position = position, delta = position - lastPosition };
+            if (Input.GetMouseButtonDown(0))
+            {
+                pressed = HandlerUnder(position);
+                pressPosition = position;
+                dragging = false;
+                Send(pressed, t => t.OnPointerDown(data));
+            }
+            if (pressed != null && Input.GetMouseButton(0) && position != lastPosition)
+            {
+                if (!dragging && (position - pressPosition).magnitude >= pixelDragThreshold)
+                {
+                    dragging = true;
+                    Send(pressed, t => t.OnBeginDrag(data));
+                }
+                if (dragging) Send(pressed, t => t.OnDrag(data));
+            }
+            if (pressed != null && Input.GetMouseButtonUp(0))
+            {
+                var target = pressed;
+                pressed = null;
+                Send(target, t => t.OnPointerUp(data));
+                if (HandlerUnder(position) == target) Send(target, t => t.OnPointerClick(data));
+                if (dragging) Send(target, t => t.OnEndDrag(data));
+                dragging = false;
+            }
+            lastPosition = position;
+        }
+
+        static void Send(GameObject go, Action<EventTrigger> handler)
+        {
+            if (go == null) return;
+            foreach (var trigger in go.GetComponents<EventTrigger>()) if (trigger.isActiveAndEnabled) handler(trigger);
+        }
+
+        static GameObject HandlerUnder(Vector2 position)
+        {
+            foreach (var raycaster in FindObjectsOfType<PhysicsRaycaster>())
+            {
+                var camera = raycaster.GetComponent<Camera>();
+                if (camera == null || !raycaster.enabled) continue;
+                if (Physics.Raycast(camera.ScreenPointToRay(position), out RaycastHit hit, Mathf.Infinity, raycaster.eventMask))
+                {
+                    var trigger = hit.collider.GetComponentInParent<EventTrigger>();
+                    return trigger != null ? trigger.gameObject : null;
+                }
+            }
+            return null;
+        }
+    }
+
+    /// <summary>On a camera: the event system's pointer hits 3D colliders seen by it.</summary>
+    public class PhysicsRaycaster : MonoBehaviour
+    {
+        public LayerMask eventMask = -1;
     }
 
     public class BaseEventData
