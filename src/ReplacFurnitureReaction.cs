@@ -58,8 +58,10 @@ public class ReplacFurnitureReaction : PlayerReaction
             FurnitureMetialData materialData = furnituredatas[i] as FurnitureMetialData;
             if (objData != null && objData.furniture_gameobj != null)
             {
+                // A hat or glasses comes in the pet's size (its name and suffix in Resources).
+                GameObject _prefab = Resources.Load(furnituredatas[i].furniture_name + AddHat + AddGlasses, typeof(GameObject)) as GameObject;
                 NGUITools.DestroyChildren(parent.transform);
-                NGUITools.AddChild(parent, objData.furniture_gameobj);
+                NGUITools.AddChild(parent, _prefab != null ? _prefab : objData.furniture_gameobj);
             }
             else if (materialData != null && materialData.furniture_material != null)
             {

@@ -30,6 +30,7 @@ public static class MainScene
         BuildOutDoorUI(root.transform, hud.outdoor_camera.GetComponentInChildren<PlayerAniController>());
         BuildLivingRoomUI(root.transform, hud.livingroom_camera.GetComponentInChildren<PlayerAniController>());
         BuildDressRoomUI(root.transform);
+        MainCare.Build(hud, root.transform);
     }
 
     static void BuildSounds()
