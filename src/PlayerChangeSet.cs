@@ -89,31 +89,31 @@ public class PlayerChangeSet : MonoBehaviour {
 		GameObject oldobj = NGUITools.AddChild(OutDoorPos.gameObject, OutDoorPlayers[playerid]);
 		// Outdoor UI and later calls drive the new instance, so these references must be
 		// reassigned after the old child is destroyed.
-		UIOut.playerSet = oldobj.GetComponentInChildren<PlayerAniController>();
+		UIOut.playerSet = oldobj.GetComponentInChildren<PlayerAniController>(true);
 
 		NGUITools.DestroyChildren(LivingPos);
 		GameObject objLiving = NGUITools.AddChild(LivingPos.gameObject, LivingPlayers[playerid]);
-		UILiving.playerSet = objLiving.GetComponentInChildren<PlayerAniController>();
+		UILiving.playerSet = objLiving.GetComponentInChildren<PlayerAniController>(true);
 
 		NGUITools.DestroyChildren(BedPos);
 		GameObject objBed = NGUITools.AddChild(BedPos.gameObject, BedPlayers[playerid]);
 		// Assumes the first sleep reaction is a PlayerSleepReaction; the cast throws otherwise.
 		PlayerSleepReaction mobj = (PlayerSleepReaction)SleepReaction.reactions[0];
-		mobj.skinnedmeshrender = objBed.GetComponentInChildren<SkinnedMeshRenderer>();
-		mobj.PlayerAni = objBed.GetComponentInChildren<Animator>();
+		mobj.skinnedmeshrender = objBed.GetComponentInChildren<SkinnedMeshRenderer>(true);
+		mobj.PlayerAni = objBed.GetComponentInChildren<Animator>(true);
 
 		NGUITools.DestroyChildren(KitchenPos);
 		GameObject objKitchen = NGUITools.AddChild(KitchenPos.gameObject, KitchenPlayers[playerid]);
-		MouseSet.PlayerAnimator = objKitchen.GetComponentInChildren<Animator>();
-		MouseSet.playerRender = objKitchen.GetComponentInChildren<SkinnedMeshRenderer>();
-		AimSet.aimIK = objKitchen.GetComponentInChildren<RootMotion.FinalIK.AimIK>();
+		MouseSet.PlayerAnimator = objKitchen.GetComponentInChildren<Animator>(true);
+		MouseSet.playerRender = objKitchen.GetComponentInChildren<SkinnedMeshRenderer>(true);
+		AimSet.aimIK = objKitchen.GetComponentInChildren<RootMotion.FinalIK.AimIK>(true);
 		MouseSet.AimIKSet = AimSet.aimIK;
 		// The kitchen prefab must contain a direct child named PunchPin, or the pin becomes null.
 		AimSet.pin = objKitchen.transform.Find("PunchPin");
 
 		NGUITools.DestroyChildren(DressPos);
 		GameObject objDress = NGUITools.AddChild(DressPos.gameObject, DressPlayers[playerid]);
-		PlayerDressPoint mDressPoint = objDress.GetComponentInChildren<PlayerDressPoint>();
+		PlayerDressPoint mDressPoint = objDress.GetComponentInChildren<PlayerDressPoint>(true);
 
 		ReplacFurnitureReaction ReplaceO =  HatReaction.reactions[0] as ReplacFurnitureReaction;
 		ReplaceO.replacefurnitureparent[0] = mDressPoint.HatCollect;

@@ -155,9 +155,9 @@ public static class MainCare
 
         // The kitchen bar (shown by the HUD in the kitchen): a button per food puts one on the spot.
         var bar = hud._panelfoodcount.transform;
-        for (int i = 0; i < Foods.Length; i++) Button(bar, Foods[i], product, "ProductFoodNow", Foods[i], FoodValues[i], 1);
-        Button(bar, "SyrupRecoverAll", product, "ProductFoodNow", "SyrupRecoverAll", SyrupValues[0], 1);
-        Button(bar, "SyrupHungry", product, "ProductFoodNow", "SyrupHungry", SyrupValues[2], 1);
+        for (int i = 0; i < Foods.Length; i++) Button(bar, Foods[i], product, "ProductFoodNow", Foods[i], FoodValues[i], 0);
+        Button(bar, "SyrupRecoverAll", product, "ProductFoodNow", "SyrupRecoverAll", SyrupValues[0], 0);
+        Button(bar, "SyrupHungry", product, "ProductFoodNow", "SyrupHungry", SyrupValues[2], 0);
         return mouth;
     }
 
@@ -306,8 +306,8 @@ public static class MainCare
         bath.PlayerTrans = pet.transform;
         bath.PlayerAni = animator;
         bath.StandPos = Point(room.transform, "StandPos", new Vector3(0, 0, -6));
-        bath.PeePos = Point(room.transform, "PeePos", new Vector3(2.6f, 0, -5.6f));
-        bath.MoveEndPos = Point(room.transform, "MoveEndPos", new Vector3(2f, 0, -6.5f));
+        bath.PeePos = Point(room.transform, "PeePos", new Vector3(1.2f, 0, -5.5f));
+        bath.MoveEndPos = Point(room.transform, "MoveEndPos", new Vector3(0.9f, 0, -6.4f));
         bath.CameraTrans = camera.transform;
         bath.BathCamera = camera;
         bath.ShowerDistance = 3.2f;
@@ -318,7 +318,7 @@ public static class MainCare
         bath.ToiletDoor.AddTransition(null, "Closed", "Close");
         bath.ToiletDoor.AddTransition(null, "Opened", "Open");
 
-        var sponge = Wash(room.transform, "Sponge", new Vector3(1.6f, 0.8f, -7.4f), new Vector3(0.4f, 0.3f, 0.3f));
+        var sponge = Wash(room.transform, "Sponge", new Vector3(0.6f, 0.3f, -7.4f), new Vector3(0.4f, 0.3f, 0.3f));
         bath.SpongeTrans = sponge.transform;
         bath.SpongeDefaultTrans = Point(room.transform, "SpongeDefault", sponge.transform.localPosition);
         bath.BubbleEffect = Child(sponge.transform, "BubbleEffect", false).AddComponent<ParticleSystem>();
@@ -327,7 +327,7 @@ public static class MainCare
             for (int i = 0; i < bubbles.Length; i++) bubbles[i] = new GameObject("Bubble" + (i + 1));
         bath.Bubbles = bubbles;
 
-        var shower = Wash(room.transform, "Shower", new Vector3(-1.6f, 2f, -7.4f), new Vector3(0.4f, 0.4f, 0.3f));
+        var shower = Wash(room.transform, "Shower", new Vector3(-0.6f, 2f, -7.4f), new Vector3(0.4f, 0.4f, 0.3f));
         shower.SetActive(false);
         bath.ShowerTrans = shower.transform;
         bath.ShowerDefaultTrans = Point(room.transform, "ShowerDefault", shower.transform.localPosition);
@@ -336,8 +336,8 @@ public static class MainCare
 
         Wash(room.transform, "Wall", new Vector3(0, 2.5f, -4.5f), new Vector3(20, 10, 0.2f));
         Wash(room.transform, "Floor", new Vector3(0, -0.1f, -6), new Vector3(20, 0.2f, 8));
-        Wash(room.transform, "Door", new Vector3(-3f, 1.5f, -5f), new Vector3(1.2f, 3, 0.2f));
-        Wash(room.transform, "Toilet", new Vector3(2.6f, 0.4f, -5.2f), new Vector3(0.8f, 0.8f, 0.6f));
+        Wash(room.transform, "Door", new Vector3(-1.2f, 1.5f, -5f), new Vector3(1.2f, 3, 0.2f));
+        Wash(room.transform, "Toilet", new Vector3(1.2f, 0.4f, -5.2f), new Vector3(0.8f, 0.8f, 0.6f));
 
         bath.AudioSet = Source(bath.gameObject);
         bath.BubbleClip = Clip("Bubble");
