@@ -285,4 +285,83 @@ public class PetCareTests : GameTest
         Assert.Equal("ClickToilet", aim.AudioSet.clip.name);
         Assert.True(aim.aimIK.enabled);
     }
+
+    static string First(Transform t) => t.childCount > 0 ? t.GetChild(0).name : "";
+
+    [Fact]
+    public void DressItemsBoughtAndChosenDressThePetAreSavedAndComeBackAfterARestart()
+    {
+        PlayerPrefsKey.SetGameCurrentLevelData(5);
+        PlayerPrefsKey.AddGameCoins(100);
+        StartHome(4);
+        const string Items = "UIRoot/UIDressUp/Panel_Common/";
+        var pet = Go("DressCamera").GetComponentInChildren<PlayerAniController>();
+        var dress = pet.GetComponent<PlayerDressControl>();
+        Click(Items + "ButtonHat2");
+        Click(Items + "ButtonHat3");
+        Click(Items + "ButtonSkin2");
+        Click(Items + "ButtonGlasses1");
+        Click(Items + "ButtonEye2");
+        Run("wait 0.1");
+        Assert.Equal("Cap_Small(Clone)", First(dress.HatPoint));
+        Assert.Equal("Round(Clone)", First(dress.GlassesPoint));
+        Assert.Equal("Skin_2", dress.BodyRender.sharedMaterial.name);
+        // The hat at level 11 stays locked; the cap, skin and eye cost 50, 30 and 20 coins.
+        Assert.Equal("Hat/Cap", PlayerPrefs.GetString("PlayerHat"));
+        Assert.Equal("Skin/Skin_2", PlayerPrefs.GetString("PlayerSkin"));
+        Assert.Equal("Glasses/Round", PlayerPrefs.GetString("PlayerGlasses"));
+        Assert.Equal("Eye/Eye_2", PlayerPrefs.GetString("PlayerEye"));
+        Assert.Equal(0, PlayerPrefsKey.GetGameCoins());
+        Click(Items + "ButtonSkin1");
+        Click(Items + "ButtonSkin2");
+        Assert.Equal("Skin/Skin_2", PlayerPrefs.GetString("PlayerSkin"));
+
+        Run("touch began 100 1100");
+        Run("touch moved 150 1100");
+        Run("touch ended 150 1100");
+        Assert.Equal(310f, pet.transform.eulerAngles.y, 1);
+
+        Restart(1);
+        var living = Go("LivingRoomCamera").GetComponentInChildren<PlayerDressControl>();
+        Assert.Equal("Cap_Small(Clone)", First(living.HatPoint));
+        Assert.Equal("Round(Clone)", First(living.GlassesPoint));
+        Assert.Equal("Skin_2", living.BodyRender.sharedMaterial.name);
+        Assert.Equal("Eye_2", living.EyeRender.sharedMaterials[1].name);
+    }
+
+    static PlayerAniController PetIn(GameObject room) => room.transform.Find("PlayerSet").GetComponentInChildren<PlayerAniController>(true);
+
+    [Fact]
+    public void AtTheChangeLevelTheBirdGrowsInEveryRoomAndTheRoomsDriveTheNewModel()
+    {
+        PlayerPrefsKey.SetGameCurrentLevelData(10);
+        PlayerPrefsKey.SetGameCurrentExpData(899.5f);
+        StartHome(2);
+        Tap(PutFood("Cake"));
+        Run("wait 1.5");
+        Assert.Equal(11, PlayerPrefsKey.GetGameCurrentLevelData());
+        var hud = UIHUD.instance;
+        foreach (var room in new[] { hud.kitchen_camera, hud.outdoor_camera, hud.livingroom_camera, hud.bedroom_camera1, hud.dress_camera })
+        {
+            Assert.Equal(1, room.transform.Find("PlayerSet").childCount);
+            Assert.Equal("Bird_Middle(Clone)", PetIn(room).name);
+            Assert.Equal(1.25f, PetIn(room).transform.Find("Body").localScale.x);
+        }
+        Assert.Same(PetIn(hud.kitchen_camera).GetComponent<Animator>(), MouseZoon.instance.PlayerAnimator);
+        Assert.Same(PetIn(hud.outdoor_camera), UIOutDoor.instance.playerSet);
+        var hats = (ReplacFurnitureReaction)Go("UIRoot/DressReactions/HatReaction").GetComponent<ReactionCollection>().reactions[0];
+        Assert.Same(PetIn(hud.dress_camera).GetComponent<PlayerDressControl>().HatPoint.gameObject, hats.replacefurnitureparent[0]);
+        Assert.Equal("_Middle", hats.AddHat);
+
+        Click("UIRoot/HUD/ButtonLivingRoom");
+        Run("wait 2");
+        var living = PetIn(hud.livingroom_camera);
+        Assert.Same(living, UILivingRoom.instance.playerSet);
+        Click("UIRoot/UILivingRoom/Panel_Common/ButtonAction2");
+        Assert.Equal(2, living.GetComponent<Animator>().GetInteger("ActionType"));
+
+        Restart(3);
+        Assert.Equal("Bird_Middle(Clone)", PetIn(UIHUD.instance.bedroom_camera1).name);
+        Assert.Equal("Bird_Middle(Clone)", PetIn(UIHUD.instance.outdoor_camera).name);
+    }
 }

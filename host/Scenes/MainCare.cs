@@ -422,7 +422,7 @@ public static class MainCare
         return holder;
     }
 
-    // The room's pet as a model per size: the same pet, grown, dressing with that size's hats.
+    // The room's pet as a model per size: the same pet with a bigger body, dressing with that size's hats (NGUITools.AddChild resets the root's scale).
     static GameObject[] Models(PlayerAniController pet, string[] sizes)
     {
         var models = new GameObject[sizes.Length];
@@ -431,7 +431,7 @@ public static class MainCare
             {
                 models[i] = Object.Instantiate(pet.gameObject);
                 models[i].name = "Bird" + (i == 0 ? "" : i == 1 ? "_Middle" : "_Big");
-                models[i].transform.localScale = Vector3.one * (1 + 0.25f * i);
+                models[i].transform.Find("Body").localScale = Vector3.one * (1 + 0.25f * i);
                 models[i].GetComponent<PlayerDressControl>().AddHat = sizes[i];
             }
         return models;
