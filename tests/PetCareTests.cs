@@ -329,7 +329,7 @@ public class PetCareTests : GameTest
         Assert.Equal("Eye_2", living.EyeRender.sharedMaterials[1].name);
     }
 
-    static PlayerAniController PetIn(GameObject room) => room.transform.Find("PlayerSet").GetComponentInChildren<PlayerAniController>(true);
+    static PlayerAniController PetIn(GameObject room) => room.transform.Find("Player").GetComponentInChildren<PlayerAniController>(true);
 
     [Fact]
     public void AtTheChangeLevelTheBirdGrowsInEveryRoomAndTheRoomsDriveTheNewModel()
@@ -343,7 +343,7 @@ public class PetCareTests : GameTest
         var hud = UIHUD.instance;
         foreach (var room in new[] { hud.kitchen_camera, hud.outdoor_camera, hud.livingroom_camera, hud.bedroom_camera1, hud.dress_camera })
         {
-            Assert.Equal(1, room.transform.Find("PlayerSet").childCount);
+            Assert.Equal(1, room.transform.Find("Player").childCount);
             Assert.Equal("Bird_Middle(Clone)", PetIn(room).name);
             Assert.Equal(1.25f, PetIn(room).transform.Find("Body").localScale.x);
         }

@@ -27,7 +27,7 @@ public class PetHomeTests : GameTest
     }
 
     static GameObject Go(string path) => GameObject.Find(path);
-    static PlayerAniController Pet(string room) => Go(room + "/PlayerSet/Player").GetComponent<PlayerAniController>();
+    static PlayerAniController Pet(string room) => Go(room + "/Player/Player").GetComponent<PlayerAniController>();
     static float Fill(string button, string bar = "SpriteProgress") => Go("UIRoot/HUD/" + button + "/" + bar).GetComponent<UISprite>().fillAmount;
     static string Text(string path) => Go(path).GetComponent<UILabel>().text;
     static bool InState(PlayerAniController pet, string state) => pet.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
@@ -306,7 +306,7 @@ public class PetHomeTests : GameTest
 
         // Entered again, the state opens nothing more.
         Run("click UIRoot/PanelUpgrade/ButtonClose");
-        Run("anim OutDoorCamera/PlayerSet/Player Idle");
+        Run("anim OutDoorCamera/Player/Player Idle");
         Assert.Null(Go("UIRoot/PanelUpgrade"));
         Assert.Equal(50, PlayerPrefsKey.GetGameCoins());
     }

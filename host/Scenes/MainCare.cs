@@ -389,7 +389,7 @@ public static class MainCare
     static void BuildModelSwap(UIHUD hud, Transform uiRoot, Dictionary<string, PlayerAniController> pets, MouseZoon mouth, PLayerReactionCollection sleep, ReactionCollection[] dress)
     {
         var set = new GameObject("PlayerChangeSet").AddComponent<PlayerChangeSet>();
-        set.PlayerType = PlayerAniController.PlayerType.Bird;
+        set.PlayerType = pets[hud.outdoor_camera.name].CurrentPlayerType;
         // Baby and Child (levels 1-10), Big Child (11-18), Adult (19 and up); the hats come small, middle and full size.
         set.ChangeLevel = new[] { 0, 11, 19 };
         string[] sizes = { "_Small", "_Middle", "" };
@@ -402,11 +402,11 @@ public static class MainCare
         set.GlassesReaction = dress[1];
         set.SkinReaction = dress[2];
         set.EyeReaction = dress[3];
-        set.OutDoorPos = Holder(pets[hud.outdoor_camera.name]);
-        set.LivingPos = Holder(pets[hud.livingroom_camera.name]);
-        set.KitchenPos = Holder(pets[hud.kitchen_camera.name]);
-        set.BedPos = Holder(pets[hud.bedroom_camera1.name]);
-        set.DressPos = Holder(pets[hud.dress_camera.name]);
+        set.OutDoorPos = Holder(hud.outdoor_camera, pets[hud.outdoor_camera.name]);
+        set.LivingPos = Holder(hud.livingroom_camera, pets[hud.livingroom_camera.name]);
+        set.KitchenPos = Holder(hud.kitchen_camera, pets[hud.kitchen_camera.name]);
+        set.BedPos = Holder(hud.bedroom_camera1, pets[hud.bedroom_camera1.name]);
+        set.DressPos = Holder(hud.dress_camera, pets[hud.dress_camera.name]);
         set.OutDoorPlayers = Models(pets[hud.outdoor_camera.name], sizes);
         set.LivingPlayers = Models(pets[hud.livingroom_camera.name], sizes);
         set.KitchenPlayers = Models(pets[hud.kitchen_camera.name], sizes);
@@ -414,10 +414,11 @@ public static class MainCare
         set.DressPlayers = Models(pets[hud.dress_camera.name], sizes);
     }
 
-    // The pet's place in its room, which the swap empties and refills.
-    static Transform Holder(PlayerAniController pet)
+    // The pet's place in its room ("<room>/Player/<pet>"), which the swap empties and refills.
+    static Transform Holder(GameObject room, PlayerAniController pet)
     {
-        var holder = Child(pet.transform.parent, "PlayerSet").transform;
+        if (pet.transform.parent != room.transform) return pet.transform.parent;
+        var holder = Child(room.transform, "Player").transform;
         pet.transform.SetParent(holder, false);
         return holder;
     }
