@@ -170,6 +170,8 @@ public class PetCareTests : GameTest
         Tap(first.transform);
         Run("wait 0.1");
         Assert.Equal(first.GetComponent<InteractionObject>(), hands.GetInteractionObject(FullBodyBipedEffector.RightHand));
+        Run("wait 0.5");
+        Assert.Equal(first.GetComponent<InteractionObject>(), hands.GetInteractionObject(FullBodyBipedEffector.LeftHand));
         UnityEngine.Object.Destroy(first.gameObject);
         var second = PutFood("Burrito").GetComponent<ClickFoodTrigger>();
         second.ClickIsMove = false;

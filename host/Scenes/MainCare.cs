@@ -145,7 +145,10 @@ public static class MainCare
         var take = ScriptableObject.CreateInstance<PLayerFinalIkEnterReaction>();
         var give = ScriptableObject.CreateInstance<PLayerFinalIkEnterReaction>();
         give.delay = 1f;
-        reactions.reactions = new PlayerReaction[] { take, give };
+        var other = ScriptableObject.CreateInstance<PLayerFinalIkTransferReaction>();
+        other.effect_type = FullBodyBipedEffector.LeftHand;
+        other.delay = 0.5f;
+        reactions.reactions = new PlayerReaction[] { take, give, other };
         var product = Child(foods.transform, "ProductFood").AddComponent<ProductFood>();
         product.transform.localPosition = new Vector3(1.2f, 0.5f, -1f);
         product.clickreactioncollection = reactions;
