@@ -35,6 +35,7 @@ public static class MainScene
         var state = root.transform.Find("HUD/LabelState").GetComponent<UILabel>();
         foreach (var room in new[] { hud.outdoor_camera, hud.livingroom_camera, hud.kitchen_camera, hud.bedroom_camera1, hud.bedroom_camera2, hud.dress_camera, hud.bath_camera })
             foreach (var machine in room.GetComponentsInChildren<RepeatStateMachine>(true)) machine.statelbl = state;
+        MainCare.Build(hud, root.transform);
     }
 
     static void BuildSounds()
