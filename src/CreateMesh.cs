@@ -977,7 +977,7 @@ public class CreateMesh : MonoBehaviour {
 			col = startIndex.col;
 
 			if (col < colLength) {
-				_bubbleOne1 = bullmanger._grid.Get (new Index (row, col));
+				_bubbleOne1 = boxGrid.Get (new Index (row, col));
 				if (_bubbleOne1 == null) {
 
 					square = GetSquare (row, col);
@@ -986,7 +986,7 @@ public class CreateMesh : MonoBehaviour {
 					bullmanger.AddBullBoomEffect (Bubble.Type.Color36, ball.gameObject.transform.position);
 					ball.row = row;
 					ball.col = col;
-					bullmanger._grid.Set (new Index (row, col), ball);
+					boxGrid.Set (new Index (row, col), ball);
 
 					ball.gameObject.transform.parent = BallOfContain.transform;
 				}
@@ -1086,8 +1086,8 @@ public class CreateMesh : MonoBehaviour {
 	/// <summary>
 	/// Freezes up to four cells leftward from the start cell, including the start cell itself.
 	/// Empty cells become new ice bubbles. Cells of type 38, 53 and 51 are left alone. An unfired
-	/// row or area bomb is set off instead of frozen, but only the last one found. Reaching column
-	/// 0 returns early, so that bomb is skipped.
+	/// row or area bomb is set off instead of frozen, but only the last one found. The sweep stops
+	/// at column 0.
 	/// </summary>
 	private void ColdEruptionLeft(Index startIndex){
 
@@ -1106,7 +1106,7 @@ public class CreateMesh : MonoBehaviour {
 		for (int _loop = startIndex.col; _loop > startIndex.col - 4; --_loop)
 		{
 			if (_loop < 0) {
-				return;
+				break;
 			}
 
 			Bubble bubbleCheck = boxGrid.Get (new Index (startIndex.row, _loop));
@@ -1204,11 +1204,11 @@ public class CreateMesh : MonoBehaviour {
 		for (int _loop = startIndex.col; _loop < startIndex.col + 4; _loop++)
 		{
 			if (startIndex.col % 2 == 0 && _loop > 10) {
-				return;
+				break;
 			}
 
 			if ((startIndex.col % 2) != 0 && _loop > 9) {
-				return;
+				break;
 			}
 
 
@@ -1714,11 +1714,11 @@ public class CreateMesh : MonoBehaviour {
 		{
 
 			if (startIndex.col % 2 == 0 && _loop > 10) {
-				return;
+				break;
 			}
 
 			if ((startIndex.col % 2) != 0 && _loop > 9) {
-				return;
+				break;
 			}
 
 			Bubble bubbleCheck = boxGrid.Get (new Index (startIndex.row, _loop));
@@ -1751,7 +1751,7 @@ public class CreateMesh : MonoBehaviour {
 		for (int _loop = startIndex.col - 1; _loop > startIndex.col - 4; _loop--)
 		{
 			if (_loop < 0) {
-				return;
+				break;
 			}
 
 
@@ -2040,8 +2040,8 @@ public class CreateMesh : MonoBehaviour {
 
 
 	/// <summary>
-	/// Shows a pop label, then removes the neighbour and the shot bubble. No text is set on the
-	/// label here.
+	/// Shows a pop label and gives three shots, then removes the neighbour and the shot bubble. No
+	/// text is set on the label here.
 	/// </summary>
 	private void AddShooterBall(Index startIndex, Index startIndex1)
     {
@@ -2053,6 +2053,7 @@ public class CreateMesh : MonoBehaviour {
 			UILabel addBallNumber = Instantiate(bullmanger.popNumPrefab);
 			
             _indexList.Add(startIndex);
+            CommonDataBubble.current_bull_number += 3;
         }
 
         Bubble _bubbleOne1 = boxGrid.Get(startIndex1);
@@ -2080,6 +2081,11 @@ public class CreateMesh : MonoBehaviour {
 			subBallNumber.text = "-3";
 
             _indexList.Add(startIndex);
+            CommonDataBubble.current_bull_number -= 3;
+            if (CommonDataBubble.current_bull_number < 0)
+            {
+                CommonDataBubble.current_bull_number = 0;
+            }
         }
 
         Bubble _bubbleOne1 = boxGrid.Get(startIndex1);

@@ -23,8 +23,9 @@ public class LevelsMove
                 for (int col = 0; col < codes.Length && col < G.movecols; col++)
                 {
                     data.data[row, col] = codes[col];
-                    // rowsMoveData is the last row that holds a bubble.
-                    if (codes[col] != "-") G.rowsMoveData = row;
+                    // rowsMoveData counts the rows down to the last one that holds a bubble, as
+                    // CreateMesh.GetMax_boxCross counts them.
+                    if (codes[col] != "-") G.rowsMoveData = row + 1;
                 }
             }
         }

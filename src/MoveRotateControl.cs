@@ -578,16 +578,14 @@ public class MoveRotateControl : MonoBehaviour
 			row = startIndex.row + 1;
 			col = startIndex.col;
 			if (col < _col) {
-				// This neighbour is checked and written in the main grid (bullmanger._grid), not
-				// in boxGrid.
-				Bubble exist = bullmanger._grid.Get(new Index(row, col));
+				Bubble exist = boxGrid.Get(new Index(row, col));
 				if (exist == null) {
 					GameObject square = GetSquare(row, col);
 					Bubble bubble = bullmanger.GetOneBubbleAtPosition(square.transform.position, bullmanger._shooter.type);
 					bullmanger.AddBullBoomEffect(Bubble.Type.Color36, bubble.gameObject.transform.position);
 					bubble.row = row;
 					bubble.col = col;
-					bullmanger._grid.Set(new Index(row, col), bubble);
+					boxGrid.Set(new Index(row, col), bubble);
 					bubble.gameObject.transform.parent = BallOfContain.transform;
 				}
 			}
@@ -1074,6 +1072,7 @@ public class MoveRotateControl : MonoBehaviour
 		if (snowBubble != null) {
 			Instantiate(bullmanger.popNumPrefab);
 			range.Add (startIndex);
+			CommonDataBubble.current_bull_number += 3;
 		}
 		
 		Bubble addBubble = boxGrid.Get (startIndex1);
@@ -1095,6 +1094,10 @@ public class MoveRotateControl : MonoBehaviour
 			// Shows the change in shooter balls.
 			addNum.text = "-3";
 			range.Add (startIndex);
+			CommonDataBubble.current_bull_number -= 3;
+			if (CommonDataBubble.current_bull_number < 0) {
+				CommonDataBubble.current_bull_number = 0;
+			}
 		}
 		
 		Bubble addBubble = boxGrid.Get (startIndex1);
@@ -1461,11 +1464,10 @@ public class MoveRotateControl : MonoBehaviour
 	{
 		ClearVisitedList();
 		List<Index> queue = new List<Index>();
-		queue.Add(new Index(4,5));
-
-		// The rotating cluster's flood is seeded at (4,5). Cells are marked visited as they are
+		// The rotating cluster's flood is seeded at (4,5), the board's pivot, which is not marked: a
+		// bubble there is kept only through a filled neighbour. Cells are marked visited as they are
 		// queued.
-		_visited[5, 5] = true;
+		queue.Add(new Index(4,5));
 
 		while (queue.Count != 0)
 		{

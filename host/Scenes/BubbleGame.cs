@@ -62,6 +62,19 @@ static class BubbleGameScene
         var meshes = Obj("-Meshes", Vector3.zero);
         meshes.AddComponent<RoundedLevel>();
         Child(meshes, "-Ball");
+        // The hanging board of add type 2 on CreateParent: its squares, its bubbles under "BallOfContain" and the two
+        // side colliders that follow its width.
+        var hanging = bm.CreateParent.AddComponent<CreateMesh>();
+        bm.CreateParent.AddComponent<MoveBubbleGrid>();
+        hanging.boxPrefab = BoxPrefab();
+        hanging.control = controller;
+        hanging.BallOfContain = Child(bm.CreateParent, "BallOfContain");
+        hanging.ColliderOne = Child(bm.CreateParent, "ColliderOne");
+        hanging.ColliderOne.AddComponent<BoxCollider2D>();
+        hanging.ColliderTwo = Child(bm.CreateParent, "ColliderTwo");
+        hanging.ColliderTwo.AddComponent<BoxCollider2D>();
+        hanging.SavaAnimationEndPos = bm.SavaAnimationEndPos;
+        hanging.hinges = new List<GameObject>();
         var monster = Obj("monsterAC", new Vector3(0, 450, 0));
         monster.AddComponent<Animator>();
         monster.AddComponent<MonsterAnimMashineController>();
@@ -242,6 +255,12 @@ static class BubbleGameScene
         }
     }
 
+    // A square of a sub-board, marked with its cell.
+    static GameObject BoxPrefab()
+    {
+        return Prefab("box", go => { go.tag = "box"; go.AddComponent<MoveMode>(); });
+    }
+
     // A star that flies from the score to its place on the bar.
     static GameObject StarPrefab<T>(string name) where T : MonoBehaviour
     {
@@ -282,9 +301,28 @@ static class BubbleGameScene
                     c.transform.SetParent(go.transform, false);
                     if (child == "schemeLight") c.AddComponent<SpriteRenderer>();
                 }
+                Fit(go);
                 return go;
             });
         }
+        // A rotating sub-board of add type 1, placed at its marker cell; its bubbles go under "BallOfContain".
+        Resources.Register("MoveRotate/MoveRotateParent", () =>
+        {
+            var go = new GameObject("MoveRotateParent");
+            go.AddComponent<MoveBubbleGrid>();
+            go.AddComponent<RoundedMoveLevel>();
+            var board = go.AddComponent<MoveRotateControl>();
+            board.boxPrefab = BoxPrefab();
+            board.BallOfContain = Child(go, "BallOfContain");
+            return go;
+        });
+        // The chain that hangs the add-type-2 board from a bubble of the main board.
+        Resources.Register("PlaySpecial/HingeSet", () =>
+        {
+            var go = new GameObject("HingeSet");
+            Child(go, "chainlast").AddComponent<HingeJoint2D>();
+            return go;
+        });
         Resources.Register("PlaySpecial/moveCloud", () =>
         {
             var go = new GameObject("moveCloud");
@@ -292,5 +330,62 @@ static class BubbleGameScene
             go.AddComponent<cloudMoveControl>();
             return go;
         });
+    }
+
+    // The scripts the special pieces carry, with the parts their inspectors link.
+    static void Fit(GameObject go)
+    {
+        switch (go.name)
+        {
+            case "ball_98":
+            {
+                // The bomb generator: a centre that turns a step per shot, with the up, left and right parts on it.
+                var bomb = go.AddComponent<CreateBombControl>();
+                bomb.Center = Child(go, "Center").transform;
+                bomb.UP = Part(bomb.Center, "Up", new Vector3(0, 30, 0), out bomb.UpAni);
+                bomb.Left = Part(bomb.Center, "Left", new Vector3(-26, -15, 0), out bomb.LeftAni);
+                bomb.Right = Part(bomb.Center, "Right", new Vector3(26, -15, 0), out bomb.RightAni);
+                break;
+            }
+            case "LeftBounceBall":
+            case "RightBounceBall":
+            {
+                // The bounce wall: a plank along the piece from its cell to its partner's, turned with the piece.
+                var wall = go.AddComponent<BoxCollider2D>();
+                wall.size = new Vector2(4 * G.radius, 10);
+                wall.offset = new Vector2(-G.radius, 0);
+                var bounce = go.AddComponent<BounceControl>();
+                bounce.child = go.transform.Find("child").gameObject;
+                bounce.bomb = Art<AudioClip>("bounce");
+                break;
+            }
+            case "ball_74":
+            case "ball_77":
+            {
+                // The energy track's catcher on its middle piece: a shot within Size is drawn to the centre, then along
+                // the track to its top piece (up right for 74, up left for 77) and sent on past it.
+                var energy = go.transform.Find("EnergyCon").gameObject.AddComponent<EnergyMoveControl>();
+                energy.ForceEable = true;
+                energy.Size = 3 * G.radius;
+                energy.leftTrack = go.name == "ball_74";
+                energy.moveCenter = energy.transform;
+                energy.moveUp = Child(energy.gameObject, "moveUp").transform;
+                energy.moveUp.localPosition = new Vector3(energy.leftTrack ? G.radius : -G.radius, Mathf.Sqrt(3) * G.radius, 0);
+                energy.sound = Art<AudioClip>("energy");
+                break;
+            }
+        }
+    }
+
+    // A part of the bomb generator that opens and closes with its "ball_98_ani" clip.
+    static Transform Part(Transform center, string name, Vector3 position, out Animation animation)
+    {
+        var part = Child(center.gameObject, name);
+        part.transform.localPosition = position;
+        animation = part.AddComponent<Animation>();
+        var clip = new AnimationClip { name = "ball_98_ani", length = 0.3f };
+        animation.AddClip(clip, clip.name);
+        animation.clip = clip;
+        return part.transform;
     }
 }
