@@ -1,4 +1,4 @@
-// The bubble shooter ("BubbleGame", as the picker's button names it): the board's controller, the launcher, the labels and the in-level menus.
+// The bubble shooter ("BubbleGame", as the picker's button names it): the board's controller, the hanging and rotating boards, the launcher, the labels and the in-level menus.
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
