@@ -41,7 +41,7 @@ public class DragPlayerAni : MonoBehaviour {
         PlayerAni.SetBool("Drag", true);
         SelectParticle.SetActive(true);
 
-        PlayerControl.IsDrag = true;
+        PlayerControl.SetDragState(true);
 
     }
 
@@ -50,7 +50,7 @@ public class DragPlayerAni : MonoBehaviour {
         PlayerAni.SetBool("Drag", false);
         SelectParticle.SetActive(false);
 
-        PlayerControl.IsDrag = false;
+        PlayerControl.SetDragState(false);
     }
     
 	// Update is called once per frame

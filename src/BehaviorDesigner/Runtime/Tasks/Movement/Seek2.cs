@@ -25,11 +25,10 @@ namespace BehaviorDesigner.Runtime.Tasks.Movement
         // Move towards the target
         public override void OnStart()
         {
-            // PlayerControl is looked up only here. A run that starts with a target already bound
-            // reuses the controller from an earlier run.
+            // Only when no transform is bound does the pet fall back to its Ball.
+            PlayerControl = GetComponent<PlayerAniController>();
             if (targetTransform.Value == null)
             {
-                PlayerControl = GetComponent<PlayerAniController>();
                 targetTransform.Value = PlayerControl.Ball.transform;
             }
             // Set to Stop for the chase; OnEnd sets Idle rather than PlayAction.

@@ -102,8 +102,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Movement
         public override void OnEnd()
         {
 			// The bindings are cleared so the next OnStart falls back to the Ball again.
-			targetTransform = null;
-			targetPosition = Vector3.zero;
+			targetTransform.Value = null;
+			targetPosition.Value = Vector3.zero;
         }
     }
 }
