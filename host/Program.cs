@@ -58,6 +58,11 @@ public static class Program
                 Input.SetTouch(TouchPhase.Began, new Vector2(Num(w[1]), Num(w[2]))); Engine.Step();
                 Input.SetTouch(TouchPhase.Ended, new Vector2(Num(w[1]), Num(w[2]))); Engine.Step();
                 break;
+            case "press":
+                var pressed = Find(w[1]);
+                if (pressed == null) output.WriteLine("no active object " + w[1]);
+                else { UICamera.Press(pressed, w.Length < 3 || w[2] != "up"); Engine.Step(); }
+                break;
             case "touch":
                 var phase = w[1] == "began" ? TouchPhase.Began : w[1] == "moved" ? TouchPhase.Moved : TouchPhase.Ended;
                 Input.SetTouch(phase, new Vector2(Num(w[2]), Num(w[3]))); Engine.Step();

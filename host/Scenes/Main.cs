@@ -30,6 +30,8 @@ public static class MainScene
         BuildOutDoorUI(root.transform, hud.outdoor_camera.GetComponentInChildren<PlayerAniController>());
         BuildLivingRoomUI(root.transform, hud.livingroom_camera.GetComponentInChildren<PlayerAniController>());
         BuildDressRoomUI(root.transform);
+        MainPlay.OutDoor(hud.outdoor_camera, root.transform);
+        MainPlay.LivingRoom(hud.livingroom_camera, root.transform);
     }
 
     static void BuildSounds()
