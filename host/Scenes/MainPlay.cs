@@ -152,7 +152,7 @@ public static class MainPlay
         frisbee.FrisBeeRigid = frisbeeGo.AddComponent<Rigidbody>();
         frisbee.FrisBeeRigid.mass = 20;
         frisbee.FrisBeeRigid.drag = 0.5f;
-        frisbee.FrisBeePos = pet.PlayerPos.localPosition + new Vector3(0, 1.2f, -1);
+        frisbee.FrisBeePos = pet.PlayerPos.localPosition + new Vector3(0, 2.2f, -1.5f);
         frisbee.FrisBeeForce = new Vector3(0, 60, 0);
         frisbee.FrisBeeForce2 = Vector3.zero;
         frisbeeGo.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.1f, 0.5f);
@@ -204,7 +204,7 @@ public static class MainPlay
         ballGo.tag = "ball";
         ballGo.AddComponent<SphereCollider>().radius = 0.5f;
         ball.Ball = ballGo.transform;
-        var spin = ballGo.AddComponent<TweenRotation>();
+        var spin = Child(ballGo.transform, "Mesh").AddComponent<TweenRotation>();
         spin.to = new Vector3(0, 0, 360);
         spin.enabled = false;
         ball.BallRotate = spin;
