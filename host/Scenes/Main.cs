@@ -27,11 +27,16 @@ public static class MainScene
         hud.bedroom_camera2 = BuildBedRoom("BedRoomCamera2");
         hud.dress_camera = BuildDressRoom();
         hud.bath_camera = BuildBathRoom();
-        BuildOutDoorUI(root.transform, hud.outdoor_camera.GetComponentInChildren<PlayerAniController>());
-        BuildLivingRoomUI(root.transform, hud.livingroom_camera.GetComponentInChildren<PlayerAniController>());
+        BuildOutDoorUI(root.transform, hud.outdoor_camera.GetComponentInChildren<PlayerAniController>(true));
+        BuildLivingRoomUI(root.transform, hud.livingroom_camera.GetComponentInChildren<PlayerAniController>(true));
         BuildDressRoomUI(root.transform);
         MainPlay.OutDoor(hud.outdoor_camera, root.transform);
         MainPlay.LivingRoom(hud.livingroom_camera, root.transform);
+
+        // The talk-back state shows on the HUD.
+        var state = root.transform.Find("HUD/LabelState").GetComponent<UILabel>();
+        foreach (var room in new[] { hud.outdoor_camera, hud.livingroom_camera, hud.kitchen_camera, hud.bedroom_camera1, hud.bedroom_camera2, hud.dress_camera, hud.bath_camera })
+            foreach (var machine in room.GetComponentsInChildren<RepeatStateMachine>(true)) machine.statelbl = state;
     }
 
     static void BuildSounds()
@@ -59,6 +64,7 @@ public static class MainScene
         hud.pro_currentExp = Bar(level.transform, "SpriteExp");
         hud.labelcoin = Label(panel.transform, "LabelCoin");
         hud.labelDeco = Label(panel.transform, "LabelDeco");
+        Label(panel.transform, "LabelState");
 
         var shop = Button(panel.transform, "ButtonShop", hud, "ButtonShop");
         Sprite(shop.transform, "Sprite");
@@ -360,7 +366,7 @@ public static class MainScene
         tree.SetVariable("IsAction", new SharedBool());
 
         var pet = go.AddComponent<PlayerAniController>();
-        pet.CurrentPlayerType = PlayerPrefsKey.GetPlayerType();
+        pet.CurrentPlayerType = PlayerAniController.PlayerType.Bird;
         pet.CurrentScene = scene;
         pet.AudioSet = voice;
         pet.PlayerPos = pos;
