@@ -221,4 +221,141 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.False(Go(Buttons + "Drag/Progress"));
         Assert.Equal(RepeatStateMachine.AnimalsStates.Idle, dog.repeatSet.currentState);
     }
+
+    // ---------- the animals' action walks and flights, and the entry prologues ----------
+
+    [Fact]
+    public void TheBirdFliesInAtEntryAndItsActionTwoFlightEndsBackAtIdle()
+    {
+        SetStats(50);
+        StartAt("Main");
+        Run("wait 0.5");
+        var bird = UnityEngine.Object.FindObjectOfType<PlayerAniController>();
+        Assert.True(Vector3.Distance(bird.transform.position, bird.PlayerPos.position) > 0.5f);
+        Run("wait 1.2");
+        Assert.Equal(bird.PlayerPos.position, bird.transform.position);
+        Assert.Equal(Quaternion.identity, bird.transform.rotation);
+
+        Run("wait 0.5");
+        Run("click " + Buttons + "ButtonAction2");
+        Run("wait 1");
+        Assert.True(bird.transform.position.y > 1);
+        Run("wait 3.1");
+        Assert.Equal(bird.PlayerPos.position, bird.transform.position);
+        Assert.True(InState(bird, "Idle") || InState(bird, "IdleVariant"));
+    }
+
+    [Fact]
+    public void TheParrotsFourFlightsPlayTheirWaypointEffectsAndLandBackAtIdle()
+    {
+        var parrot = Home(Kind.Parrot);
+        var one = parrot.GetComponent<MoveParrotOne>();
+        Run("click " + Buttons + "ButtonAction1");
+        WaitUntil(() => one.Effect.activeSelf, 2.5f);
+        Run("wait 3.1");
+        Assert.True(one.EffectCollision.activeSelf);
+        WaitUntil(() => parrot.transform.position == parrot.PlayerPos.position, 6);
+        Assert.False(one.Effect.activeSelf);
+
+        var two = parrot.GetComponent<MoveParrotTwo>();
+        Run("click " + Buttons + "ButtonAction2");
+        Assert.True(Anim(parrot).GetBool("Action2_flying"));
+        WaitUntil(() => two.CircleTwo.activeSelf, 8);
+        Assert.True(two.CircleOne.activeSelf);
+        WaitUntil(() => parrot.transform.position == parrot.PlayerPos.position, 6);
+        Assert.False(Anim(parrot).GetBool("Action2_flying"));
+        Assert.False(two.CircleOne.activeSelf);
+
+        var three = parrot.GetComponent<MoveParrotThree>();
+        Run("click " + Buttons + "ButtonAction3");
+        WaitUntil(() => Anim(parrot).GetBool("Action3_glide"), 8);
+        Assert.True(three.LeftTrail.activeSelf && three.RightTrail.activeSelf);
+        WaitUntil(() => parrot.transform.position == parrot.PlayerPos.position, 8);
+        Assert.False(three.LeftTrail.activeSelf);
+
+        // Flight four lands halfway and walks the rest.
+        Run("click " + Buttons + "ButtonAction4");
+        Assert.True(Anim(parrot).GetBool("Action4_flying"));
+        WaitUntil(() => Anim(parrot).GetBool("Action4_walking"), 8);
+        Assert.False(Anim(parrot).GetBool("Action4_flying"));
+        Vector3 paused = parrot.transform.position;
+        Run("wait 1.5");
+        Assert.Equal(paused, parrot.transform.position);
+        WaitUntil(() => parrot.transform.position == parrot.PlayerPos.position, 8);
+        Assert.False(Anim(parrot).GetBool("Action4_walking"));
+    }
+
+    [Fact]
+    public void TheUnicornWalksInFromItsStartPointAndEndsItsPrologueAtIdle()
+    {
+        MainPlay.Pet = Kind.Unicorn;
+        SetStats(50);
+        StartAt("Main");
+        var unicorn = UnityEngine.Object.FindObjectOfType<PlayerAniController>();
+        Assert.True(Anim(unicorn).GetBool("Prologue"));
+        Run("wait 1");
+        Assert.True(Vector3.Distance(unicorn.transform.position, unicorn.PlayerPos.position) > 0.5f);
+        Run("wait 1.2");
+        Assert.False(Anim(unicorn).GetBool("Prologue"));
+        Assert.Equal(unicorn.PlayerPos.position, unicorn.transform.position);
+    }
+
+    [Fact]
+    public void TheChickOnThePuppyActsAndIsTouchedWithItAndItsEyeLayerTurnsOff()
+    {
+        var puppy = Home(Kind.PuppyAndChick);
+        var chick = puppy.transform.Find("Chick").GetComponent<Animator>();
+        chick.SetLayerWeight(1, 1);
+        Run("click " + Buttons + "ButtonAction3");
+        Run("wait 0.1");
+        Assert.True(chick.GetCurrentAnimatorStateInfo(0).IsName("action3"));
+        Assert.Equal(0, chick.GetLayerWeight(1));
+        Run("wait 2.5");
+        Mouse("down", OnScreen(puppy.transform.Find("Belly").position));
+        Mouse("up", OnScreen(puppy.transform.Find("Belly").position));
+        Assert.True(chick.GetCurrentAnimatorStateInfo(0).IsName("Touch"));
+        Assert.Equal(2, chick.GetInteger("TouchType"));
+    }
+
+    [Fact]
+    public void ActionPropsShowForTheirTimeAndTheMousesCheeseMovesItThenBack()
+    {
+        var mouse = Home(Kind.Mouse);
+        LivingRoom();
+        mouse = UnityEngine.Object.FindObjectOfType<PlayerAniController>();
+        var props = Go("LivingRoomCamera/Props").transform;
+        Run("click UIRoot/UILivingRoom/Panel_Common/ButtonAction1");
+        Assert.True(props.Find("Blocks").gameObject.activeSelf);
+        Assert.False(props.Find("Rain").gameObject.activeSelf);
+        Run("wait 0.6");
+        Assert.True(props.Find("Rain").gameObject.activeSelf);
+        Run("wait 3");
+        Assert.False(props.Find("Rain").gameObject.activeSelf);
+        Assert.False(props.Find("Blocks").gameObject.activeSelf);
+
+        Run("wait 1");
+        Run("click UIRoot/UILivingRoom/Panel_Common/ButtonAction2");
+        Assert.Equal(9, props.childCount);
+        Run("wait 1.1");
+        Assert.Equal("MirrorLaugh", mouse.AudioSet.clip.name);
+        Run("wait 2");
+        Assert.Equal(8, props.childCount);
+
+        Run("wait 1");
+        Run("click UIRoot/UILivingRoom/Panel_Common/ButtonAction5");
+        Run("wait 0.2");
+        Assert.True(props.Find("Cheese").gameObject.activeSelf);
+        Assert.Equal(props.Find("CheesePos").position, mouse.transform.position);
+        Run("wait 4");
+        Assert.False(props.Find("Cheese").gameObject.activeSelf);
+        Assert.Equal(mouse.PlayerPos.position, mouse.transform.position);
+
+        Run("click UIRoot/UILivingRoom/Panel_Common/ButtonAction4");
+        Assert.True(props.Find("Apple").gameObject.activeSelf);
+        Assert.True(props.Find("SmallBalls").gameObject.activeSelf);
+        Run("click UIRoot/UILivingRoom/Panel_Common/ButtonAction3");
+        Assert.True(props.Find("Banana").gameObject.activeSelf);
+        Assert.False(props.Find("Apple").gameObject.activeSelf);
+        Assert.False(props.Find("SmallBalls").gameObject.activeSelf);
+    }
 }

@@ -374,8 +374,9 @@ public static class MainPlay
 
         // The magic effect: the cracked ground beside the parrot, behind a rewarded-video unlock.
         Child(holder, "CrackedGround", false);
-        var effect = Child(common, "Magic").AddComponent<ParrotEffect>();
-        effect.Button = Button(effect.transform, "ButtonMagic", effect, "ClickButton");
+        // The script finds the pet as the scene wakes; its button shows with the room's panel.
+        var effect = Child(ui.Find("UIOutDoor"), "Magic").AddComponent<ParrotEffect>();
+        effect.Button = Button(common, "ButtonMagic", effect, "ClickButton");
         effect.ButtonPoint = Child(effect.Button.transform, "Point", false);
         effect.UpgradeLight = Child(effect.transform, "Light", false);
         effect.UnLockPanel = UnlockPanel(ui, "PanelUnlockMagic", effect);
@@ -445,8 +446,8 @@ public static class MainPlay
         var tornado = Child(room.transform, "Tornado").AddComponent<ParticleSystem>();
         var main = tornado.main;
         main.playOnAwake = false;
-        var button = Child(common, "DragonTornado").AddComponent<DragonTornado>();
-        button.Button = Button(button.transform, "ButtonTornado", button, "ClickButton");
+        var button = Child(ui.Find("UIOutDoor"), "DragonTornado").AddComponent<DragonTornado>();
+        button.Button = Button(common, "ButtonTornado", button, "ClickButton");
         button.ButtonPoint = Child(button.Button.transform, "Point", false);
         button.UpgradeLight = Child(button.transform, "Light", false);
         button.UnLockPanel = UnlockPanel(ui, "PanelUnlockTornado", button);
