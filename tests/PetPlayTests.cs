@@ -358,4 +358,152 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.False(props.Find("Apple").gameObject.activeSelf);
         Assert.False(props.Find("SmallBalls").gameObject.activeSelf);
     }
+
+    // ---------- behaviour tasks ----------
+
+    [Fact]
+    public void AnUnhappyDogNowAndThenWalksOffToSulkAndComesBack()
+    {
+        Home(Kind.Dog, happy: 20);
+        LivingRoom();
+        var dog = UnityEngine.Object.FindObjectOfType<PlayerAniController>();
+        var spot = dog.GetComponent<PlayerSoundControl>().MoveTarget.position;
+        WaitUntil(() => Anim(dog).GetBool("Run"), 10);
+        Assert.Equal(RepeatStateMachine.AnimalsStates.Stop, dog.repeatSet.currentState);
+        WaitUntil(() => InState(dog, "UnHappy"), 3);
+        Assert.True(Vector3.Distance(dog.transform.position, new Vector3(spot.x, dog.transform.position.y, spot.z)) < 0.4f);
+        Assert.False(dog.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled);
+        WaitUntil(() => dog.transform.position == dog.PlayerPos.position, 5);
+        Assert.False(Anim(dog).GetBool("Run"));
+        Assert.Equal(RepeatStateMachine.AnimalsStates.PlayAction, dog.repeatSet.currentState);
+    }
+
+    [Fact]
+    public void TheCatFollowsTheLaserDotWhereTheFloorIsPressedAtTheSpeedItsHungerAllows()
+    {
+        Home(Kind.Cat);
+        PlayerPrefsKey.SetStateHungerData(20);
+        LivingRoom();
+        var cat = UnityEngine.Object.FindObjectOfType<PlayerAniController>();
+        var agent = cat.GetComponent<UnityEngine.AI.NavMeshAgent>();
+        var dot = Go("LivingRoomCamera/LaserDot").transform;
+        Assert.True(new Vector3(-13.1f, 0.001f, -4.61f) == dot.position);
+
+        var point = new Vector3(2, 0, 3);
+        Mouse("down", OnScreen(point));
+        Mouse("up", OnScreen(point));
+        Assert.True(point + new Vector3(0, 0.1f, 0) == dot.position);
+        Assert.True(point + new Vector3(0, 0.1f, 0) == Go("LivingRoomCamera/Laser").GetComponent<LineRenderer>().GetPosition(1));
+        Run("wait 0.2");
+        Assert.Equal(1f, agent.speed);
+        Assert.True(Anim(cat).GetBool("Walk"));
+        WaitUntil(() => !Anim(cat).GetBool("Walk"), 20);
+        Assert.True(Vector3.Distance(new Vector3(cat.transform.position.x, 0, cat.transform.position.z), point) < 0.3f);
+
+        // Fed, it follows the next dot at a run.
+        PlayerPrefsKey.SetStateHungerData(80);
+        point = new Vector3(-2, 0, 1);
+        Mouse("down", OnScreen(point));
+        Mouse("up", OnScreen(point));
+        Run("wait 0.2");
+        Assert.Equal(4f, agent.speed);
+        Assert.True(Anim(cat).GetBool("Run"));
+        WaitUntil(() => !Anim(cat).GetBool("Run"), 3);
+        Assert.True(Vector3.Distance(new Vector3(cat.transform.position.x, 0, cat.transform.position.z), point) < 0.3f);
+    }
+
+    [Fact]
+    public void OnceItsBallIsOutTheDogChasesItAndPunchesIt()
+    {
+        Advertisement.TestReady = true;
+        Advertisement.TestResult = ShowResult.Finished;
+        var dog = Home(Kind.Dog);
+        Assert.False(dog.Ball.activeSelf);
+        Run("wait 2");
+        Assert.Equal(dog.PlayerPos.position, dog.transform.position);
+        Run("click " + Buttons + "Ball/ButtonBall");
+        Run("click UIRoot/UIOutDoor/PanelUnlock/ButtonWatch");
+        Assert.True(dog.Ball.activeSelf);
+        Run("wait 0.2");
+        Assert.True(Anim(dog).GetBool("Run"));
+        Assert.Equal(6f, dog.GetComponent<UnityEngine.AI.NavMeshAgent>().speed);
+        WaitUntil(() => InState(dog, "PunchR"), 3);
+        Assert.False(Anim(dog).GetBool("Run"));
+        var ball = dog.Ball.transform.position;
+        Assert.True(Vector2.Distance(new Vector2(dog.transform.position.x, dog.transform.position.z), new Vector2(ball.x, ball.z)) < 1);
+    }
+
+    // ---------- dragging ----------
+
+    [Fact]
+    public void OnceUnlockedTheDogFollowsThePointerWhileTheDragButtonIsHeld()
+    {
+        Advertisement.TestReady = true;
+        Advertisement.TestResult = ShowResult.Finished;
+        var dog = Home(Kind.Dog);
+        int dragEvents = 0;
+        dog.DragEvent += (sender, e) => dragEvents++;
+        var drag = dog.GetComponent<DragPlayerAni>();
+        Run("press " + Buttons + "Drag/ButtonDrag");
+        Assert.True(Shown("UIRoot/UIOutDoor/PanelUnlockDrag"));
+        Run("click UIRoot/UIOutDoor/PanelUnlockDrag/ButtonWatch");
+        Assert.Equal(1, PlayerPrefs.GetInt("HaveBuyBall"));
+        Assert.False(Shown("UIRoot/UIOutDoor/PanelUnlockDrag"));
+        Assert.True(Shown(Buttons + "Drag/Light"));
+
+        // Held, the button shows the guide; the finger slides onto the dog and takes it along.
+        Run("press " + Buttons + "Drag/ButtonDrag");
+        Assert.True(Shown(Buttons + "Drag/TouchGuide"));
+        var start = dog.transform.position;
+        var p = OnScreen(dog.transform.Find("Belly").position);
+        Mouse("down", p);
+        Assert.True(drag.enabled);
+        Assert.True(dog.IsDrag);
+        Assert.Equal(1, dragEvents);
+        Assert.True(Anim(dog).GetBool("Drag"));
+        Assert.False(Shown(Buttons + "Drag/TouchGuide"));
+        Assert.True(Shown("OutDoor/CameraOutDoor/SelectParticle"));
+        Mouse("move", p + new Vector2(120, 40));
+        Run("wait 2");
+        Assert.True(dog.transform.position.x > start.x + 1);
+        Assert.True(dog.transform.position.z < start.z - 1);
+        Assert.Equal(start.y, dog.transform.position.y);
+        Mouse("up", p + new Vector2(120, 40));
+        Run("press " + Buttons + "Drag/ButtonDrag up");
+        Assert.False(drag.enabled);
+        Assert.False(dog.IsDrag);
+        Assert.False(Anim(dog).GetBool("Drag"));
+        Assert.False(Shown("OutDoor/CameraOutDoor/SelectParticle"));
+    }
+
+    [Fact]
+    public void HoldingTheCatHalfASecondDragsItAsARagdollThatGetsUpAfterRelease()
+    {
+        var cat = Home(Kind.Cat);
+        int dragEvents = 0;
+        cat.DragEvent += (sender, e) => dragEvents++;
+        var puppet = cat.GetComponent<RootMotion.Dynamics.BehaviourPuppet>();
+        var spine = cat.transform.Find("Spine");
+        var p = OnScreen(spine.position);
+        Mouse("down", p);
+        Run("wait 0.3");
+        Assert.False(cat.IsDrag);
+        Run("wait 0.3");
+        Assert.True(cat.IsDrag);
+        Assert.Equal(1, dragEvents);
+        Assert.Equal(RepeatStateMachine.AnimalsStates.Stop, cat.repeatSet.currentState);
+        Assert.Equal(RootMotion.Dynamics.BehaviourPuppet.State.Unpinned, puppet.state);
+        Assert.Equal(20, cat.GetComponent<RootMotion.Dynamics.PuppetMaster>().solverIterationCount);
+        Mouse("move", p + new Vector2(0, 150));
+        Run("wait 1");
+        Assert.True(spine.position.y > 1.5f);
+
+        Mouse("up", p + new Vector2(0, 150));
+        Assert.True(cat.IsDrag);
+        Run("wait 1");
+        Assert.False(cat.IsDrag);
+        Assert.Equal(RootMotion.Dynamics.BehaviourPuppet.State.Puppet, puppet.state);
+        Assert.Equal(0, cat.GetComponent<RootMotion.Dynamics.PuppetMaster>().mappingWeight);
+        Assert.Equal(RepeatStateMachine.AnimalsStates.Idle, cat.repeatSet.currentState);
+    }
 }

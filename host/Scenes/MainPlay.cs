@@ -141,9 +141,6 @@ public static class MainPlay
         var head = pet.HeadPos;
         var toys = dog.AddComponent<MoveItemDog>();
         toys.playerControl = pet;
-        var agent = dog.GetComponent<NavMeshAgent>();
-        agent.speed = 3.5f;
-        agent.enabled = false;
 
         // 1: the frisbee, thrown from in front of the dog towards the camera.
         var frisbeeGo = Child(yard, "FrisBee", false);
@@ -278,11 +275,12 @@ public static class MainPlay
         set.ActionButtons = buttons.ToArray();
         toys.DragSet = set;
 
-        // The dog's tree: when the ball is out, it chases it and punches it (the tree asset's part).
+        // The dog's tree: when its ball is out, it chases it and punches it (the tree asset's part, the ball bound as "Ball").
         var tree = pet.GetComponent<BehaviorTree>();
+        tree.SetVariable("Ball", new SharedTransform { Value = pet.Ball.transform });
         tree.tasks.Clear();
         tree.tasks.Add(new BallIsOut());
-        tree.tasks.Add(new Seek2 { arriveDistance = 1f });
+        tree.tasks.Add(new Seek2 { targetTransform = new SharedTransform { Name = "Ball" }, arriveDistance = 1f });
         tree.restartWhenComplete = true;
         var animator = dog.GetComponent<Animator>();
         animator.AddState("PunchR", 1f, "BigAction");

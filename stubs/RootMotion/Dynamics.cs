@@ -1,4 +1,4 @@
-// Stand-in for PuppetMaster's ragdoll components: plain holders of weights and behaviour states (no physics).
+// Stand-in for PuppetMaster's ragdoll components: plain holders of weights and behaviour states (no physics; an unpinned puppet that may get up does).
 using UnityEngine;
 
 namespace RootMotion.Dynamics
@@ -20,6 +20,13 @@ namespace RootMotion.Dynamics
         public bool canGetUp = true;
 
         public void SetState(State newState) => state = newState;
+
+        // Unpinned and allowed to, the puppet gets up, then is pinned to its animation again.
+        private void Update()
+        {
+            if (state == State.GetUp) state = State.Puppet;
+            else if (state == State.Unpinned && canGetUp) state = State.GetUp;
+        }
     }
 
     public class MuscleCollisionBroadcaster : MonoBehaviour

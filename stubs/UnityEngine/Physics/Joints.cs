@@ -1,4 +1,4 @@
-// Stand-in for Unity's joints: plain data (a 2D joint holds its bodies in place, see Rigidbody2D).
+// Stand-in for Unity's joints: plain data (a 2D joint holds its bodies in place, see Rigidbody2D; a ConfigurableJoint, locked, carries its connected body).
 namespace UnityEngine
 {
     public class Joint : Component
@@ -7,8 +7,13 @@ namespace UnityEngine
         public Vector3 anchor;
     }
 
+    // With its motion locked (as a drag joint is), the connected body's centre is held at the joint's anchor.
     public class ConfigurableJoint : Joint
     {
+        private void FixedUpdate()
+        {
+            if (connectedBody != null) connectedBody.position = transform.TransformPoint(anchor);
+        }
     }
 
     public class Joint2D : Behaviour
