@@ -89,9 +89,9 @@ public class PlayerExpression : MonoBehaviour {
 		if (e == 1 || e == 3) {
 			return;
 		}
-		// exprefullClose isn't captured here, so the fade starts from the previous close's value.
 		IsExpressionState = false;
 		RenderClose = CurrentRender;
+		exprefullClose = MeshRender.GetBlendShapeWeight (RenderClose);
 		addTimeClose = 0;
 		currentTimeClose = expressTime [RenderClose];
 		IsClose = true;

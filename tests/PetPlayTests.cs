@@ -506,4 +506,119 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.Equal(0, cat.GetComponent<RootMotion.Dynamics.PuppetMaster>().mappingWeight);
         Assert.Equal(RepeatStateMachine.AnimalsStates.Idle, cat.repeatSet.currentState);
     }
+
+    // ---------- moods and sounds ----------
+
+    [Fact]
+    public void BodyTouchesPlayTheirSoundsInTurnAndHeadSoundsComeThroughTheSoundEvent()
+    {
+        var bird = Home(null);
+        Run("wait 1");
+        var belly = OnScreen(bird.transform.Find("Belly").position);
+        var heard = new System.Collections.Generic.List<string>();
+        for (int i = 0; i < 5; i++)
+        {
+            Tap(belly);
+            heard.Add(bird.AudioSet.clip.name);
+            Run("wait 1.1");
+        }
+        Assert.Equal(new[] { "BellyTouch1", "BellyTouch2", "BellyTouch3", "BellyTouch3", "BellyTouch1" }, heard);
+
+        heard.Clear();
+        for (int i = 0; i < 4; i++)
+        {
+            Run("event OutDoorCamera/Player HeadSound");
+            heard.Add(bird.AudioSet.clip.name);
+        }
+        Assert.Equal(new[] { "HeadTouch2", "HeadTouch3", "HeadTouch3", "HeadTouch2" }, heard);
+    }
+
+    [Fact]
+    public void TheFaceFollowsTheLowestNeedTimedFacesReturnToItSpeechPlaysRandomShapesAndEyesBlink()
+    {
+        var bird = Home(null);
+        var eyes = bird.GetComponent<CrazyMinnow.SALSA.RandomEyes3D>();
+        Assert.Equal("Smile", eyes.customShape);
+        PlayerPrefsKey.SetStateSleepData(25);
+        Assert.Equal("Sad", eyes.customShape);
+        PlayerPrefsKey.SetStateSleepData(60);
+        Assert.Equal("Smile", eyes.customShape);
+        Run("event OutDoorCamera/Player AngryExpress 1");
+        Assert.Equal("Angry", eyes.customShape);
+        Run("wait 1");
+        Assert.Equal("Smile", eyes.customShape);
+
+        // Spoken to after a pat: a blend-shape face comes in over its time, and fades from where it is as the pet listens.
+        var face = bird.BlendShapes;
+        Run("mic 0.6 1");
+        Tap(OnScreen(bird.HeadPos.position));
+        Run("event OutDoorCamera/Player ExpressionCall 2");
+        Run("wait 1.1");
+        Assert.Equal(100, face.GetBlendShapeWeight(2));
+        WaitUntil(() => bird.repeatSet.currentState.Equals(RepeatStateMachine.AnimalsStates.Listen), 3);
+        Assert.InRange(face.GetBlendShapeWeight(2), 1, 99);
+        WaitUntil(() => eyes.randomCustomShapes, 4);
+        Assert.Equal("None", eyes.customShape);
+        WaitUntil(() => !eyes.randomCustomShapes, 6);
+        Assert.Equal("Smile", eyes.customShape);
+        Assert.Equal(0, face.GetBlendShapeWeight(2));
+
+        // The eyes close now and then through their blend shape.
+        float closed = 0;
+        for (int i = 0; i < 180; i++) { Engine.Step(); closed = Math.Max(closed, face.GetBlendShapeWeight(0)); }
+        Assert.Equal(100, closed);
+        Assert.Equal(0, face.GetBlendShapeWeight(0));
+    }
+
+    [Fact]
+    public void TheCatsSoundsAndFaceFollowItsStats()
+    {
+        var cat = Home(Kind.Cat, happy: 20);
+        Run("wait 1");
+        var skin = cat.BlendShapes.material;
+        Assert.Equal("Sad", skin.mainTexture.name);
+        Tap(OnScreen(cat.HeadPos.position));
+        Assert.Equal("CatUnhappy1", cat.AudioSet.clip.name);
+        Run("event OutDoor/CameraOutDoor/Player/Cat HeadSound");
+        Assert.Equal("Head1", cat.AudioSet.clip.name);
+        Run("wait 1.1");
+
+        PlayerPrefsKey.SetStateHappyData(80);
+        Assert.Equal("Common", skin.mainTexture.name);
+        Tap(OnScreen(cat.HeadPos.position));
+        Assert.Equal("CatHappy1", cat.AudioSet.clip.name);
+        Run("event OutDoor/CameraOutDoor/Player/Cat HeadSound");
+        Assert.Equal("Head2", cat.AudioSet.clip.name);
+        Run("wait 1.1");
+        PlayerPrefsKey.SetStateHungerData(10);
+        Tap(OnScreen(cat.transform.Find("Belly").position));
+        Assert.Equal("CatHungry2", cat.AudioSet.clip.name);
+        Assert.Equal("Sad", skin.mainTexture.name);
+        Run("event OutDoor/CameraOutDoor/Player/Cat HappyExpress 1");
+        Assert.Equal("CloseEyes_1", skin.mainTexture.name);
+    }
+
+    // ---------- camera shake ----------
+
+    [Fact]
+    public void ShakeEventsMoveTheOutdoorAndLivingRoomCamerasAndPutThemBack()
+    {
+        Home(null);
+        var outdoor = Go("OutDoorCamera/CameraRig/CameraOut").transform;
+        Vector3 rest = outdoor.position;
+        Run("event OutDoorCamera/Player Shake");
+        Run("wait 0.5");
+        Assert.True(Vector3.Distance(outdoor.position, rest) > 0.01f);
+        Run("wait 2");
+        Assert.True(Vector3.Distance(outdoor.position, rest) < 0.001f);
+
+        LivingRoom();
+        var living = Go("LivingRoomCamera/CameraRig/CameraLiving").transform;
+        rest = living.position;
+        Run("event LivingRoomCamera/Player Shake");
+        Run("wait 0.5");
+        Assert.True(Vector3.Distance(living.position, rest) > 0.01f);
+        Run("wait 2");
+        Assert.True(Vector3.Distance(living.position, rest) < 0.001f);
+    }
 }
