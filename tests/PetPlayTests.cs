@@ -16,6 +16,7 @@ public class PetPlayTests : GameTest, IDisposable
         PlayerPrefsKey.IsUpGrade = false;
         Advertisement.TestReady = false;
         Advertisement.TestResult = ShowResult.Failed;
+        Microphone.SuppliedSamples = null;
     }
 
     // The pet app chosen for a test is the test's own: the next test starts from the scene's pet.
@@ -24,6 +25,7 @@ public class PetPlayTests : GameTest, IDisposable
         MainPlay.Pet = null;
         Advertisement.TestReady = false;
         Advertisement.TestResult = ShowResult.Failed;
+        Microphone.SuppliedSamples = null;
         base.Dispose();
     }
 
