@@ -623,4 +623,131 @@ public class PetPlayTests : GameTest, IDisposable
         Run("wait 2");
         Assert.True(Vector3.Distance(living.position, rest) < 0.001f);
     }
+
+    // ---------- the dragon and the husky's puppy ----------
+
+    [Fact]
+    public void AfterAFinishedVideoTheDragonsTornadoSpinsItUpAndBackAndItsIdleEventsThrowFireAndThunder()
+    {
+        Advertisement.TestReady = true;
+        Advertisement.TestResult = ShowResult.Finished;
+        var dragon = Home(Kind.Dragon);
+        var tornado = Go("OutDoor/CameraOutDoor/Tornado").GetComponent<ParticleSystem>();
+        Run("click " + Buttons + "ButtonTornado");
+        Assert.False(tornado.isPlaying);
+        Run("click UIRoot/UIOutDoor/PanelUnlockTornado/ButtonWatch");
+        Assert.Equal(1, PlayerPrefs.GetInt("HaveBuyBall"));
+        Assert.False(Shown(Buttons + "ButtonTornado/Point"));
+        Run("click " + Buttons + "ButtonTornado");
+        Assert.True(tornado.isPlaying);
+        Run("wait 1.5");
+        Assert.NotEqual(0f, dragon.transform.eulerAngles.y);
+        Run("wait 4");
+        Assert.True(dragon.transform.position.y > 10);
+        Run("wait 3");
+        Assert.Equal(dragon.PlayerPos.position, dragon.transform.position);
+
+        Run("event OutDoor/CameraOutDoor/Player/Dragon IdleFire");
+        var fire = Go("FireBall(Clone)");
+        Vector3 from = fire.transform.position;
+        Run("wait 0.5");
+        Assert.True(Vector3.Distance(fire.transform.position, from) > 1);
+        Run("event OutDoor/CameraOutDoor/Player/Dragon IdleThunder");
+        Assert.True(Go("OutDoor/CameraOutDoor/Player/Dragon/Thunder").GetComponent<ParticleSystem>().isPlaying);
+        Assert.Equal("Thunder", dragon.AudioSet.clip.name);
+    }
+
+    [Fact]
+    public void TheHuskysPuppyFollowsItsActionsAndWalksOffToSulkWhenUnhappy()
+    {
+        var husky = Home(Kind.HuskyDog);
+        var puppy = Go("OutDoor/CameraOutDoor/Player/Puppy_Model2");
+        Run("click " + Buttons + "ButtonAction2");
+        Assert.Equal(2, Anim(puppy.transform).GetInteger("ActionType"));
+        Run("wait 0.2");
+        Assert.Equal(husky.PlayerPos.position, puppy.transform.position);
+
+        PlayerPrefsKey.SetStateHappyData(20);
+        var spot = puppy.GetComponent<PlayerSoundControl>().MoveTarget.position;
+        WaitUntil(() => InState(puppy.transform, "UnHappy"), 10);
+        Assert.True(Vector2.Distance(new Vector2(puppy.transform.position.x, puppy.transform.position.z), new Vector2(spot.x, spot.z)) < 0.4f);
+        WaitUntil(() => !Anim(puppy.transform).GetBool("Run") && !InState(puppy.transform, "UnHappy"), 5);
+        Assert.True(Vector2.Distance(new Vector2(puppy.transform.position.x, puppy.transform.position.z), new Vector2(husky.PlayerPos.position.x, husky.PlayerPos.position.z)) < 0.4f);
+    }
+
+    // ---------- rules ----------
+
+    [Fact]
+    public void RewardedUnlocksStayShutUntilAVideoIsWatchedToTheEnd()
+    {
+        Advertisement.TestReady = true;
+        Advertisement.TestResult = ShowResult.Skipped;
+        var dog = Home(Kind.Dog);
+        Run("press " + Buttons + "Drag/ButtonDrag");
+        Run("click UIRoot/UIOutDoor/PanelUnlockDrag/ButtonWatch");
+        Assert.Equal(0, PlayerPrefs.GetInt("HaveBuyBall"));
+        Assert.True(Shown("UIRoot/UIOutDoor/PanelUnlockDrag"));
+        Mouse("down", OnScreen(dog.transform.Find("Belly").position));
+        Run("wait 0.5");
+        Assert.False(dog.GetComponent<DragPlayerAni>().enabled);
+        Assert.False(dog.IsDrag);
+        Mouse("up", OnScreen(dog.transform.Find("Belly").position));
+
+        // The parrot's magic effect: a failed video leaves it shut; a finished one opens it for good.
+        Advertisement.TestResult = ShowResult.Failed;
+        var parrot = Home(Kind.Parrot);
+        var cracked = parrot.transform.parent.Find("CrackedGround").gameObject;
+        Run("click " + Buttons + "ButtonMagic");
+        Run("click UIRoot/UIOutDoor/PanelUnlockMagic/ButtonWatch");
+        Run("click " + Buttons + "ButtonMagic");
+        Assert.False(cracked.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("HaveBuyBall"));
+        Advertisement.TestResult = ShowResult.Finished;
+        Run("click UIRoot/UIOutDoor/PanelUnlockMagic/ButtonWatch");
+        Assert.False(Shown("UIRoot/UIOutDoor/PanelUnlockMagic"));
+        Run("click " + Buttons + "ButtonMagic");
+        Assert.True(cracked.activeSelf);
+        Run("wait 2");
+        Assert.Equal("Gas", parrot.AudioSet.clip.name);
+        Run("wait 6");
+        Assert.False(cracked.activeSelf);
+        Run("click " + Buttons + "ButtonMagic");
+        Run("click " + Buttons + "ButtonAction1");
+        Assert.False(cracked.activeSelf);
+    }
+
+    [Fact]
+    public void TheMoodFaceIsSadWhileAnyNeedIsAtThirtyOrBelow()
+    {
+        var eyes = Home(null).GetComponent<CrazyMinnow.SALSA.RandomEyes3D>();
+        foreach (Action<float> need in new Action<float>[] { PlayerPrefsKey.SetStateHungerData, PlayerPrefsKey.SetStateSleepData, PlayerPrefsKey.SetStateHappyData })
+        {
+            need(30);
+            Assert.Equal("Sad", eyes.customShape);
+            need(31);
+            Assert.Equal("Smile", eyes.customShape);
+        }
+        PlayerPrefsKey.SetStateCleanData(0);
+        PlayerPrefsKey.SetStateIntelligenceData(0);
+        Assert.Equal("Smile", eyes.customShape);
+    }
+
+    [Fact]
+    public void TheSulkEndsAtOnceOutsideAnIdleStateAndWaitsForLowHappiness()
+    {
+        Home(Kind.Dog);
+        LivingRoom();
+        var dog = UnityEngine.Object.FindObjectOfType<PlayerAniController>();
+        Run("wait 6");
+        Assert.Equal(dog.PlayerPos.position, dog.transform.position);
+
+        // Unhappy, but busy in a state that is not idle: the task succeeds at once without a step.
+        PlayerPrefsKey.SetStateHappyData(20);
+        Run("anim LivingRoomCamera/Player Action");
+        Run("wait 6");
+        Assert.Equal(dog.PlayerPos.position, dog.transform.position);
+        Assert.Equal(RepeatStateMachine.AnimalsStates.PlayAction, dog.repeatSet.currentState);
+        Run("anim LivingRoomCamera/Player Idle");
+        WaitUntil(() => Anim(dog).GetBool("Run"), 10);
+    }
 }

@@ -444,6 +444,8 @@ public static class MainPlay
         var tornado = Child(room.transform, "Tornado").AddComponent<ParticleSystem>();
         var main = tornado.main;
         main.playOnAwake = false;
+        main.loop = false;
+        main.duration = 8;
         var button = Child(ui.Find("UIOutDoor"), "DragonTornado").AddComponent<DragonTornado>();
         button.Button = Button(common, "ButtonTornado", button, "ClickButton");
         button.ButtonPoint = Child(button.Button.transform, "Point", false);
@@ -473,13 +475,17 @@ public static class MainPlay
     // ---------- two-pet apps: the husky with a puppy, the puppy with a chick ----------
     static void Husky(PlayerAniController pet)
     {
+        // The puppy's own entrance ends with its tree starting (the clip's event).
         var puppy = Child(pet.transform.parent, "Puppy_Model2");
-        puppy.AddComponent<Animator>().AddState("Idle", 2f, "Idle");
-        var animator = puppy.GetComponent<Animator>();
+        var animator = puppy.AddComponent<Animator>();
+        var enter = ScriptableObject.CreateInstance<MainScene.ExitEvent>();
+        enter.method = "EnterSceneEnd";
+        animator.AddState("EnterGame", 1f, "EnterGame", enter);
+        animator.AddState("Idle", 2f, "Idle");
+        animator.AddTransition("EnterGame", "Idle");
         animator.AddState("UnHappy", 2f);
         animator.AddTransition(null, "UnHappy", "UnHappy");
         animator.AddTransition("UnHappy", "Idle");
-        puppy.transform.localPosition = new Vector3(1.5f, 0, 0);
         puppy.AddComponent<NavMeshAgent>();
         var sound = puppy.AddComponent<PlayerSoundControl>();
         sound.PlayerControl = pet;
@@ -489,6 +495,7 @@ public static class MainPlay
         tree.SetVariable("IsCanMove", new SharedBool());
         tree.SetVariable("IsAction", new SharedBool());
         tree.tasks.Add(new IsUnhappy());
+        tree.tasks.Add(new TimeControl { Probability = 60 });
         tree.tasks.Add(new PlayerUnHappyHusky());
         tree.restartWhenComplete = true;
         var player = puppy.AddComponent<HuskyPlayer>();
