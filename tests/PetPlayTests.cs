@@ -244,7 +244,7 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.True(bird.transform.position.y > 1);
         Run("wait 3.1");
         Assert.Equal(bird.PlayerPos.position, bird.transform.position);
-        Assert.True(InState(bird, "Idle") || InState(bird, "IdleVariant"));
+        Assert.True(InState(bird, "Idle"));
     }
 
     [Fact]
@@ -359,6 +359,12 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.True(props.Find("Banana").gameObject.activeSelf);
         Assert.False(props.Find("Apple").gameObject.activeSelf);
         Assert.False(props.Find("SmallBalls").gameObject.activeSelf);
+
+        // Meanwhile the owl has flown its first paths and blinked; the toy block took a colour.
+        var owl = Go("LivingRoomCamera/Owl");
+        Assert.True(InState(owl.transform.Find("shenti"), "maotouying_zhayan_Animation"));
+        Assert.NotEqual(Go("LivingRoomCamera").transform.position, owl.transform.position);
+        Assert.NotEqual(Color.white, Go("LivingRoomCamera/ToyBlock").GetComponent<Renderer>().material.color);
     }
 
     // ---------- behaviour tasks ----------
@@ -749,5 +755,20 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.Equal(RepeatStateMachine.AnimalsStates.PlayAction, dog.repeatSet.currentState);
         Run("anim LivingRoomCamera/Player Idle");
         WaitUntil(() => Anim(dog).GetBool("Run"), 10);
+    }
+
+    [Fact]
+    public void IdleVariantsPickTheFirstTypeMostOften()
+    {
+        var dog = Home(Kind.Dog);
+        var seen = new int[3];
+        bool inVariant = false;
+        for (int frame = 0; frame < 1800; frame++)
+        {
+            Engine.Step();
+            if (InState(dog, "IdleVariant") && !inVariant) seen[Anim(dog).GetInteger("IdleType")]++;
+            inVariant = InState(dog, "IdleVariant");
+        }
+        Assert.True(seen[0] > seen[1] && seen[0] > seen[2] && seen[1] + seen[2] > 0, string.Join(",", seen));
     }
 }

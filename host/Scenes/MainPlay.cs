@@ -126,10 +126,12 @@ public static class MainPlay
         animator.AddState("UnHappy", 2f);
         animator.AddTransition(null, "UnHappy", "UnHappy");
         animator.AddTransition("UnHappy", "Idle");
+        if (Chosen == null) return;
+        // A pet app's idle goes through its variants' sub-machine, which picks the next idle type.
         var idles = ScriptableObject.CreateInstance<RandomBehavior>();
         idles.Range = 3;
         animator.AddState("IdleVariant", 0.5f, "Idle", idles);
-        animator.AddTransition(null, "IdleVariant", "EnterIdle");
+        animator.AddTransition("Idle", "IdleVariant");
         animator.AddTransition("IdleVariant", "Idle");
     }
 
@@ -569,7 +571,6 @@ public static class MainPlay
 
         // The owl on the shelf flies its loop; the toy block takes a colour.
         var owl = Child(room.transform, "Owl");
-        owl.SetActive(false);
         var path = owl.AddComponent<TheowlPath>();
         Vector3 o = pet.PlayerPos.position + new Vector3(0, 4, 5);
         path.path_one = new[] { o + new Vector3(2, 0, 0), o + new Vector3(4, 1, 0) };
@@ -577,7 +578,6 @@ public static class MainPlay
         path.path_three = new[] { o + new Vector3(0, 1, 0), o };
         path.path_four = new[] { o + new Vector3(-1, 0, 0) };
         Child(owl.transform, "shenti").AddComponent<Animator>();
-        owl.SetActive(true);
         var block = Child(room.transform, "ToyBlock");
         block.AddComponent<MeshRenderer>();
         block.AddComponent<RandomColor>();
