@@ -485,9 +485,22 @@ public class PetPlayTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void HoldingTheCatHalfASecondDragsItAsARagdollThatGetsUpAfterRelease()
+    public void TheCatWalksInAndOnItsActionAndHeldHalfASecondIsDraggedAsARagdollThatGetsUpAfterRelease()
     {
-        var cat = Home(Kind.Cat);
+        MainPlay.Pet = Kind.Cat;
+        SetStats(50);
+        StartAt("Main");
+        Run("wait 1");
+        var cat = UnityEngine.Object.FindObjectOfType<PlayerAniController>();
+        Assert.True(Vector3.Distance(cat.transform.position, cat.PlayerPos.position) > 0.5f);
+        WaitUntil(() => cat.transform.position == cat.PlayerPos.position, 1.5f);
+        Run("wait 0.5");
+        Run("click " + Buttons + "ButtonAction3");
+        Run("wait 1");
+        Assert.True(Vector3.Distance(cat.transform.position, cat.PlayerPos.position) > 1);
+        WaitUntil(() => cat.transform.position == cat.PlayerPos.position, 3.5f);
+        Run("wait 0.5");
+
         int dragEvents = 0;
         cat.DragEvent += (sender, e) => dragEvents++;
         var puppet = cat.GetComponent<RootMotion.Dynamics.BehaviourPuppet>();
