@@ -8,14 +8,6 @@ public class PlayerIK : MonoBehaviour
 {
     public PlayerAniController PlayerControl;
 
-    void Awake()
-    {
-        if (PlayerControl == null)
-        {
-            PlayerControl = GetComponentInChildren<PlayerAniController>();
-        }
-    }
-
     public void StartDrag()
     {
         // SetDragState raises DragEvent, so path walks and item sessions stop on the spot.

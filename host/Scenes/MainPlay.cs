@@ -153,7 +153,6 @@ public static class MainPlay
         frisbee.FrisBeeRigid.drag = 0.5f;
         frisbee.FrisBeePos = pet.PlayerPos.localPosition + new Vector3(0, 2.2f, -1.5f);
         frisbee.FrisBeeForce = new Vector3(0, 60, 0);
-        frisbee.FrisBeeForce2 = Vector3.zero;
         frisbeeGo.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.1f, 0.5f);
         var fetch = dog.AddComponent<MoveItemFrisBee>();
         fetch.Player = pet.transform;
@@ -262,7 +261,6 @@ public static class MainPlay
         var set = Child(common, "Drag").AddComponent<CanDragPlayer>();
         set.DragPlayerSet = drag;
         set.Button = Button(set.transform, "ButtonDrag", set, "ClickButton");
-        set.DragButton = set.Button;
         set.ButtonPoint = Child(set.Button.transform, "Point", false);
         set.UpgradeLight = Child(set.transform, "Light", false);
         set.AdsIcon = outdoor.AdsIcon;
@@ -551,8 +549,9 @@ public static class MainPlay
         banana.ChildItem = Child(props, "Banana", false);
         banana.CurrentAniType = 3;
         banana.MoveTime = 5;
-        props.gameObject.AddComponent<MovePlayer>().CurrentAniType = 3;
-        props.GetComponent<MovePlayer>().MoveTime = 5;
+        var reset = props.gameObject.AddComponent<MovePlayer>();
+        reset.CurrentAniType = 3;
+        reset.MoveTime = 5;
         props.gameObject.AddComponent<MoveApple>().ChildItem = Child(props, "Apple", false);
         var balls = props.gameObject.AddComponent<MoveSmallBalls>();
         balls.ChildItem = Child(props, "SmallBalls", false);
