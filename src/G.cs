@@ -5,16 +5,16 @@
 public static class G
 {
     //网格
-    public static int rows = 60;
+    public static int rows = 20;
     public static int cols = 11;
     public static int moverows { get; set; }
     public static int movecols { get; set; }
     public static int rowsInData { get; set; }
     public static int rowsMoveData { get; set; }
-    public static float radius = 0.5f;
+    public static float radius = 20f;
 
     //发射
-    public static float bubbleSpeed = 0.5f;
+    public static float bubbleSpeed = 15f;
     public static float shootingMinAngle = 15f;
     public static float shootingMaxAngle = 165f;
 

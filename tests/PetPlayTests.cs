@@ -548,7 +548,7 @@ public class PetPlayTests : GameTest, IDisposable
         heard.Clear();
         for (int i = 0; i < 4; i++)
         {
-            Run("event OutDoorCamera/Player HeadSound");
+            Run("event OutDoorCamera/Player/Player HeadSound");
             heard.Add(bird.AudioSet.clip.name);
         }
         Assert.Equal(new[] { "HeadTouch2", "HeadTouch3", "HeadTouch3", "HeadTouch2" }, heard);
@@ -564,7 +564,7 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.Equal("Sad", eyes.customShape);
         PlayerPrefsKey.SetStateSleepData(60);
         Assert.Equal("Smile", eyes.customShape);
-        Run("event OutDoorCamera/Player AngryExpress 1");
+        Run("event OutDoorCamera/Player/Player AngryExpress 1");
         Assert.Equal("Angry", eyes.customShape);
         Run("wait 1");
         Assert.Equal("Smile", eyes.customShape);
@@ -573,7 +573,7 @@ public class PetPlayTests : GameTest, IDisposable
         var face = bird.BlendShapes;
         Run("mic 0.6 1");
         Tap(OnScreen(bird.HeadPos.position));
-        Run("event OutDoorCamera/Player ExpressionCall 2");
+        Run("event OutDoorCamera/Player/Player ExpressionCall 2");
         Run("wait 1.1");
         Assert.Equal(100, face.GetBlendShapeWeight(2));
         WaitUntil(() => bird.repeatSet.currentState.Equals(RepeatStateMachine.AnimalsStates.Listen), 3);
@@ -627,7 +627,7 @@ public class PetPlayTests : GameTest, IDisposable
         Home(null);
         var outdoor = Go("OutDoorCamera/CameraRig/CameraOut").transform;
         Vector3 rest = outdoor.position;
-        Run("event OutDoorCamera/Player Shake");
+        Run("event OutDoorCamera/Player/Player Shake");
         Run("wait 0.5");
         Assert.True(Vector3.Distance(outdoor.position, rest) > 0.01f);
         Run("wait 2");
@@ -636,7 +636,7 @@ public class PetPlayTests : GameTest, IDisposable
         LivingRoom();
         var living = Go("LivingRoomCamera/CameraRig/CameraLiving").transform;
         rest = living.position;
-        Run("event LivingRoomCamera/Player Shake");
+        Run("event LivingRoomCamera/Player/Player Shake");
         Run("wait 0.5");
         Assert.True(Vector3.Distance(living.position, rest) > 0.01f);
         Run("wait 2");
@@ -762,11 +762,11 @@ public class PetPlayTests : GameTest, IDisposable
 
         // Unhappy, but busy in a state that is not idle: the task succeeds at once without a step.
         PlayerPrefsKey.SetStateHappyData(20);
-        Run("anim LivingRoomCamera/Player Action");
+        Run("anim LivingRoomCamera/Player/Player Action");
         Run("wait 6");
         Assert.Equal(dog.PlayerPos.position, dog.transform.position);
         Assert.Equal(RepeatStateMachine.AnimalsStates.PlayAction, dog.repeatSet.currentState);
-        Run("anim LivingRoomCamera/Player Idle");
+        Run("anim LivingRoomCamera/Player/Player Idle");
         WaitUntil(() => Anim(dog).GetBool("Run"), 10);
     }
 

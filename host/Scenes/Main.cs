@@ -37,6 +37,7 @@ public static class MainScene
         var state = root.transform.Find("HUD/LabelState").GetComponent<UILabel>();
         foreach (var room in new[] { hud.outdoor_camera, hud.livingroom_camera, hud.kitchen_camera, hud.bedroom_camera1, hud.bedroom_camera2, hud.dress_camera, hud.bath_camera })
             foreach (var machine in room.GetComponentsInChildren<RepeatStateMachine>(true)) machine.statelbl = state;
+        MainCare.Build(hud, root.transform);
     }
 
     static void BuildSounds()
@@ -136,6 +137,7 @@ public static class MainScene
         hud.MoreAppPanel2 = Child(root, "PanelMoreApp", false);
         Button(hud.MoreAppPanel2.transform, "ButtonClose", hud, "CloseMoreApp");
         hud.DownLoadPanel = Child(hud.MoreAppPanel2.transform, "PanelDownLoad", false);
+        MoreAppsPanels.Fill(hud.MoreAppPanel2, hud.DownLoadPanel);
 
         shot.ScreenShotPanel = Child(root, "PanelScreenShot", false);
         shot.TextureShot = Child(shot.ScreenShotPanel.transform, "TextureShot").AddComponent<UITexture>();
