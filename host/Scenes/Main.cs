@@ -30,6 +30,8 @@ public static class MainScene
         BuildOutDoorUI(root.transform, hud.outdoor_camera.GetComponentInChildren<PlayerAniController>(true));
         BuildLivingRoomUI(root.transform, hud.livingroom_camera.GetComponentInChildren<PlayerAniController>(true));
         BuildDressRoomUI(root.transform);
+        MainPlay.OutDoor(hud.outdoor_camera, root.transform);
+        MainPlay.LivingRoom(hud.livingroom_camera, root.transform);
 
         // The talk-back state shows on the HUD.
         var state = root.transform.Find("HUD/LabelState").GetComponent<UILabel>();
