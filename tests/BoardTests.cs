@@ -8,9 +8,7 @@ using Xunit;
 // bounce wall (14) and energy track (15).
 public class BoardTests : GameTest
 {
-    static BubbleManager Bm => GameObject.Find("Controller").GetComponent<BubbleManager>();
     static CreateMesh Hanging => Bm.createMesh;
-    static string Text(string path) => GameObject.Find(path).GetComponent<UILabel>().text;
 
     public BoardTests()
     {

@@ -7,10 +7,6 @@ using Xunit;
 
 public class BubbleTests : GameTest
 {
-    static BubbleManager Bm => GameObject.Find("Controller").GetComponent<BubbleManager>();
-    static string Text(string path) => GameObject.Find(path).GetComponent<UILabel>().text;
-    static bool Shown(string path) => GameObject.Find(path) != null;
-
     public BubbleTests()
     {
         CommonDataBubble.game_music = 1;

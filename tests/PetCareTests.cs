@@ -1,7 +1,6 @@
 using System;
 using RootMotion.FinalIK;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using Xunit;
 
 // Pet care in the home scene: food shop, feeding, starter foods, bath, bedroom sleep, dress-up, the level-up model swap.
@@ -9,28 +8,16 @@ public class PetCareTests : GameTest
 {
     public PetCareTests()
     {
-        PlayerPrefsKey.changeRoomNumber = 0;
-        PlayerPrefsKey.changeRoomShowAdsNumber = 0;
+        ResetHome();
         PlayerPrefsKey.PreviousTime = 0;
-        PlayerPrefsKey.IsUpGrade = false;
         PlayerPrefsKey.PlayerIsSleep = false;
         UIPanelLoadName.is_on = true;
-        Advertisement.TestReady = false;
-        Advertisement.TestResult = ShowResult.Failed;
     }
 
-    static GameObject Go(string path) => GameObject.Find(path);
     static bool Active(string path) => Go(path) != null;
-    static string Text(string path) => Go(path).GetComponent<UILabel>().text;
     static void Click(string path) => Assert.Equal("", Run("click " + path));
 
-    static Vector2 ScreenOf(Transform t)
-    {
-        var p = Camera.main.WorldToScreenPoint(t.position);
-        return new Vector2(p.x, p.y);
-    }
-
-    static void Mouse(string what, Vector2 p) => Run(FormattableString.Invariant($"mouse {what} {p.x} {p.y}"));
+    static Vector2 ScreenOf(Transform t) => OnScreen(t.position);
     static void Tap(Transform t) { var p = ScreenOf(t); Run(FormattableString.Invariant($"tap {p.x} {p.y}")); }
 
     static void StartHome(int room, float stats = 50)
@@ -228,7 +215,6 @@ public class PetCareTests : GameTest
     }
 
     const string Bath = "BathCamera";
-    static Vector2 ScreenOf(Vector3 world) { var p = Camera.main.WorldToScreenPoint(world); return new Vector2(p.x, p.y); }
 
     [Fact]
     public void AtCleanNinetyOrLessThePetVisitsTheToiletAndCleanRises()
@@ -257,7 +243,7 @@ public class PetCareTests : GameTest
         var pet = Go(Bath).GetComponentInChildren<PlayerAniController>();
         Func<int> bubbles = () => { int n = 0; foreach (Transform t in pet.transform) if (t.name.StartsWith("Bubble")) n++; return n; };
         var body = Go(Bath).GetComponentInChildren<PlayerAniController>().transform.Find("WashBody");
-        var onBody = ScreenOf(body.position + new Vector3(0.2f, 0.8f, 0));
+        var onBody = OnScreen(body.position + new Vector3(0.2f, 0.8f, 0));
         Mouse("down", ScreenOf(Go(Bath + "/Sponge").transform));
         Mouse("move", onBody);
         Run("wait 0.2");
@@ -276,7 +262,7 @@ public class PetCareTests : GameTest
 
         var aim = Go(Bath + "/AimTarget").GetComponent<AimClick>();
         Run("wait 1");
-        var wall = ScreenOf(Go(Bath + "/Wall").transform.position + new Vector3(1, 1, 0));
+        var wall = OnScreen(Go(Bath + "/Wall").transform.position + new Vector3(1, 1, 0));
         Run(FormattableString.Invariant($"tap {wall.x} {wall.y}"));
         Assert.True(aim.aimIK.enabled);
         Run("wait 0.5");

@@ -13,30 +13,17 @@ public class PetHomeTests : GameTest
     public PetHomeTests()
     {
         // The game's statics outlive a scene (as in Unity); each test starts them afresh.
-        PlayerPrefsKey.changeRoomNumber = 0;
-        PlayerPrefsKey.changeRoomShowAdsNumber = 0;
+        ResetHome();
         PlayerPrefsKey.PreviousTime = 0;
-        PlayerPrefsKey.IsUpGrade = false;
         UIPanelLevel.is_on = false;
         UIPanelLoadName.is_on = false;
-        Advertisement.TestReady = false;
-        Advertisement.TestResult = ShowResult.Failed;
         Microphone.SuppliedSamples = null;
         Application.OpenedURLs.Clear();
         AGShare.Calls.Clear();
     }
 
-    static GameObject Go(string path) => GameObject.Find(path);
     static PlayerAniController Pet(string room) => Go(room + "/Player/Player").GetComponent<PlayerAniController>();
     static float Fill(string button, string bar = "SpriteProgress") => Go("UIRoot/HUD/" + button + "/" + bar).GetComponent<UISprite>().fillAmount;
-    static string Text(string path) => Go(path).GetComponent<UILabel>().text;
-    static bool InState(PlayerAniController pet, string state) => pet.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
-
-    static Vector2 ScreenPoint(Vector3 world)
-    {
-        var p = Camera.main.WorldToScreenPoint(world);
-        return new Vector2(p.x, p.y);
-    }
 
     static void Tap(Vector2 p) => Run(FormattableString.Invariant($"tap {p.x} {p.y}"));
 
@@ -227,7 +214,7 @@ public class PetHomeTests : GameTest
     {
         StartHome();
         var pet = Pet("OutDoorCamera");
-        Tap(ScreenPoint(pet.HeadPos.position));
+        Tap(OnScreen(pet.HeadPos.position));
         Run("wait 0.1");
         Assert.True(InState(pet, "touchHead"));
         Assert.Equal("Touch1", pet.AudioSet.clip.name);
@@ -240,7 +227,7 @@ public class PetHomeTests : GameTest
         Assert.Equal(55f, PlayerPrefsKey.GetStateHappyData(), 3);
 
         // A stroke: the pointer rubs the belly for more than half a second.
-        var belly = ScreenPoint(pet.transform.Find("Belly").position);
+        var belly = OnScreen(pet.transform.Find("Belly").position);
         Run(FormattableString.Invariant($"mouse down {belly.x} {belly.y}"));
         for (int i = 0; i < 20; i++) Run(FormattableString.Invariant($"mouse move {belly.x + (i % 2 == 0 ? 20 : -20)} {belly.y}"));
         Assert.True(pet.SlipBodyEffect.activeSelf);
@@ -248,7 +235,7 @@ public class PetHomeTests : GameTest
         Run(FormattableString.Invariant($"mouse up {belly.x} {belly.y}"));
 
         var ground = new Vector3(1.5f, 0, -4);
-        Tap(ScreenPoint(ground));
+        Tap(OnScreen(ground));
         Assert.Equal(ground.x, pet.ClickPoint.x, 2);
         Assert.Equal(ground.z, pet.ClickPoint.z, 2);
         var circle = Go("OutDoorCamera/ClickCircle");
@@ -276,7 +263,7 @@ public class PetHomeTests : GameTest
         Run("click UIRoot/HUD/ButtonOutDoor");
         Run("wait 2");
         var pet = Pet("OutDoorCamera");
-        for (int i = 0; i < 6; i++) { Tap(ScreenPoint(pet.HeadPos.position)); Run("wait 0.3"); }
+        for (int i = 0; i < 6; i++) { Tap(OnScreen(pet.HeadPos.position)); Run("wait 0.3"); }
         Assert.False(pet.ClickHeadEffect.activeSelf);
         Run("wait 1");
         Assert.True(pet.ClickHeadEffect.activeSelf);

@@ -11,11 +11,7 @@ public class PetPlayTests : GameTest, IDisposable
 
     public PetPlayTests()
     {
-        PlayerPrefsKey.changeRoomNumber = 0;
-        PlayerPrefsKey.changeRoomShowAdsNumber = 0;
-        PlayerPrefsKey.IsUpGrade = false;
-        Advertisement.TestReady = false;
-        Advertisement.TestResult = ShowResult.Failed;
+        ResetHome();
         Microphone.SuppliedSamples = null;
     }
 
@@ -29,11 +25,8 @@ public class PetPlayTests : GameTest, IDisposable
         base.Dispose();
     }
 
-    static GameObject Go(string path) => GameObject.Find(path);
-    static bool Shown(string path) => Go(path) != null;
     static T At<T>(string path) where T : Component => Go(path).GetComponent<T>();
     static Animator Anim(Component c) => c.GetComponent<Animator>();
-    static bool InState(Component c, string state) => Anim(c).GetCurrentAnimatorStateInfo(0).IsName(state);
 
     static void SetStats(float happy, float hunger = 50, float sleep = 50)
     {
@@ -60,13 +53,6 @@ public class PetPlayTests : GameTest, IDisposable
         Run("wait 2");
     }
 
-    static Vector2 OnScreen(Vector3 world, Camera camera = null)
-    {
-        var p = (camera ?? Camera.main).WorldToScreenPoint(world);
-        return new Vector2(p.x, p.y);
-    }
-
-    static void Mouse(string action, Vector2 p) => Run(FormattableString.Invariant($"mouse {action} {p.x} {p.y}"));
     static void Tap(Vector2 p) { Mouse("down", p); Mouse("up", p); }
 
     static void WaitUntil(Func<bool> done, float seconds)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using MadLevelManager;
+using static Kit;
 
 static class BubbleGameScene
 {
@@ -145,31 +146,31 @@ static class BubbleGameScene
         layer.music_image = new[] { Art<Sprite>("music_on"), Art<Sprite>("music_off") };
         layer.sound_image = new[] { Art<Sprite>("sound_on"), Art<Sprite>("sound_off") };
         layer.playPauseAni = ui.AddComponent<Animation>();
-        Button(main, "ButtonPause", layer, "gamepause");
-        layer.Exchange = Button(main, "Exchange", layer, "ExchangeBull");
+        PlainButton(main, "ButtonPause", layer, "gamepause");
+        layer.Exchange = PlainButton(main, "Exchange", layer, "ExchangeBull");
         layer.Exchange.SetActive(false);
         layer.DaoJU = Child(main, "DaoJU", false);
-        bm.p_clean = Button(layer.DaoJU, "Image_clean", layer, "ExchangeShootBull_11").AddComponent<Propsscript>();
+        bm.p_clean = PlainButton(layer.DaoJU, "Image_clean", layer, "ExchangeShootBull_11").AddComponent<Propsscript>();
         bm.p_clean.gameObject.AddComponent<UILabel>();
-        bm.p_clour = Button(layer.DaoJU, "Image_clour", layer, "ExchangeShootBull_12").AddComponent<Propsscript>();
+        bm.p_clour = PlainButton(layer.DaoJU, "Image_clour", layer, "ExchangeShootBull_12").AddComponent<Propsscript>();
         bm.p_clour.gameObject.AddComponent<UILabel>();
         var finger = Child(ui, "PanelFinger", false);
 
         layer.planbg = Child(ui, "PanelBG", false);
         layer.planpause = Child(ui, "PanelPause", false);
-        Button(layer.planpause, "Buttoncontinue", layer, "gamepausecontinue");
-        Button(layer.planpause, "Buttonset", layer, "gameset");
-        Button(layer.planpause, "Buttonagain", layer, "gamePauseAgain");
-        Button(layer.planpause, "Buttonexit", layer, "gameexit");
+        PlainButton(layer.planpause, "Buttoncontinue", layer, "gamepausecontinue");
+        PlainButton(layer.planpause, "Buttonset", layer, "gameset");
+        PlainButton(layer.planpause, "Buttonagain", layer, "gamePauseAgain");
+        PlainButton(layer.planpause, "Buttonexit", layer, "gameexit");
         layer.planquit = Child(ui, "PanelQuit", false);
         layer.quit_prompt = Child(layer.planquit, "quit_prompt", false);
         layer.quit_prompt2 = Child(layer.planquit, "quit_prompt2", false);
-        Button(layer.planquit, "Buttonyes", layer, "gameExitBack");
-        Button(layer.planquit, "Buttonno", layer, "gameexitcontinue");
+        PlainButton(layer.planquit, "Buttonyes", layer, "gameExitBack");
+        PlainButton(layer.planquit, "Buttonno", layer, "gameexitcontinue");
         layer.planset = Child(ui, "PanelSet", false);
-        Button(layer.planset, "Buttonmusic", layer, "ToggleMusic");
-        Button(layer.planset, "Buttonsound", layer, "ToggleSound");
-        Button(layer.planset, "Buttonclose", layer, "gamesetcontinue");
+        PlainButton(layer.planset, "Buttonmusic", layer, "ToggleMusic");
+        PlainButton(layer.planset, "Buttonsound", layer, "ToggleSound");
+        PlainButton(layer.planset, "Buttonclose", layer, "gamesetcontinue");
 
         layer.planwin = Child(ui, "Panelwin", false);
         bm.WinLabelscore = Label(layer.planwin, "WinLabelscore");
@@ -179,34 +180,34 @@ static class BubbleGameScene
         winStars.winStarMiddle = Child(layer.planwin, "winStarMiddle", false);
         winStars.winStarRight = Child(layer.planwin, "winStarRight", false);
         foreach (var star in new[] { winStars.winStarLeft, winStars.winStarMiddle, winStars.winStarRight }) star.AddComponent<Animation>();
-        Button(layer.planwin, "Buttonnext", layer, "gamenext");
-        Button(layer.planwin, "Buttonback", layer, "gameback");
+        PlainButton(layer.planwin, "Buttonnext", layer, "gamenext");
+        PlainButton(layer.planwin, "Buttonback", layer, "gameback");
 
         layer.planlose = Child(ui, "Panellose", false);
-        Button(layer.planlose, "Buttonagain", layer, "gameLoseAgain");
-        Button(layer.planlose, "ButtonReward", layer, "gameLoseReward");
-        Button(layer.planlose, "Buttonback", layer, "gameFaildBack");
+        PlainButton(layer.planlose, "Buttonagain", layer, "gameLoseAgain");
+        PlainButton(layer.planlose, "ButtonReward", layer, "gameLoseReward");
+        PlainButton(layer.planlose, "Buttonback", layer, "gameFaildBack");
         bm.loseText1 = Child(layer.planlose, "loseText1", false);
         Label(bm.loseText1, "TextEdit");
         bm.loseText2 = Child(layer.planlose, "loseText2", false);
         Label(bm.loseText2, "TextEdit");
 
         layer.plan_bubble = Child(ui, "Panel_buy_bubble", false);
-        Button(layer.plan_bubble, "SetButton", layer, "BuyBubbleReward").SetActive(false);
-        Button(layer.plan_bubble, "Buttonbuy", layer, "Plan_buy_bubbles");
-        Button(layer.plan_bubble, "Buttonclose", layer, "cancelPlanBuy");
+        PlainButton(layer.plan_bubble, "SetButton", layer, "BuyBubbleReward").SetActive(false);
+        PlainButton(layer.plan_bubble, "Buttonbuy", layer, "Plan_buy_bubbles");
+        PlainButton(layer.plan_bubble, "Buttonclose", layer, "cancelPlanBuy");
         layer.plan_time = Child(ui, "Panel_buy_time", false);
-        Button(layer.plan_time, "SetButton", layer, "BuyTimeReward").SetActive(false);
-        Button(layer.plan_time, "Buttonok", layer, "Plan_buy_times");
-        Button(layer.plan_time, "Buttonclose", layer, "cancelPlanBuy");
+        PlainButton(layer.plan_time, "SetButton", layer, "BuyTimeReward").SetActive(false);
+        PlainButton(layer.plan_time, "Buttonok", layer, "Plan_buy_times");
+        PlainButton(layer.plan_time, "Buttonclose", layer, "cancelPlanBuy");
         layer.plan_clean = Child(ui, "PanelClean", false);
-        Button(layer.plan_clean, "Buttonbuy", layer, "Plan_buy_Clean");
-        Button(layer.plan_clean, "NagtiveButton", layer, "ClosePlanBuyClean");
+        PlainButton(layer.plan_clean, "Buttonbuy", layer, "Plan_buy_Clean");
+        PlainButton(layer.plan_clean, "NagtiveButton", layer, "ClosePlanBuyClean");
         layer.plan_clour = Child(ui, "PanelClour", false);
-        Button(layer.plan_clour, "Buttonbuy", layer, "Plan_buy_clour");
-        Button(layer.plan_clour, "NagtiveButton", layer, "ClosePlanBuyClour");
+        PlainButton(layer.plan_clour, "Buttonbuy", layer, "Plan_buy_clour");
+        PlainButton(layer.plan_clour, "NagtiveButton", layer, "ClosePlanBuyClour");
         layer.plan_nolife = Child(ui, "PanelNoLife", false);
-        Button(layer.plan_nolife, "Buttonok", layer, "NoLifeOk");
+        PlainButton(layer.plan_nolife, "Buttonok", layer, "NoLifeOk");
         layer.plan_no_coin = Child(ui, "PanelNoCoin", false);
         bm.popNumPrefab = Prefab("popNum", go => go.AddComponent<UILabel>().text = "+3").GetComponent<UILabel>();
     }
@@ -219,41 +220,7 @@ static class BubbleGameScene
         return go;
     }
 
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
-    static UILabel Label(GameObject parent, string name, string text = "")
-    {
-        var label = Child(parent, name).AddComponent<UILabel>();
-        label.text = text;
-        return label;
-    }
-
-    // A button whose onClick runs the menu's handler, as the inspector wires it.
-    static GameObject Button(GameObject parent, string name, MonoBehaviour target, string method)
-    {
-        var go = Child(parent, name);
-        go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-        return go;
-    }
-
     static T Art<T>(string name) where T : Object => Resources.Load<T>("Bubble/" + name);
-
-    // A prefab (an asset: never awake, not in the scene).
-    static GameObject Prefab(string name, System.Action<GameObject> fill)
-    {
-        using (Engine.AssetScope())
-        {
-            var go = new GameObject(name);
-            fill(go);
-            return go;
-        }
-    }
 
     // A square of a sub-board, marked with its cell.
     static GameObject BoxPrefab()

@@ -23,20 +23,20 @@ static class GameBreakScene
         manager.FailedSound = Resources.Load<AudioClip>("GameBreak/Failed");
 
         var root = new GameObject("UI Root");
-        manager._objmain = MiniUI.Panel(root, "Main");
-        manager.label_score = MiniUI.Label(manager._objmain, "Score");
-        manager.label_best_score = MiniUI.Label(manager._objmain, "Best");
-        manager.label_coin = MiniUI.Label(manager._objmain, "Coin");
-        MiniUI.Button(manager._objmain, "Exit", manager, "ButtonIsExitGame");
-        manager._objresult = MiniUI.Panel(root, "Result");
-        manager.win_you_score = MiniUI.Label(manager._objresult, "Score");
-        manager.win_you_coin = MiniUI.Label(manager._objresult, "Coin");
-        manager.win_best_score = MiniUI.Label(manager._objresult, "Best");
-        MiniUI.Button(manager._objresult, "Restart", manager, "Restart");
-        MiniUI.Button(manager._objresult, "Back", manager, "BackTOSelectGameScene");
-        manager._objissure = MiniUI.Panel(root, "IsSure");
-        MiniUI.Button(manager._objissure, "Yes", manager, "ButtonYes");
-        MiniUI.Button(manager._objissure, "No", manager, "ButtonNo");
+        manager._objmain = Kit.Child(root, "Main");
+        manager.label_score = Kit.Label(manager._objmain, "Score");
+        manager.label_best_score = Kit.Label(manager._objmain, "Best");
+        manager.label_coin = Kit.Label(manager._objmain, "Coin");
+        Kit.PlainButton(manager._objmain, "Exit", manager, "ButtonIsExitGame");
+        manager._objresult = Kit.Child(root, "Result");
+        manager.win_you_score = Kit.Label(manager._objresult, "Score");
+        manager.win_you_coin = Kit.Label(manager._objresult, "Coin");
+        manager.win_best_score = Kit.Label(manager._objresult, "Best");
+        Kit.PlainButton(manager._objresult, "Restart", manager, "Restart");
+        Kit.PlainButton(manager._objresult, "Back", manager, "BackTOSelectGameScene");
+        manager._objissure = Kit.Child(root, "IsSure");
+        Kit.PlainButton(manager._objissure, "Yes", manager, "ButtonYes");
+        Kit.PlainButton(manager._objissure, "No", manager, "ButtonNo");
 
         var hitSound = Resources.Load<AudioClip>("GameBreak/Hit");
         var paddle = Solid("Paddle", new Vector3(0, 0, -28), new Vector3(6, 1, 1));
@@ -79,7 +79,7 @@ static class GameBreakScene
         return go;
     }
 
-    static GameObject BallPrefab() => MiniUI.Prefab("Ball", go =>
+    static GameObject BallPrefab() => Kit.Prefab("Ball", go =>
     {
         go.AddComponent<SphereCollider>();
         go.AddComponent<Rigidbody>().useGravity = false;
@@ -88,7 +88,7 @@ static class GameBreakScene
     });
 
     // A falling pick-up: a kinematic trigger box that PowerUpBase moves toward the paddle.
-    static GameObject PowerUp(string name, System.Action<GameObject> kind) => MiniUI.Prefab(name, go =>
+    static GameObject PowerUp(string name, System.Action<GameObject> kind) => Kit.Prefab(name, go =>
     {
         var body = go.AddComponent<Rigidbody>();
         body.isKinematic = true;

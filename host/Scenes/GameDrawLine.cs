@@ -10,15 +10,15 @@ static class GameDrawLineScene
         var root = new GameObject("UI Root");
         var events = root.AddComponent<UIEvents>();
         events._manager = manager;
-        MiniUI.Button(root, "Exit", events, "ButtonIsExitGame");
+        Kit.PlainButton(root, "Exit", events, "ButtonIsExitGame");
 
-        events._obj_isexit = MiniUI.Panel(root, "IsExit", false);
-        MiniUI.Button(events._obj_isexit, "Yes", events, "ButtonYes");
-        MiniUI.Button(events._obj_isexit, "No", events, "ButtonNo");
+        events._obj_isexit = Kit.Child(root, "IsExit", false);
+        Kit.PlainButton(events._obj_isexit, "Yes", events, "ButtonYes");
+        Kit.PlainButton(events._obj_isexit, "No", events, "ButtonNo");
 
-        events._obj_result = MiniUI.Panel(root, "Result", false);
-        MiniUI.Button(events._obj_result, "Back", events, "BackTOSelectGameScene");
-        MiniUI.Button(events._obj_result, "Next", events, "LoadNextScene");
-        MiniUI.Button(events._obj_result, "Retry", events, "LoadGameScene");
+        events._obj_result = Kit.Child(root, "Result", false);
+        Kit.PlainButton(events._obj_result, "Back", events, "BackTOSelectGameScene");
+        Kit.PlainButton(events._obj_result, "Next", events, "LoadNextScene");
+        Kit.PlainButton(events._obj_result, "Retry", events, "LoadGameScene");
     }
 }

@@ -4,6 +4,7 @@ using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using UnityEngine.AI;
+using static Kit;
 
 public static class MainScene
 {
@@ -462,15 +463,6 @@ public static class MainScene
     }
 
     // ---------- helpers ----------
-    static GameObject Child(Transform parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.layer = parent.gameObject.layer;
-        go.SetActive(active);
-        return go;
-    }
-
     static T Part<T>(Transform pet, string name, Vector3 position) where T : Collider
     {
         var go = Child(pet, name);
@@ -479,13 +471,6 @@ public static class MainScene
         var collider = go.AddComponent<T>();
         if (collider is SphereCollider sphere) sphere.radius = 0.4f;
         return collider;
-    }
-
-    static UILabel Label(Transform parent, string name, string text = "")
-    {
-        var label = Child(parent, name).AddComponent<UILabel>();
-        label.text = text;
-        return label;
     }
 
     static UISprite Sprite(Transform parent, string name)
@@ -502,28 +487,4 @@ public static class MainScene
         bar.gameObject.AddComponent<TweenFill>().enabled = false;
         return bar;
     }
-
-    static GameObject Button(Transform parent, string name, MonoBehaviour target, string method, params object[] args)
-    {
-        var go = Child(parent, name);
-        go.AddComponent<UISprite>().spriteName = name;
-        Wire(go.AddComponent<UIButton>().onClick, target, method, args);
-        return go;
-    }
-
-    static void Wire(System.Collections.Generic.List<EventDelegate> list, MonoBehaviour target, string method, params object[] args)
-    {
-        var call = new EventDelegate(target, method);
-        for (int i = 0; i < args.Length; i++) call.parameters[i].value = args[i];
-        list.Add(call);
-    }
-
-    static AudioSource Source(GameObject go)
-    {
-        var source = go.AddComponent<AudioSource>();
-        source.playOnAwake = false;
-        return source;
-    }
-
-    static AudioClip Clip(string name) => Resources.Load<AudioClip>("Sounds/" + name);
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using RootMotion.FinalIK;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using static Kit;
 
 public static class MainCare
 {
@@ -440,45 +441,4 @@ public static class MainCare
             }
         return models;
     }
-
-    // ---------- helpers ----------
-    static GameObject Child(Transform parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.layer = parent.gameObject.layer;
-        go.SetActive(active);
-        return go;
-    }
-
-    static UILabel Label(Transform parent, string name, string text = "")
-    {
-        var label = Child(parent, name).AddComponent<UILabel>();
-        label.text = text;
-        return label;
-    }
-
-    static GameObject Button(Transform parent, string name, MonoBehaviour target, string method, params object[] args)
-    {
-        var go = Child(parent, name);
-        go.AddComponent<UISprite>().spriteName = name;
-        Wire(go.AddComponent<UIButton>().onClick, target, method, args);
-        return go;
-    }
-
-    static void Wire(List<EventDelegate> list, MonoBehaviour target, string method, params object[] args)
-    {
-        var call = new EventDelegate(target, method);
-        for (int i = 0; i < args.Length; i++) call.parameters[i].value = args[i];
-        list.Add(call);
-    }
-
-    static AudioSource Source(GameObject go)
-    {
-        var source = go.AddComponent<AudioSource>();
-        source.playOnAwake = false;
-        return source;
-    }
-
-    static AudioClip Clip(string name) => Resources.Load<AudioClip>("Sounds/" + name);
 }

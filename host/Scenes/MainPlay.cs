@@ -12,6 +12,7 @@ using EZCameraShake;
 using RootMotion.Dynamics;
 using UnityEngine;
 using UnityEngine.AI;
+using static Kit;
 using Kind = PlayerAniController.PlayerType;
 
 public static class MainPlay
@@ -618,23 +619,6 @@ public static class MainPlay
     }
 
     // ---------- helpers ----------
-    static GameObject Child(Transform parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.layer = parent.gameObject.layer;
-        go.SetActive(active);
-        return go;
-    }
-
-    static GameObject Button(Transform parent, string name, MonoBehaviour target, string method)
-    {
-        var go = Child(parent, name);
-        go.AddComponent<UISprite>().spriteName = name;
-        go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-        return go;
-    }
-
     // A rewarded-video unlock panel: watch, or cancel.
     static GameObject UnlockPanel(Transform ui, string name, MonoBehaviour unlock)
     {
@@ -661,13 +645,6 @@ public static class MainPlay
         }
         return points;
     }
-
-    static GameObject Prefab(string name)
-    {
-        using (Engine.AssetScope()) return new GameObject(name);
-    }
-
-    static AudioClip Clip(string name) => Resources.Load<AudioClip>("Sounds/" + name);
 
     static AudioClip[] Clips(string name, int count)
     {

@@ -22,11 +22,11 @@ static class MusicGameScene
         var menu = go.AddComponent<MainMenu>();
 
         var root = new GameObject("UI Root");
-        menu.play_panel = MiniUI.Panel(root, "PlayPanel", false);
-        MiniUI.Button(menu.play_panel, "Start", menu, "PlayStartGame");
-        MiniUI.Button(root, "Pause", pause, "ShowMenu");
-        menu.finished_panel = MiniUI.Panel(root, "FinishedPanel", false);
-        MiniUI.Button(menu.finished_panel, "Restart", menu, "RestartGame");
-        MiniUI.Button(menu.finished_panel, "Back", menu, "EndLittleGame");
+        menu.play_panel = Kit.Child(root, "PlayPanel", false);
+        Kit.PlainButton(menu.play_panel, "Start", menu, "PlayStartGame");
+        Kit.PlainButton(root, "Pause", pause, "ShowMenu");
+        menu.finished_panel = Kit.Child(root, "FinishedPanel", false);
+        Kit.PlainButton(menu.finished_panel, "Restart", menu, "RestartGame");
+        Kit.PlainButton(menu.finished_panel, "Back", menu, "EndLittleGame");
     }
 }

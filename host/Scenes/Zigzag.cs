@@ -27,7 +27,7 @@ static class ZigzagScene
         zir.removeAfterTouches = 3;
         zir.hitAnimation = hit;
         zir.soundHit = Resources.Load<AudioClip>("Zigzag/Hit");
-        zir.deathEffect = MiniUI.Prefab("DeathEffect", go => go.AddComponent<ParticleSystem>()).transform;
+        zir.deathEffect = Kit.Prefab("DeathEffect", go => go.AddComponent<ParticleSystem>()).transform;
 
         // The player is a ball under gravity; the floor bounces it back up through the block.
         var player = new GameObject("Player") { tag = "Player" };
