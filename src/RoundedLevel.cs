@@ -30,15 +30,25 @@ public class RoundedLevel : MonoBehaviour
     /// </summary>
     public void Rotate(Vector3 shooterScreen, Vector3 hit, LBRect bounds, BubbleGrid grid)
     {
+        angle = Turn(transform, angle, step, shooterScreen, hit);
+    }
+
+    /// <summary>
+    /// Turns board a step from angle the way the shot from shooterScreen to hit pushes it, and
+    /// returns the new angle (unchanged when the push goes through the centre).
+    /// </summary>
+    public static float Turn(Transform board, float angle, float step, Vector3 shooterScreen, Vector3 hit)
+    {
         Vector3 from = Camera.main.ScreenToWorldPoint(shooterScreen);
-        Vector3 arm = hit - transform.position;
+        Vector3 arm = hit - board.position;
         Vector3 push = hit - from;
         float turn = arm.x * push.y - arm.y * push.x;
         if (Mathf.Abs(turn) < 1f)
         {
-            return;
+            return angle;
         }
         angle += turn > 0 ? step : -step;
-        transform.DORotate(new Vector3(0, 0, angle), 0.3f);
+        board.DORotate(new Vector3(0, 0, angle), 0.3f);
+        return angle;
     }
 }

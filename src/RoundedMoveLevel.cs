@@ -20,15 +20,6 @@ public class RoundedMoveLevel : MonoBehaviour
 
     public void RotateMove(Vector3 shooterScreen, Vector3 hit, LBRect bounds, MoveBubbleGrid grid)
     {
-        Vector3 from = Camera.main.ScreenToWorldPoint(shooterScreen);
-        Vector3 arm = hit - transform.position;
-        Vector3 push = hit - from;
-        float turn = arm.x * push.y - arm.y * push.x;
-        if (Mathf.Abs(turn) < 1f)
-        {
-            return;
-        }
-        angle += turn > 0 ? step : -step;
-        transform.DORotate(new Vector3(0, 0, angle), 0.3f);
+        angle = RoundedLevel.Turn(transform, angle, step, shooterScreen, hit);
     }
 }

@@ -392,6 +392,19 @@ public static class MainScene
     }
 
     // The pet's controller asset: idle (with the level-up behaviour), entrance, touch, action, head, listen and speak states.
+    /// <summary>The five big actions a pet's action buttons start: ActionType 1-5, back to Idle after 2 s.</summary>
+    public static void ActionStates(Animator a)
+    {
+        a.AddState("Action", 0.1f);
+        a.AddTransition(null, "Action", "EnterAction");
+        for (int i = 1; i <= 5; i++)
+        {
+            a.AddState("action" + i, 2f, "BigAction");
+            a.AddTransition("Action", "action" + i, "ActionType", i);
+            a.AddTransition("action" + i, "Idle");
+        }
+    }
+
     static void PetController(Animator a)
     {
         a.AddState("Idle", 2f, "Idle", ScriptableObject.CreateInstance<UpGradeBehavior>());
@@ -411,14 +424,7 @@ public static class MainScene
             a.AddTransition(touches[i], "Idle");
         }
 
-        a.AddState("Action", 0.1f);
-        a.AddTransition(null, "Action", "EnterAction");
-        for (int i = 1; i <= 5; i++)
-        {
-            a.AddState("action" + i, 2f, "BigAction");
-            a.AddTransition("Action", "action" + i, "ActionType", i);
-            a.AddTransition("action" + i, "Idle");
-        }
+        ActionStates(a);
 
         a.AddState("ClickHead", 1f);
         a.AddTransition(null, "ClickHead", "Head");

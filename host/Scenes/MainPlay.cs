@@ -510,14 +510,7 @@ public static class MainPlay
         chick.transform.localPosition = new Vector3(0, 1.9f, 0);
         var animator = chick.AddComponent<Animator>();
         animator.AddState("Idle", 2f, "Idle");
-        animator.AddState("Action", 0.1f);
-        animator.AddTransition(null, "Action", "EnterAction");
-        for (int i = 1; i <= 5; i++)
-        {
-            animator.AddState("action" + i, 2f, "BigAction");
-            animator.AddTransition("Action", "action" + i, "ActionType", i);
-            animator.AddTransition("action" + i, "Idle");
-        }
+        MainScene.ActionStates(animator);
         animator.AddState("Touch", 1f);
         animator.AddTransition(null, "Touch", "EnterTouch");
         animator.AddTransition("Touch", "Idle");
