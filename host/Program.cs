@@ -132,6 +132,8 @@ public static class Program
         if (uiText != null && uiText.enabled) line += " text=\"" + uiText.text + "\"";
         var sprite = t.GetComponent<UISprite>();
         if (sprite != null && sprite.enabled) line += " sprite=" + sprite.spriteName + (sprite.fillAmount < 1 ? string.Format(CultureInfo.InvariantCulture, " fill={0:0.##}", sprite.fillAmount) : "");
+        var audio = t.GetComponent<AudioSource>();
+        if (audio != null && audio.isPlaying) line += string.Format(CultureInfo.InvariantCulture, " playing={0} pitch={1:0.###} volume={2:0.##}", audio.clip?.name, audio.pitch, audio.volume);
         output.WriteLine(line);
         foreach (Transform child in t) Print(child, depth + 1, output);
     }

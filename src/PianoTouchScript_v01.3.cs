@@ -68,19 +68,31 @@ void PressKeyAt(Vector2 pos)
     }
 }
 
-// A key already down is not played again until MouseUpMethod clears its flag.
+// A key already down is not played again until MouseUpMethod clears its flag. The key's two
+// voices take turns (Note{n} names the next: 1 is Sound{n}, 2 is Sound{n}x), so a key pressed
+// again while its note still sounds starts the other voice. The pitch is the key's semitone on
+// the 88-key keyboard (lowest key 0) moved by the instrument's and the transpose offsets.
 void PlayKey(int key)
 {
     string n = key == 0 ? "" : key.ToString();
     FieldInfo played = KeyField("playedSound" + n);
     if ((bool)played.GetValue(this)) return;
     played.SetValue(this, true);
-    foreach (string voice in new[] { "Sound" + n, "Sound" + n + "x" })
-    {
-        AudioSource source = ((GameObject)KeyField(voice).GetValue(this)).GetComponent<AudioSource>();
-        source.volume = CurrentVol;
-        source.Play();
-    }
+    FieldInfo note = KeyField("Note" + n);
+    bool first = (int)note.GetValue(this) == 1;
+    note.SetValue(this, first ? 2 : 1);
+    AudioSource source = ((GameObject)KeyField(first ? "Sound" + n : "Sound" + n + "x").GetValue(this)).GetComponent<AudioSource>();
+    source.volume = CurrentVol;
+    source.pitch = Mathf.Pow(2f, (Semitone(key) + OctaveOffset + TransposeOffset) / 12f);
+    source.Play();
+}
+
+// White key i is the (i % 7)th of A B C D E F G in octave i / 7. Black key j sits a semitone above
+// the white key its rect starts over: Rect0b over white key 0, then 2,3 | 5,6,7 every 7 keys.
+static int Semitone(int key)
+{
+    int white = key < 52 ? key : key == 52 ? 0 : (key - 53) / 5 * 7 + new[] { 2, 3, 5, 6, 7 }[(key - 53) % 5];
+    return white / 7 * 12 + new[] { 0, 2, 3, 5, 7, 8, 10 }[white % 7] + (key < 52 ? 0 : 1);
 }
 
 static FieldInfo KeyField(string name)

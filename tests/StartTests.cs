@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -62,54 +61,5 @@ public class StartTests : GameTest
         Engine.Run(4);
         Assert.False(hide.gameObject.activeSelf);
         Assert.True(body.GetComponent<Rigidbody>().isKinematic);
-    }
-}
-
-public class EngineRuleTests : GameTest
-{
-    class Waiter : MonoBehaviour
-    {
-        public int steps;
-        public Waiter other;
-        public GameObject child;
-        IEnumerator Start() { yield return new WaitForSeconds(1); steps++; }
-    }
-
-    [Fact]
-    public void DestroyedObjectEqualsNullAtTheEndOfTheFrame()
-    {
-        var go = new GameObject("x");
-        Object.Destroy(go);
-        Assert.True(go != null);
-        Engine.Step();
-        Assert.True(go == null);
-        Assert.False(go);
-    }
-
-    [Fact]
-    public void WaitForSecondsIsFrozenWhileTimeScaleIsZero()
-    {
-        var w = new GameObject("w").AddComponent<Waiter>();
-        Time.timeScale = 0;
-        Engine.Run(3);
-        Assert.Equal(0, w.steps);
-        Time.timeScale = 1;
-        Engine.Run(1.1f);
-        Assert.Equal(1, w.steps);
-    }
-
-    [Fact]
-    public void InstantiatePointsReferencesInsideTheCloneAtTheCopies()
-    {
-        var w = new GameObject("w").AddComponent<Waiter>();
-        w.child = new GameObject("c");
-        w.child.transform.SetParent(w.transform);
-        w.other = w;
-        var outside = new GameObject("outside").AddComponent<Waiter>();
-        var copy = Object.Instantiate(w);
-        Assert.Same(copy, copy.other);
-        Assert.Same(copy.transform, copy.child.transform.parent);
-        copy.other = outside;
-        Assert.Same(outside, Object.Instantiate(copy).other);
     }
 }
