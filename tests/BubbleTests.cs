@@ -141,7 +141,19 @@ public class BubbleTests : GameTest
     public void SwapAndBoostersBoughtWithCoinsAreSaved()
     {
         PlayerPrefsKey.AddGameCoins(500);
-        Play(5);
+        Play();
+        // Levels 1 to 4 won by clearing the board, each then left by Next: level 5 shows the boosters.
+        var board = Enumerable.Range(0, G.rows).SelectMany(r => Enumerable.Range(0, G.cols).Select(c => new Index(r, c))).ToList();
+        for (int level = 1; level < 5; level++)
+        {
+            Shoot(new Vector3(-200, 100, 0));
+            Bm.RemoveBubbles(board, BubbleManager.RemoveType.OtherRemoval);
+            Run("wait 16");
+            Run("click UI Root/Panelwin/Buttonnext");
+            Run("wait 5");
+        }
+        Assert.Equal(5, CommonDataBubble.level_number);
+        int coins = PlayerPrefsKey.GetGameCoins();
         Run("wait 2");
         var shooter = Bm._shooter.type;
         var next = Bm._next.type;
@@ -154,7 +166,7 @@ public class BubbleTests : GameTest
         Assert.True(Shown("UI Root/PanelClean/Buttonbuy"));
         Run("click UI Root/PanelClean/Buttonbuy");
         Assert.Equal(1, PlayerPrefs.GetInt("Paopao_clean_num"));
-        Assert.Equal(500 - G.price_props, PlayerPrefsKey.GetGameCoins());
+        Assert.Equal(coins - G.price_props, PlayerPrefsKey.GetGameCoins());
         Assert.Equal("1", Text("UI Root/PanelMain/DaoJU/Image_clean"));
         Run("wait 1");
         Run("click UI Root/PanelMain/DaoJU/Image_clean");

@@ -352,6 +352,7 @@ namespace MadLevelManager
 				planwin.SetActive (false);
 				planbg.SetActive (false);
 				bullemanage.LoadNextLevel ();
+				StartCoroutine(WaitForTime(2.0f));
 			}
 		}
 		/// <summary>
@@ -364,6 +365,7 @@ namespace MadLevelManager
 			CommonDataBubble.UI_win_isvisble = false;
 			planbg.SetActive(false);
 			bullemanage.LoadNextLevel ();
+			StartCoroutine(WaitForTime(2.0f));
 			Singleton<AudioManager>.Instance.PlaySound(btn_click);
 			Singleton<AudioManager>.Instance.UnpauseMusic();
 			Singleton<GameDataManager>.Instance.AddHeartNumber (1);
@@ -711,6 +713,7 @@ namespace MadLevelManager
 			// new number.
 			CommonDataBubble.level_number ++;
 			bullemanage.LoadNextLevel();
+			StartCoroutine(WaitForTime(2.0f));
 		}
 		
 		#region Google +
