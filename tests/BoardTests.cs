@@ -142,6 +142,11 @@ public class BoardTests : GameTest
         Assert.False(board);
         Assert.True(other);
         Assert.NotNull(other.boxGrid.Get(4, 5));
+
+        // A ball back from the pool after sitting on the turned board flies straight up as aimed.
+        var shot = Bm._shooter;
+        Shoot(shot.transform.position + new Vector3(0, 300, 0), Bubble.Type.Color8, 0.4f);
+        Near(new Vector3(0, -25, 0), shot.transform.position);
     }
 
     [Fact]

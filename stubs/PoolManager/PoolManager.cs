@@ -60,6 +60,7 @@ namespace PathologicalGames
                 instance = Instantiate(prefab);
                 prefabOf[instance] = prefab;
             }
+            instance.SetPositionAndRotation(Vector3.zero, Quaternion.identity);
             instance.SetParent(transform, true);
             instance.gameObject.SetActive(true);
             return instance;
