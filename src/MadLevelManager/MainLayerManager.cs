@@ -365,7 +365,6 @@ namespace MadLevelManager
 			CommonDataBubble.UI_win_isvisble = false;
 			planbg.SetActive(false);
 			bullemanage.LoadNextLevel ();
-			StartCoroutine(WaitForTime(2.0f));
 			Singleton<AudioManager>.Instance.PlaySound(btn_click);
 			Singleton<AudioManager>.Instance.UnpauseMusic();
 			Singleton<GameDataManager>.Instance.AddHeartNumber (1);
@@ -713,7 +712,6 @@ namespace MadLevelManager
 			// new number.
 			CommonDataBubble.level_number ++;
 			bullemanage.LoadNextLevel();
-			StartCoroutine(WaitForTime(2.0f));
 		}
 		
 		#region Google +
