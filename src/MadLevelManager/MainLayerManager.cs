@@ -352,6 +352,7 @@ namespace MadLevelManager
 				planwin.SetActive (false);
 				planbg.SetActive (false);
 				bullemanage.LoadNextLevel ();
+				StartCoroutine(WaitForTime(2.0f));
 			}
 		}
 		/// <summary>
