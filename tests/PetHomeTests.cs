@@ -286,6 +286,9 @@ public class PetHomeTests : GameTest
         Assert.Equal("2", Text("UIRoot/PanelUpgrade/LabelLevel"));
         Assert.Equal("+50", Text("UIRoot/PanelUpgrade/LabelReward"));
         Assert.Equal("UnLocked", Text("UIRoot/PanelUpgrade/LabelLock"));
+        // One row: the dress room's eye that unlocks at level 2.
+        Assert.Equal("Eye/Eye_2", Text("UIRoot/PanelUpgrade/Unlocked1/Label"));
+        Assert.Null(Go("UIRoot/PanelUpgrade/Unlocked2"));
         Assert.Equal(50, PlayerPrefsKey.GetGameCoins());
         Assert.Equal(RepeatStateMachine.AnimalsStates.Stop, Pet("OutDoorCamera").repeatSet.currentState);
         Run("wait 3");

@@ -195,7 +195,6 @@ public static class MainScene
         up._replaceFurniturereaction_bedroom = new ReactionCollection[0];
         up._replaceFurniturereaction_livingroom = new ReactionCollection[0];
         up._replaceFurniturereaction_kitchenroom = new ReactionCollection[0];
-        up._replaceFurniturereaction_dressroom = new ReactionCollection[0];
         up.unlocked = new GameObject[4];
         for (int i = 0; i < up.unlocked.Length; i++)
         {

@@ -37,6 +37,7 @@ public static class MainCare
         var sleep = BuildBedRoom(hud.bedroom_camera1, pets[hud.bedroom_camera1.name]);
         BuildBedRoom(hud.bedroom_camera2, pets[hud.bedroom_camera2.name]);
         var dress = BuildDressRoom(uiRoot, pets[hud.dress_camera.name]);
+        hud.UpGrade._replaceFurniturereaction_dressroom = dress;
         BuildBath(hud.bath_camera, hud.bath_camera.GetComponentInChildren<PlayerAniController>(true));
         BuildModelSwap(hud, uiRoot, pets, mouth, sleep, dress);
     }
