@@ -340,6 +340,10 @@ public class PetCareTests : GameTest
         var hats = (ReplacFurnitureReaction)Go("UIRoot/DressReactions/HatReaction").GetComponent<ReactionCollection>().reactions[0];
         Assert.Same(PetIn(hud.dress_camera).GetComponent<PlayerDressControl>().HatPoint.gameObject, hats.replacefurnitureparent[0]);
         Assert.Equal("_Middle", hats.AddHat);
+        // The kitchen's camera keeps its place through the swap: the next food is eaten too.
+        Tap(PutFood("Burrito"));
+        Run("wait 1.5");
+        Assert.Equal(80f, PlayerPrefsKey.GetStateHungerData());
 
         Click("UIRoot/HUD/ButtonLivingRoom");
         Run("wait 2");

@@ -340,10 +340,12 @@ public static class MainScene
     static GameObject Room(string name, bool active)
     {
         var room = new GameObject(name);
-        var camera = Child(room.transform, "Camera");
+        // The rig holds the camera's place: ShakeCamera puts the main camera at local zero.
+        var rig = Child(room.transform, "CameraRig");
+        rig.transform.localPosition = new Vector3(0, 1, -10);
+        var camera = Child(rig.transform, "Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
-        camera.transform.localPosition = new Vector3(0, 1, -10);
         room.SetActive(active);
         return room;
     }

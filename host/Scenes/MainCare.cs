@@ -100,7 +100,7 @@ public static class MainCare
     static MouseZoon BuildKitchen(UIHUD hud, PlayerAniController pet)
     {
         var room = hud.kitchen_camera.transform;
-        room.Find("Camera").gameObject.AddComponent<PhysicsRaycaster>();
+        room.Find("CameraRig/Camera").gameObject.AddComponent<PhysicsRaycaster>();
         var animator = pet.GetComponent<Animator>();
         animator.AddState("Eat", 1f);
         animator.AddTransition(null, "Eat", "Eat");
@@ -188,7 +188,7 @@ public static class MainCare
     // ---------- the bedroom: bed and lamp toggle sleep ----------
     static PLayerReactionCollection BuildBedRoom(GameObject room, PlayerAniController pet)
     {
-        room.transform.Find("Camera").gameObject.AddComponent<PhysicsRaycaster>();
+        room.transform.Find("CameraRig/Camera").gameObject.AddComponent<PhysicsRaycaster>();
         var animator = pet.GetComponent<Animator>();
         animator.AddState("Sleep", 1f);
         animator.AddTransition(null, "Sleep", "Sleep", true);
@@ -288,7 +288,7 @@ public static class MainCare
     {
         // The bath code keeps the shower and the pointing target between z 232 and 235.
         room.transform.position = new Vector3(0, 0, 240);
-        var camera = room.transform.Find("Camera").GetComponent<Camera>();
+        var camera = room.transform.Find("CameraRig/Camera").GetComponent<Camera>();
         pet.transform.localPosition = new Vector3(0, 0, -6);
         pet.PlayerPos.localPosition = pet.transform.localPosition;
         var animator = pet.GetComponent<Animator>();

@@ -73,11 +73,7 @@ public static class MainPlay
     // Every pet: the camera shaker (the pet's shake events), blinking eyes, the face, the sulk spot and the mood sounds.
     static void Common(GameObject room, PlayerAniController pet, string cameraName, bool outdoor)
     {
-        var camera = room.GetComponentInChildren<Camera>(true).transform;
-        var rig = Child(room.transform, "CameraRig");
-        rig.transform.localPosition = camera.localPosition;
-        camera.SetParent(rig.transform, false);
-        camera.localPosition = Vector3.zero;
+        var camera = room.transform.Find("CameraRig/Camera");
         camera.name = cameraName;
         camera.gameObject.AddComponent<CameraShaker>();
         pet.gameObject.AddComponent<ShakeCamera>().IsOut = outdoor;
