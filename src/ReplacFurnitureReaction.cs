@@ -67,7 +67,10 @@ public class ReplacFurnitureReaction : PlayerReaction
             {
                 foreach (Renderer render in parent.GetComponentsInChildren<Renderer>(true))
                 {
-                    render.material = materialData.furniture_material;
+                    // An eye sits in slot 1 of two or more materials, as PlayerDressControl.InitEye puts it; the rest in slot 0.
+                    Material[] mats = render.materials;
+                    mats[SaveKey == "PlayerEye" && mats.Length > 1 ? 1 : 0] = materialData.furniture_material;
+                    render.materials = mats;
                 }
             }
             // The name is the item's Resources path (without the pet's hat/glasses suffix).

@@ -294,6 +294,7 @@ public class PetCareTests : GameTest
         Assert.Equal("Cap_Small(Clone)", First(dress.HatPoint));
         Assert.Equal("Round(Clone)", First(dress.GlassesPoint));
         Assert.Equal("Skin_2", dress.BodyRender.sharedMaterial.name);
+        Assert.Equal("Eye_2", dress.EyeRender.sharedMaterials[1].name);
         // The hat at level 11 stays locked; the cap, skin and eye cost 50, 30 and 20 coins.
         Assert.Equal("Hat/Cap", PlayerPrefs.GetString("PlayerHat"));
         Assert.Equal("Skin/Skin_2", PlayerPrefs.GetString("PlayerSkin"));
