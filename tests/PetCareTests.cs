@@ -190,6 +190,11 @@ public class PetCareTests : GameTest
         PlayerPrefsKey.AddCurrentFood("SyrupEnergy", 1, 5f);
         StartHome(3);
         var eye = Go("BedRoomCamera1").GetComponentInChildren<PlayerSleepControl>().EyeRender;
+        // The camera's PhysicsRaycaster hits the pet too: the pointer is over an object (IsMouseOverUGUI), so the pet takes no tap.
+        var pet = Go("BedRoomCamera1").GetComponentInChildren<PlayerAniController>();
+        Tap(pet.HeadPos);
+        Run("wait 0.3");
+        Assert.True(InState(pet, "Idle"));
         Assert.Equal("Eye_1", eye.sharedMaterials[1].name);
         Tap(Go("BedRoomCamera1/Bed").transform);
         Run("wait 0.2");

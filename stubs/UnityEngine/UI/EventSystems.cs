@@ -9,9 +9,9 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        // No uGUI element takes pointer hits here (the game's UI is NGUI), so the pointer is never over one.
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int pointerId) => false;
+        // Like Unity's input module: the pointer is over an object when a raycaster hits one under the mouse.
+        public bool IsPointerOverGameObject() => ObjectUnder(Input.mousePosition) != null;
+        public bool IsPointerOverGameObject(int pointerId) => IsPointerOverGameObject();
 
         public int pixelDragThreshold = 10;
 
@@ -64,15 +64,18 @@ namespace UnityEngine.EventSystems
 
         static GameObject HandlerUnder(Vector2 position)
         {
+            var trigger = ObjectUnder(position)?.GetComponentInParent<EventTrigger>();
+            return trigger != null ? trigger.gameObject : null;
+        }
+
+        // The object the first raycaster with a hit sees under the pointer.
+        static GameObject ObjectUnder(Vector2 position)
+        {
             foreach (var raycaster in FindObjectsOfType<PhysicsRaycaster>())
             {
                 var camera = raycaster.GetComponent<Camera>();
                 if (camera == null || !raycaster.enabled) continue;
-                if (Physics.Raycast(camera.ScreenPointToRay(position), out RaycastHit hit, Mathf.Infinity, raycaster.eventMask))
-                {
-                    var trigger = hit.collider.GetComponentInParent<EventTrigger>();
-                    return trigger != null ? trigger.gameObject : null;
-                }
+                if (Physics.Raycast(camera.ScreenPointToRay(position), out RaycastHit hit, Mathf.Infinity, raycaster.eventMask)) return hit.collider.gameObject;
             }
             return null;
         }
