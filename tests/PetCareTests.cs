@@ -190,6 +190,11 @@ public class PetCareTests : GameTest
         PlayerPrefsKey.AddCurrentFood("SyrupEnergy", 1, 5f);
         StartHome(3);
         var eye = Go("BedRoomCamera1").GetComponentInChildren<PlayerSleepControl>().EyeRender;
+        // The camera's PhysicsRaycaster hits the pet too: the pointer is over an object (IsMouseOverUGUI), so the pet takes no tap.
+        var pet = Go("BedRoomCamera1").GetComponentInChildren<PlayerAniController>();
+        Tap(pet.HeadPos);
+        Run("wait 0.3");
+        Assert.True(InState(pet, "Idle"));
         Assert.Equal("Eye_1", eye.sharedMaterials[1].name);
         Tap(Go("BedRoomCamera1/Bed").transform);
         Run("wait 0.2");
@@ -294,6 +299,7 @@ public class PetCareTests : GameTest
         Assert.Equal("Cap_Small(Clone)", First(dress.HatPoint));
         Assert.Equal("Round(Clone)", First(dress.GlassesPoint));
         Assert.Equal("Skin_2", dress.BodyRender.sharedMaterial.name);
+        Assert.Equal("Eye_2", dress.EyeRender.sharedMaterials[1].name);
         // The hat at level 11 stays locked; the cap, skin and eye cost 50, 30 and 20 coins.
         Assert.Equal("Hat/Cap", PlayerPrefs.GetString("PlayerHat"));
         Assert.Equal("Skin/Skin_2", PlayerPrefs.GetString("PlayerSkin"));
@@ -340,6 +346,10 @@ public class PetCareTests : GameTest
         var hats = (ReplacFurnitureReaction)Go("UIRoot/DressReactions/HatReaction").GetComponent<ReactionCollection>().reactions[0];
         Assert.Same(PetIn(hud.dress_camera).GetComponent<PlayerDressControl>().HatPoint.gameObject, hats.replacefurnitureparent[0]);
         Assert.Equal("_Middle", hats.AddHat);
+        // The kitchen's camera keeps its place through the swap: the next food is eaten too.
+        Tap(PutFood("Burrito"));
+        Run("wait 1.5");
+        Assert.Equal(80f, PlayerPrefsKey.GetStateHungerData());
 
         Click("UIRoot/HUD/ButtonLivingRoom");
         Run("wait 2");
