@@ -101,6 +101,8 @@ public class BathRoomControl : MonoBehaviour
         // scene starts from a clean state.
         StopAllCoroutines();
         CancelInvoke();
+        IsMove = false;
+        IsPee = false;
         ResetValue();
         StopAudio();
         PlayerAnicontrol.TouchCall -= TouchBodyCall;

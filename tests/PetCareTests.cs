@@ -239,6 +239,20 @@ public class PetCareTests : GameTest
         Assert.InRange(PlayerPrefsKey.GetStateCleanData(), 52.2f, 52.3f);
         Assert.Equal(Go(Bath + "/StandPos").transform.position, pet.transform.position);
         Assert.True(Go(Bath + "/ToiletDoor").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Opened"));
+
+        // Leaving during the next walk and coming back clean: the sponge soaps again.
+        Click("UIRoot/HUD/ButtonLivingRoom");
+        Click("UIRoot/HUD/ButtonBath");
+        Run("wait 3");
+        Click("UIRoot/HUD/ButtonLivingRoom");
+        PlayerStateManager.instance.ChangeValueClean(45);
+        Click("UIRoot/HUD/ButtonBath");
+        var onBody = OnScreen(pet.transform.Find("WashBody").position + new Vector3(0.2f, 0.8f, 0));
+        Mouse("down", ScreenOf(Go(Bath + "/Sponge").transform));
+        Mouse("move", onBody);
+        Run("wait 0.2");
+        Mouse("up", onBody);
+        Assert.Equal(100f, PlayerPrefsKey.GetStateCleanData());
     }
 
     [Fact]
