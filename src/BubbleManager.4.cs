@@ -22,11 +22,12 @@ public partial class BubbleManager:MonoBehaviour{
 			b.isRanged = true;
 			List<Index> rangeList = GetRangeOfCreateBomb (indexOfb,97);
 			for (int i = 0; i < rangeList.Count; i++) {
-				// Unlike the 98 and 99 branches, this branch does not check for null, so every
-				// index in the 97 range must still hold a bubble.
+				// Like the 98 and 99 branches, empty cells in the 97 range are skipped.
 				Bubble ball = _grid.Get (rangeList [i]);
-				Destroy (ball.gameObject);
-				_grid.Remove (rangeList [i]);
+				if(ball != null){
+					Destroy (ball.gameObject);
+					_grid.Remove (rangeList [i]);
+				}
 			}
 			Destroy (b.gameObject);
 			_grid.Remove (indexOfb);
