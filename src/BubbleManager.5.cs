@@ -741,7 +741,7 @@ public partial class BubbleManager : MonoBehaviour {
 			}
 			else
 			{
-				if (startIndex.col > 0 && startIndex.row - 1 >= 0)
+				if (startIndex.col >= 0 && startIndex.row - 1 >= 0)
 				{
 					Bubble bubbleLeft = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
 					if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color58 && bubbleLeft.isRanged == false)

@@ -2620,7 +2620,7 @@ public class CreateMesh : MonoBehaviour {
 
 			} else {
 
-					if (startIndex.col > 0 && startIndex.row - 1 >= 0) {
+					if (startIndex.col >= 0 && startIndex.row - 1 >= 0) {
 						Bubble b = boxGrid.Get(new Index(startIndex.row - 1, startIndex.col));
 						if (b != null && b.type == Bubble.Type.Color58 && !b.isRanged) {
 							b.isRanged = true;

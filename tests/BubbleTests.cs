@@ -355,6 +355,14 @@ public class BubbleTests : GameTest
         Assert.NotNull(falling.GetComponent<FallEffect>());
         Run("wait 2");
         Assert.False(falling);
+
+        // A freed middle animal at (1,0) takes the shell piece above it at (0,0) along.
+        Bm._grid.Reset();
+        Put(0, 0, Bubble.Type.Color58);
+        Put(1, 0, Bubble.Type.Color55);
+        Call<object>("RemoveMiddleFriend", new Index(1, 0));
+        Assert.Null(Bm._grid.Get(1, 0));
+        Assert.Null(Bm._grid.Get(0, 0));
     }
 
     [Fact]
