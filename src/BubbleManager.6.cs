@@ -207,13 +207,13 @@ public partial class BubbleManager : MonoBehaviour
         Destroy (leftObj, 0.21f);
         _shooter = null;
 
-        // Covers cols start..start-3; with start col 2 the loop reaches col -1 and returns there.
+        // Covers cols start..start-3; with start col 2 the loop reaches col -1 and stops there.
         for (int i = startIndex.col; i > startIndex.col - 4; i--) {
             //超边界判断
             if (i < 0) {
-                // Returning here also skips the range check at the end, so a range bubble already
-                // found in this row is not set off.
-                return;
+                // Leaving the loop here still lets the range check at the end set off a range
+                // bubble already found in this row.
+                break;
             }
 
             Bubble bub = _grid.Get (new Index (startIndex.row, i));
@@ -259,16 +259,16 @@ public partial class BubbleManager : MonoBehaviour
         Destroy (rightObj, 0.21f);
         _shooter = null;
 
-        // Covers cols start..start+3. The column limit is picked by the parity of the start
-        // column: 10 for even, 9 for odd, so with start col 8 the loop stops at col 11 or col 10.
+        // Covers cols start..start+3. The column limit follows the row width: even rows end at
+        // col 10, odd rows at col 9.
         for (int i = startIndex.col; i < startIndex.col + 4; i++) {
-            if (startIndex.col % 2 == 0 && i > 10) {
-                // As on the left side, an early return skips any pending range effect.
-                return;
+            if (startIndex.row % 2 == 0 && i > 10) {
+                // As on the left side, leaving the loop still lets any pending range effect run.
+                break;
             }
 
-            if (startIndex.col % 2 != 0 && i > 9) {
-                return;
+            if (startIndex.row % 2 != 0 && i > 9) {
+                break;
             }
 
             row++;
@@ -757,15 +757,15 @@ public partial class BubbleManager : MonoBehaviour
         leftObj.transform.DOMoveX (leftObj.transform.position.x + 120, 0.2f);
         Destroy (leftObj, 0.21f);
 
-        // Rightward pass from the start column; if it stops at the edge, the method returns at
-        // once, skipping the left pass and the range effect.
+        // Rightward pass from the start column; if it stops at the edge, the left pass and the
+        // range effect still run.
         for (int i = startIndex.col; i < startIndex.col + 4; i++) {
-            if (startIndex.col % 2 == 0 && i > 10) {
-                return;
+            if (startIndex.row % 2 == 0 && i > 10) {
+                break;
             }
 
-            if (startIndex.col % 2 != 0 && i > 9) {
-                return;
+            if (startIndex.row % 2 != 0 && i > 9) {
+                break;
             }
 
             Bubble bub = _grid.Get (new Index (startIndex.row, i));
@@ -791,7 +791,7 @@ public partial class BubbleManager : MonoBehaviour
         for (int i = startIndex.col - 1; i > startIndex.col - 4; i--) {
             //超边界判断
             if (i < 0) {
-                return;
+                break;
             }
 
             Bubble bub = _grid.Get (new Index (startIndex.row, i));

@@ -1184,9 +1184,8 @@ public class CreateMesh : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Mirrors ColdEruptionLeft to the right, over four cells. The width limit is chosen by the
-	/// parity of the start column, not the row. For example, an even column stops after column 10
-	/// and an odd one after column 9.
+	/// Mirrors ColdEruptionLeft to the right, over four cells. The width limit follows the row:
+	/// an even row stops after column 10 and an odd one after column 9.
 	/// </summary>
 	private void ColdEruptionRight(Index startIndex){
 		bool isEffect = false;
@@ -1203,11 +1202,11 @@ public class CreateMesh : MonoBehaviour {
 
 		for (int _loop = startIndex.col; _loop < startIndex.col + 4; _loop++)
 		{
-			if (startIndex.col % 2 == 0 && _loop > 10) {
+			if (startIndex.row % 2 == 0 && _loop > 10) {
 				break;
 			}
 
-			if ((startIndex.col % 2) != 0 && _loop > 9) {
+			if ((startIndex.row % 2) != 0 && _loop > 9) {
 				break;
 			}
 
@@ -1713,11 +1712,11 @@ public class CreateMesh : MonoBehaviour {
 		for (int _loop = startIndex.col; _loop <  startIndex.col + 4; _loop++)
 		{
 
-			if (startIndex.col % 2 == 0 && _loop > 10) {
+			if (startIndex.row % 2 == 0 && _loop > 10) {
 				break;
 			}
 
-			if ((startIndex.col % 2) != 0 && _loop > 9) {
+			if ((startIndex.row % 2) != 0 && _loop > 9) {
 				break;
 			}
 

@@ -715,12 +715,11 @@ public class MoveRotateControl : MonoBehaviour
 		bullmanger._shooter = null;
 		
 		for (int i = startIndex.col; i < startIndex.col + 4; i++) {
-			// The right-hand limit depends on the parity of the start column: column 10 for even,
-			// 9 for odd.
-			if (startIndex.col % 2 == 0 && i > 10) {
+			// The right-hand limit follows the row width: column 10 for even rows, 9 for odd.
+			if (startIndex.row % 2 == 0 && i > 10) {
 				break;
 			}
-			if (startIndex.col % 2 != 0 && i > 9) {
+			if (startIndex.row % 2 != 0 && i > 9) {
 				break;
 			}
 
@@ -932,10 +931,10 @@ public class MoveRotateControl : MonoBehaviour
 
 		for (int i = startIndex.col; i < startIndex.col + 4; i++) {
 
-			if (startIndex.col % 2 == 0 && i > 10) {
+			if (startIndex.row % 2 == 0 && i > 10) {
 				break;
 			}
-			if (startIndex.col % 2 != 0 && i > 9) {
+			if (startIndex.row % 2 != 0 && i > 9) {
 				break;
 			}
 			Bubble bubbleNext = boxGrid.Get (new Index (startIndex.row, i));

@@ -275,6 +275,11 @@ public class BoardTests : GameTest
         Assert.Equal(Bubble.Type.Color38, box.Get(2, 7).type);
         Assert.NotNull(box.Get(2, 6));
         Assert.Null(Bm._shooter);
+        // Odd rows end one cell sooner.
+        Put(box, Hanging.GetSquare(1, 8), 1, 8, Bubble.Type.Color43);
+        Call(Hanging, "ColdEruptionCenter", new Index(1, 8));
+        Assert.Equal(Bubble.Type.Color38, box.Get(1, 9)?.type);
+        Assert.Null(box.Get(1, 10));
 
         // A turning board has 12 rows: a cell past them is off its grid.
         CommonDataBubble.level_number = 12;

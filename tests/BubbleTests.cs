@@ -135,6 +135,27 @@ public class BubbleTests : GameTest
         Assert.Same(cloud, covered.moveColudCh);
         Assert.InRange((int)covered.type, 61, 68);
         Assert.Equal(1, cloud.GetComponent<cloudMoveControl>().lives);
+
+        // Freeze sweeps end at their row's last cell (odd rows are one shorter), and one that runs
+        // off the board still sets off the bomb it passed and sweeps its other side.
+        Bm._grid.Reset();
+        Put(1, 8, Bubble.Type.Color42);
+        Put(0, 8, Bubble.Type.Color42);
+        Call<object>("ColdEruptionRight", new Index(1, 8));
+        Call<object>("ColdEruptionRight", new Index(0, 8));
+        Assert.Equal(Bubble.Type.Color38, Bm._grid.Get(1, 9)?.type);
+        Assert.Null(Bm._grid.Get(1, 10));
+        Assert.Equal(Bubble.Type.Color38, Bm._grid.Get(0, 10)?.type);
+        Put(3, 0, Bubble.Type.Color34);
+        Put(3, 1, Bubble.Type.Color41);
+        Call<object>("ColdEruptionLeft", new Index(3, 1));
+        Assert.Null(Bm._grid.Get(3, 0));
+        Put(5, 8, Bubble.Type.Color43);
+        Bm._shooter = Put(5, 6, Bubble.Type.Color1);
+        Call<object>("ColdEruptionCenter", new Index(5, 8));
+        Assert.Equal(Bubble.Type.Color38, Bm._grid.Get(5, 6)?.type);
+        Assert.Null(Bm._grid.Get(5, 10));
+        Assert.Null(Bm._shooter);
     }
 
     [Fact]
