@@ -5,13 +5,13 @@ public partial class BubbleManager : MonoBehaviour
 #region private methods
     void CheckbundleBull(Index startIndex)
     {
-        // GetRange supplies the cells around startIndex. An empty cell ends the whole pass rather
-        // than skipping ahead, so any cells after the first gap are left untouched.
+        // GetRange supplies the cells around startIndex. An empty cell is skipped, so the cells
+        // after a gap are still handled.
         var range = GetRange(startIndex);
         for (int j = 0; j < range.Count; j++)
         {
             var _remove = _grid.Get(range[j]);
-            if (_remove == null) return;
+            if (_remove == null) continue;
             Vector3 pos = _remove.gameObject.transform.position; pos.z = -2;
             SpriteRenderer bullletter = _remove.GetComponent<SpriteRenderer>();
             // Each Color21..Color28 bubble gets stripped to its base colour Color1..Color8. Its

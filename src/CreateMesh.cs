@@ -416,8 +416,8 @@ public class CreateMesh : MonoBehaviour {
 
 	/// <summary>
 	/// Converts wrapped or shielded neighbours of one chain cell into their plain colours, or
-	/// recolours a Color33 neighbour to the shooter's colour. The first empty neighbour ends the
-	/// whole scan, so the neighbours after it are left unchanged.
+	/// recolours a Color33 neighbour to the shooter's colour. An empty neighbour is skipped, so the
+	/// neighbours after it are still handled.
 	/// </summary>
 	private void CheckbundleBull(Index startIndex) {
         List<Index> _indexList = GetRange(startIndex);
@@ -430,7 +430,7 @@ public class CreateMesh : MonoBehaviour {
             if (_bubbleOne == null)
             {
                 //每消除一個球就有可能變更狀態，假如此球已被消除，則就跳過
-                return;
+                continue;
             }
 
             Vector3 spawnSite = _bubbleOne.gameObject.transform.position;

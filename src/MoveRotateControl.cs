@@ -282,7 +282,7 @@ public class MoveRotateControl : MonoBehaviour
 		for (int i = 0; i < range.Count; ++i) {
 			Bubble bull = boxGrid.Get(range[i]);
 			if (bull == null) {
-				return;
+				continue;
 			}
 
 		 	Vector3 pos = bull.gameObject.transform.position;
