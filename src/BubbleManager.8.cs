@@ -1091,7 +1091,7 @@ public partial class BubbleManager : MonoBehaviour
             Bubble sjbll = _grid.Get(exploded[i]);
             if (sjbll == null)
             {
-                return isBoom;
+                continue;
             }
             Bubble.Type typeb = sjbll.type;
             switch (typeb)
