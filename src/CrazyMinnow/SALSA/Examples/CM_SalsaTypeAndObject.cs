@@ -5,6 +5,7 @@ namespace CrazyMinnow.SALSA.Examples
 	/// <summary>
 	/// Without [Serializable], Unity will not show this class inline as an inspector field.
 	/// </summary>
+	[System.Serializable]
 	public class CM_SalsaTypeAndObject
 	{
 		public GameObject  salsaGameObject;
