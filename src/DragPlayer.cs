@@ -177,6 +177,11 @@ public class DragPlayer : MonoBehaviour
             if (Physics.Raycast(ray, out hit, 100, 1 << LayerMask.NameToLayer("Puppet")))
             {
 
+                if (IsInvoking("GetUp"))
+                {
+                    CancelInvoke("GetUp");
+                    GetUp();
+                }
                 RayObj = hit.collider.gameObject;
                 MoveTarget.position = RayObj.transform.position;
 

@@ -512,6 +512,19 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.Equal(RootMotion.Dynamics.BehaviourPuppet.State.Puppet, puppet.state);
         Assert.Equal(0, cat.GetComponent<RootMotion.Dynamics.PuppetMaster>().mappingWeight);
         Assert.Equal(RepeatStateMachine.AnimalsStates.Idle, cat.repeatSet.currentState);
+
+        // Let go and held again within the second: the first release's get-up does not end the new drag.
+        p = OnScreen(spine.position);
+        Mouse("down", p);
+        Run("wait 0.6");
+        Mouse("up", p);
+        Run("wait 0.2");
+        Mouse("down", p);
+        Run("wait 1.2");
+        Assert.True(cat.IsDrag);
+        Assert.Equal(3, dragEvents);
+        Assert.Equal(1, cat.GetComponent<RootMotion.Dynamics.PuppetMaster>().mappingWeight);
+        Assert.Equal(RepeatStateMachine.AnimalsStates.Stop, cat.repeatSet.currentState);
     }
 
     // ---------- moods and sounds ----------
