@@ -254,6 +254,7 @@ namespace Game2048
                     {
                         PlayerPrefs.SetInt("hiscore", score);
                         best = score;
+                        ChangeLabel();
                     }
                     break;
             }
