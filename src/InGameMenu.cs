@@ -34,7 +34,7 @@ public class InGameMenu : BaseMenu
 	{
 		// Area is exactly two skin buttons tall plus vertical margin, e.g. fixedHeight 80 and
 		// margins 5+5 give 170.
-		float h = CustomSkin.button.fixedHeight * 2 + CustomSkin.button.margin.vertical;
+		float h = GUI.skin.button.fixedHeight * 2 + GUI.skin.button.margin.vertical;
 		GUILayout.BeginArea(new Rect(Screen.width/2f-250, Screen.height/2f - h/2, 500, h));
 		if (GUILayout.Button("Resume"))
 		{
