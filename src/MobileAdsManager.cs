@@ -28,7 +28,12 @@ public class MobileAdsManager : MonoBehaviour {
 	void Awake ()
 	{
 		// The manager survives scene loads, so it can still handle a close after changing scenes;
-		// main always points at the latest instance.
+		// main points at the first instance; later copies are removed.
+		if (main != null && main != this)
+		{
+			Destroy (gameObject);
+			return;
+		}
 		DontDestroyOnLoad (gameObject);
 		main = this;
 
