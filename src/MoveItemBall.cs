@@ -160,6 +160,7 @@ public class MoveItemBall : MonoBehaviour
 					{
 						IsFirst=false;
 						IsMove=true;
+						IsBack=false;
 						IsBackIdle=false;
 						// Launch velocity for a ballistic arc from pointA to pointB in `time`
 						// seconds: horizontal parts are distance/time, and the vertical part adds
@@ -167,6 +168,7 @@ public class MoveItemBall : MonoBehaviour
 						// 3 and g -10, vy gains 15 on top of the height difference divided by 3.
 						speed = new Vector3((pointB.x - pointA.x) / time, (pointB.y - pointA.y) / time - 0.5f * g * time, (pointB.z - pointA.z) / time);
 						Gravity = Vector3.zero;
+						dTime = 0;
 						playerControl.PlayAudio(BounceAudio, false, true);
 						BallRotate.enabled=true;
 						// Progress ticks every 0.01s, subtracting 0.01 from CurrentTime each tick,
@@ -356,6 +358,7 @@ public class MoveItemBall : MonoBehaviour
 	public void Stop()
 	{
 		IsMove = false;
+		CancelInvoke("DecreaseTime");
 		TargetCamera.transform.position = DefaultCamera.transform.position;
 		TargetCamera.transform.rotation = DefaultCamera.transform.rotation;
 		DefaultCamera.enabled = true;

@@ -186,6 +186,17 @@ public class PetPlayTests : GameTest, IDisposable
         WaitUntil(() => !camera.activeSelf, 4);
         Assert.True(main.enabled);
         Assert.True(ItemButtonsShown());
+
+        // The next round serves afresh, and leaving it for another room ends its countdown too.
+        Run("click " + Buttons + "ButtonAction4");
+        Run("wait 2.1");
+        Tap(OnScreen(ball.transform.position, cam));
+        Run("wait 1");
+        Assert.True(ball.transform.position.z < -76 && ball.transform.position.y > 1);
+        WaitUntil(() => ball.transform.position.z > -75.5f, 6);
+        LivingRoom();
+        Run("wait 40");
+        Assert.False(Anim(dog).GetBool("Run"));
     }
 
     [Fact]
