@@ -71,6 +71,7 @@ public class MoveItemLighting : MonoBehaviour
     {
         IsMove = true;
         IsBackIdle = false;
+        if (!IsInvoking("DecreaseTime")) ClickNumber = 0;
         if(CdTime >=1.0f)
         {
             CdTime = 0.0f;
