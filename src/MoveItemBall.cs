@@ -86,6 +86,8 @@ public class MoveItemBall : MonoBehaviour
 
 	private float MaxMoveTime=40;
 
+	private float StartTime;
+
 	private void Start()
 	{
 		playerControl = Player.GetComponent<PlayerAniController>();
@@ -128,7 +130,7 @@ public class MoveItemBall : MonoBehaviour
 	{
 		// Runs until CurrentTime reaches zero, then reports zero progress and sends the dog back
 		// to its idle spot.
-		CurrentTime-=0.01f;
+		CurrentTime=MaxMoveTime-(Time.time-StartTime);
 		if(CurrentTime<=0){
 			CancelInvoke("DecreaseTime");
 			MoveControl.SetProgress(0);
@@ -171,8 +173,9 @@ public class MoveItemBall : MonoBehaviour
 						dTime = 0;
 						playerControl.PlayAudio(BounceAudio, false, true);
 						BallRotate.enabled=true;
-						// Progress ticks every 0.01s, subtracting 0.01 from CurrentTime each tick,
-						// so MaxMoveTime 40 lasts about 40 seconds before the round ends.
+						// Each tick recomputes CurrentTime from the elapsed game time, so MaxMoveTime
+						// 40 lasts about 40 seconds though ticks are capped by the frame rate.
+						StartTime=Time.time;
 						InvokeRepeating("DecreaseTime",0,0.01f);
 					}
 				}

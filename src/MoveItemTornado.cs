@@ -69,17 +69,19 @@ public class MoveItemTornado : MonoBehaviour
         PlayerAni.SetTrigger("Angry");
         Player.LookAt(Tornado.position);
         CurrentTime = MaxMoveTime;
-        // 0.01 subtracted every 0.01 seconds drains the 40 second budget in about 40 seconds,
-        // though real tick rate is capped by the frame rate.
+        StartTime = Time.time;
+        // Each tick recomputes the remaining time from the elapsed game time, so the 40 second
+        // budget drains in about 40 seconds even though real tick rate is capped by the frame rate.
         InvokeRepeating("DecreaseTime", 0, 0.01f);
     }
 
     private MoveItemDog MoveControl;
     private float CurrentTime;
     private float MaxMoveTime = 40;
+    private float StartTime;
     private void DecreaseTime()
     {
-        CurrentTime -= 0.01f;
+        CurrentTime = MaxMoveTime - (Time.time - StartTime);
         if(CurrentTime <= 0)
         {
             CancelInvoke("DecreaseTime");

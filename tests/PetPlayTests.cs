@@ -143,10 +143,10 @@ public class PetPlayTests : GameTest, IDisposable
         Run("wait 3");
         Assert.True(Vector3.Distance(tornado.transform.position, ground) < before - 1);
         Assert.True(Vector3.Distance(dog.transform.position, dog.PlayerPos.position) > 1);
-        // 0.01 of 40 a frame (a repeat runs once a frame at most): some 93 frames in.
-        Assert.InRange(bar.value, 0.975f, 0.978f);
+        // 40 s of game time, though a repeat runs once a frame at most: some 3.07 s in.
+        Assert.InRange(bar.value, 0.92f, 0.925f);
 
-        WaitUntil(() => !tornado.activeSelf, 140);
+        WaitUntil(() => !tornado.activeSelf, 40);
         Assert.False(bar.gameObject.activeSelf);
         WaitUntil(ItemButtonsShown, 20);
         Assert.True(Vector3.Distance(dog.transform.position, dog.PlayerPos.position) < 0.4f);
@@ -171,7 +171,7 @@ public class PetPlayTests : GameTest, IDisposable
         Run("wait 1");
         Assert.True(ball.transform.position.z < -76 && ball.transform.position.y > 1);
         var bar = At<UIProgressBar>(Buttons + "Drag/Progress");
-        Assert.InRange(bar.value, 0.99f, 0.995f);
+        Assert.InRange(bar.value, 0.97f, 0.976f);
 
         // It lands by the dog, comes back, and is hit again as it drops into the near band.
         WaitUntil(() => ball.transform.position.z > -75.5f, 6);
