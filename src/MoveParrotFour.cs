@@ -74,9 +74,15 @@ public class MoveParrotFour : MonoBehaviour {
         else if (e != CurrentAniType && IsMove)
         {
             playerControl.playerAni.SetBool("Action4_walking", false);
+            playerControl.playerAni.SetBool("Action4_flying", false);
 
             IsMove = false;
             CancelInvoke();
+            // Only this flight's tween: the new action's own may already run on the transform.
+            if (PlayerTween.IsActive())
+            {
+                PlayerTween.Kill();
+            }
             playerControl.ResetPlayerIdlePos();
         }
 	}

@@ -74,6 +74,10 @@ public class MoveParrotOne : MonoBehaviour {
 
             IsMove = false;
             CancelInvoke();
+            if (PlayerTween.IsActive())
+            {
+                PlayerTween.Kill();
+            }
 
             if (Effect.activeSelf)
             {

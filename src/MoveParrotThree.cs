@@ -87,6 +87,10 @@ public class MoveParrotThree : MonoBehaviour {
 
             IsMove = false;
             CancelInvoke();
+            if (PlayerTween != null && PlayerTween.IsActive())
+            {
+                PlayerTween.Kill();
+            }
             playerControl.ResetPlayerIdlePos();
         }
 	}

@@ -78,6 +78,7 @@ public class MoveParrotTwo : MonoBehaviour {
 		else{
 			// Any other action type cancels a running flight and snaps the pet back to idle.
 			if(IsMove){
+				if(PlayerTween.IsActive())PlayerTween.Kill();
 				 HideCall();
 				playerControl.ResetPlayerIdlePos();
 				

@@ -282,6 +282,18 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.Equal(paused, parrot.transform.position);
         WaitUntil(() => parrot.transform.position == parrot.PlayerPos.position, 8);
         Assert.False(Anim(parrot).GetBool("Action4_walking"));
+
+        // Another action cuts flight four short: it lands for good, and a flight started so runs on.
+        Run("click " + Buttons + "ButtonAction4");
+        Run("wait 2");
+        Run("click " + Buttons + "ButtonAction5");
+        Assert.False(Anim(parrot).GetBool("Action4_flying"));
+        Run("wait 1");
+        Assert.Equal(parrot.PlayerPos.position, parrot.transform.position);
+        Run("click " + Buttons + "ButtonAction4");
+        Run("wait 2");
+        Run("click " + Buttons + "ButtonAction1");
+        WaitUntil(() => one.Effect.activeSelf, 2.5f);
     }
 
     [Fact]
