@@ -47,11 +47,15 @@ public class MoveParrotFour : MonoBehaviour {
         {
                 IsMove = false;
                 CancelInvoke();
+                if (PlayerTween.IsActive())
+                {
+                    PlayerTween.Kill();
+                }
         }
         else if (e == -2 && IsMove)
         {
-            // Code -2 also kills the running tween, while -1 only stops pending invokes and leaves
-            // the tween running.
+            // Code -2 kills every tween on the transform, while -1 kills only this flight's, as
+            // the entry flight may already run its own.
             playerControl.transform.DOKill();
             IsMove = false;
             CancelInvoke();

@@ -45,8 +45,8 @@ public class MoveParrotOne : MonoBehaviour {
 	{
         if (e == -1 && IsMove)
         {
-            // Both stop codes only clear state and effects; the tween on the transform is not
-            // killed here.
+            // Both stop codes clear state and effects and kill the path tween on the
+            // transform.
             HideCall();
         }
         else if (e == -2 && IsMove)
@@ -159,6 +159,11 @@ public class MoveParrotOne : MonoBehaviour {
     {
         IsMove = false;
         CancelInvoke();
+
+        if (PlayerTween.IsActive())
+        {
+            PlayerTween.Kill();
+        }
 
         if (Effect.activeSelf)
         {

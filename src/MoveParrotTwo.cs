@@ -27,9 +27,10 @@ public class MoveParrotTwo : MonoBehaviour {
 	bool IsMove;
 	void HandleMoveComplete (object sender, int e)
 	{
-		// A -1 or -2 event while flying ends the flight early; -2 also kills the running path
-		// tween first, while -1 leaves it running.
+		// A -1 or -2 event while flying ends the flight early; -2 kills every tween on the
+		// transform first, while -1 kills only this flight's, as the entry flight may run its own.
 		if(e==-1 && IsMove){
+			if(PlayerTween.IsActive())PlayerTween.Kill();
 			HideCall();
 			return;
 		}

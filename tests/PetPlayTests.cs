@@ -294,6 +294,14 @@ public class PetPlayTests : GameTest, IDisposable
         Run("wait 2");
         Run("click " + Buttons + "ButtonAction1");
         WaitUntil(() => one.Effect.activeSelf, 2.5f);
+
+        // Sent walking by a tap on the ground, it leaves flight one there and goes.
+        var spot = parrot.PlayerPos.position + new Vector3(2, 0, -3);
+        Tap(OnScreen(spot));
+        Assert.False(one.Effect.activeSelf);
+        Run("wait 6");
+        Assert.True(Vector2.Distance(new Vector2(parrot.transform.position.x, parrot.transform.position.z), new Vector2(spot.x, spot.z)) < 0.4f);
+        Assert.False(one.EffectCollision.activeSelf);
     }
 
     [Fact]

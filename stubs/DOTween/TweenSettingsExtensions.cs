@@ -96,5 +96,17 @@ namespace DG.Tweening
             if (t.active && !t.IsComplete) t.playing = true;
             return t;
         }
+
+        public static bool IsActive(this Tween t)
+        {
+            return t != null && t.active;
+        }
+
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (!t.active) return;
+            if (complete) t.Complete();
+            t.active = false;
+        }
     }
 }
