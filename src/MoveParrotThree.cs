@@ -147,6 +147,11 @@ public class MoveParrotThree : MonoBehaviour {
         IsMove = false;
         CancelInvoke();
 
+        if (PlayerTween != null && PlayerTween.IsActive())
+        {
+            PlayerTween.Kill();
+        }
+
         if (Tornado.activeSelf)
         {
             Tornado.SetActive(false);
