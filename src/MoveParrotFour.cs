@@ -135,6 +135,8 @@ public class MoveParrotFour : MonoBehaviour {
     {
         if (e == 1)
         {
+            playerControl.playerAni.SetBool("Action4_walking", false);
+            playerControl.playerAni.SetBool("Action4_flying", false);
             playerControl.transform.DOKill();
             IsMove = false;
             CancelInvoke();

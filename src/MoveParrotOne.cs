@@ -159,6 +159,8 @@ public class MoveParrotOne : MonoBehaviour {
     {
         IsMove = false;
         CancelInvoke();
+        playerControl.playerAni.SetBool("Action1_running", false);
+        playerControl.playerAni.SetBool("Action1_flying", false);
 
         if (PlayerTween.IsActive())
         {

@@ -139,13 +139,14 @@ public class MoveParrotThree : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stop path for codes -1, -2 and drag. It hides the effects but leaves the animator and
-    /// position as they are, unlike HideChildItem.
+    /// Stop path for codes -1, -2 and drag. It hides the effects and clears the glide flag but
+    /// leaves the position as it is, unlike HideChildItem.
     /// </summary>
     void HideCall()
     {
         IsMove = false;
         CancelInvoke();
+        playerControl.playerAni.SetBool("Action3_glide", false);
 
         if (PlayerTween != null && PlayerTween.IsActive())
         {

@@ -92,8 +92,7 @@ public class MoveParrotTwo : MonoBehaviour {
 		// Only drag state 1 stops the tween; other drag values are ignored.
 		if(e==1){
 			playerControl.transform.DOKill();
-			IsMove = false;
-			this.CancelInvoke();
+			HideCall();
 		}
 	}
 	
