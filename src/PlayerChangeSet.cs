@@ -144,6 +144,8 @@ public class PlayerChangeSet : MonoBehaviour {
 	public void ChangePlayerDogDresss(string dogName, string furniture_material, bool IsMark = false)
 	{
 		int playerid = GetPlayerId (dogName);
+		// The dress room no longer shows the active breed, so the next ChangePlayerDogAll rebuilds.
+		PlayerName = string.Empty;
 		NGUITools.DestroyChildren(DressPos);
 		GameObject objDress = NGUITools.AddChild(DressPos.gameObject, DressPlayers[playerid]);
 		PlayerDressPoint mDressPoint = objDress.GetComponentInChildren<PlayerDressPoint>();
@@ -245,6 +247,12 @@ public class PlayerChangeSet : MonoBehaviour {
 
 		ReplacFurnitureReaction ReplaceO2 =  SkinReaction.reactions[0] as ReplacFurnitureReaction;
 		ReplaceO2.replacefurnitureparent[0] = mDressPoint.SkinCollect;
+		if (playerid == 0 && !string.IsNullOrEmpty (path)) {
+			Material mAddmaterial = Resources.Load (path, typeof(Material)) as Material;
+			Material[] tempMats = mDressPoint.SkinCollect.GetComponent<SkinnedMeshRenderer> ().materials;
+			tempMats[0] = mAddmaterial;
+			mDressPoint.SkinCollect.GetComponent<SkinnedMeshRenderer> ().materials = tempMats;
+		}
 
 		if (playerid == 0) {
 		} else if (playerid == 1) {
