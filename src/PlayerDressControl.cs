@@ -19,6 +19,7 @@ public class PlayerDressControl: MonoBehaviour
 	private string GlassesName = string.Empty;
 	private string EyeName = string.Empty;
 	private string SkinName = string.Empty;
+	private string WingsSkinName = string.Empty;
     /// <summary>
     /// Re-reads saved choices on every enable so a pet returning from the dress room shows the
     /// latest outfit.
@@ -38,14 +39,14 @@ public class PlayerDressControl: MonoBehaviour
 	void InitHat(string HatNameTemp)
 	{
 		// The cached name prevents re-instantiating the same hat; an empty saved name clears the
-		// hat but leaves the cache, so restoring the same hat later is skipped.
+		// hat and the cache, so restoring the same hat later instantiates it again.
 		if(HatNameTemp.CompareTo(HatName) != 0)
 		{
 			NGUITools.DestroyChildren(HatPoint);
+			HatName = HatNameTemp;
 			if (string.IsNullOrEmpty (HatNameTemp)) {
 				return;
 			}
-			HatName = HatNameTemp;
 			// AddHat is appended to form the breed- or size-specific prefab name, e.g. "Cap" +
 			// "_Small".
 			GameObject HatObj = Instantiate (Resources.Load (HatNameTemp + AddHat, typeof(GameObject))) as GameObject;
@@ -61,10 +62,10 @@ public class PlayerDressControl: MonoBehaviour
 		if(GlassNameTemp.CompareTo(GlassesName) != 0)
 		{
 			NGUITools.DestroyChildren(GlassesPoint);
+			GlassesName = GlassNameTemp;
 			if (string.IsNullOrEmpty (GlassNameTemp)) {
 				return;
 			}
-			GlassesName = GlassNameTemp;
 			GameObject GlassesObj = Instantiate (Resources.Load (GlassNameTemp + AddGlasses, typeof(GameObject))) as GameObject;
 			GlassesObj.SetActive (true);
 			GlassesObj.transform.parent = GlassesPoint;
@@ -78,8 +79,8 @@ public class PlayerDressControl: MonoBehaviour
 		if (BodyRender == null) {
 			return;
 		}
-		// InitBody and InitWings share SkinName, so InitBody runs first and updates it; InitWings
-		// then sees no change and doesn't reapply.
+		// InitBody and InitWings each keep their own cached skin name, so a skin change is
+		// applied to both.
 		if(SkinNameTemp.CompareTo(SkinName) != 0)
 		{
 			if (string.IsNullOrEmpty (SkinNameTemp)) {
@@ -96,14 +97,14 @@ public class PlayerDressControl: MonoBehaviour
 		if (WingsRender.Length == 0) {
 			return;
 		}
-		if(SkinNameTemp.CompareTo(SkinName) != 0)
+		if(SkinNameTemp.CompareTo(WingsSkinName) != 0)
 		{
 			if (string.IsNullOrEmpty (SkinNameTemp)) {
 				return;
 			}
 			for(int i = 0;i< WingsRender.Length; i++)
 			{
-				SkinName = SkinNameTemp;
+				WingsSkinName = SkinNameTemp;
 				Material TempMats = WingsRender[i].material;
 				TempMats = Resources.Load (SkinNameTemp, typeof(Material)) as Material;
 				WingsRender[i].material = TempMats;
