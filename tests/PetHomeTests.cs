@@ -207,6 +207,12 @@ public class PetHomeTests : GameTest
         StartAt("Main");
         Assert.Equal(76.5f, PlayerPrefsKey.GetStateHappyData(), 3);
         Assert.Equal(40f, PlayerPrefsKey.GetStateSleepData(), 3);
+
+        // Loaded with the saved flag on, the pet wakes: the next minute lowers sleep.
+        PlayerPrefsKey.SetStatePLayerIsSleepData(true);
+        StartAt("Main");
+        Run("wait 60.1");
+        Assert.Equal(37f, PlayerPrefsKey.GetStateSleepData(), 3);
     }
 
     [Fact]
