@@ -20,7 +20,7 @@ public class PowerUpBase : MonoBehaviour {
         if(other.name == "Paddle") {
             OnPickup();
             // Collider and renderer go off so the pickup fires only once. The object itself stays
-            // in the scene.
+            // in the scene until the sound has played.
             GetComponent<Collider>().enabled = false;
             GetComponent<Renderer>().enabled = false;
 
@@ -29,6 +29,7 @@ public class PowerUpBase : MonoBehaviour {
             audio.PlayOneShot(Sound);
 
             yield return new WaitForSeconds(Sound.length);
+            Destroy(gameObject);
         }
     }
 
