@@ -90,8 +90,8 @@ public class ProductFood : MonoBehaviour
             }
 
             Interactionobj.transform.parent = neddenduijiang.transform;
-            // This sets a world position, applied after the pivot is parented.
-            Interactionobj.transform.position = Vector3.zero;
+            // This sets a local position, applied after the pivot is parented.
+            Interactionobj.transform.localPosition = Vector3.zero;
         }
         // The clone carries the pivot child. Its name is reset to _food_name without "(Clone)",
         // because ClickFoodTrigger and TouchMoveTrigger match on name substrings.
