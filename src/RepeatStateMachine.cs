@@ -84,7 +84,7 @@ public class RepeatStateMachine : MonoBehaviour
         set
         {
             // Assigning the current state again runs neither exit nor enter.
-            if (state.currentState == value)
+            if (object.Equals(state.currentState, value))
             {
                 return;
             }

@@ -402,6 +402,11 @@ public class PetHomeTests : GameTest
         Run("wait 3");
         Assert.Equal(RepeatStateMachine.AnimalsStates.Idle, repeat.currentState);
         Assert.True(Microphone.IsRecording(null));
+        // Closing the ads panel sets Idle again: the recording goes on in the same clip.
+        var clip = repeat.AudioSouceSet.clip;
+        Run("click UIRoot/HUD/ButtonAds");
+        Run("click UIRoot/PanelAds/ButtonClose");
+        Assert.Same(clip, repeat.AudioSouceSet.clip);
 
         // Half a second of quiet, then a second of speech, then quiet again.
         var samples = new float[150000];
