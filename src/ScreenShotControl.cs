@@ -29,6 +29,7 @@ public class ScreenShotControl : MonoBehaviour {
 	byte[] tempBytes;
 	string tempPath;
 	Texture2D tempTexture;
+	Texture2D previewTexture;
 
 	public GameObject ScreenShotPanel;
 	public GameObject UpGradePanel;
@@ -107,8 +108,13 @@ public class ScreenShotControl : MonoBehaviour {
 		// The preview gets its own decoded copy, and tempTexture is kept for ShareTexture.
 		Texture2D tempTextures = new Texture2D (finalRenderWidth, finalRenderHeight);
 		tempTextures.LoadImage (tempBytes);
+		if (previewTexture != null)
+			Destroy (previewTexture);
+		previewTexture = tempTextures;
 		TextureShot.mainTexture = tempTextures;
 		ScreenShotPanel.SetActive (true);
+		if (this.tempTexture != null)
+			Destroy (this.tempTexture);
 		this.tempTexture = tempTexture;
 		IsTakeShot = false;
 	}
