@@ -68,7 +68,7 @@ public class UIUpgrade : MonoBehaviour
 			if (_repeatstatemachine) {
 				_repeatstatemachine.currentState = RepeatStateMachine.AnimalsStates.Stop;
 				// The pet goes back to Idle after three seconds of scaled time.
-				StartCoroutine (DelaySetState (_repeatstatemachine));
+				_repeatstatemachine.StartCoroutine (DelaySetState (_repeatstatemachine));
 			}
 
 			_audiosource.PlayOneShot (_audioclip);

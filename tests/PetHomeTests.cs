@@ -305,6 +305,15 @@ public class PetHomeTests : GameTest
         Run("anim OutDoorCamera/Player/Player Idle");
         Assert.Null(Go("UIRoot/PanelUpgrade"));
         Assert.Equal(50, PlayerPrefsKey.GetGameCoins());
+
+        // The next level-up's panel closed at once: the pet still goes back after three seconds.
+        PlayerStateManager.instance.ChangeValueHappy(-90f);
+        PlayerStateManager.instance.ChangeValueHappy(90f);
+        Run("anim OutDoorCamera/Player/Player Idle");
+        Assert.Equal(RepeatStateMachine.AnimalsStates.Stop, Pet("OutDoorCamera").repeatSet.currentState);
+        Run("click UIRoot/PanelUpgrade/ButtonClose");
+        Run("wait 3");
+        Assert.NotEqual(RepeatStateMachine.AnimalsStates.Stop, Pet("OutDoorCamera").repeatSet.currentState);
     }
 
     [Fact]
