@@ -416,8 +416,8 @@ public class CreateMesh : MonoBehaviour {
 
 	/// <summary>
 	/// Converts wrapped or shielded neighbours of one chain cell into their plain colours, or
-	/// recolours a Color33 neighbour to the shooter's colour. The first empty neighbour ends the
-	/// whole scan, so the neighbours after it are left unchanged.
+	/// recolours a Color33 neighbour to the shooter's colour. An empty neighbour is skipped, so the
+	/// neighbours after it are still handled.
 	/// </summary>
 	private void CheckbundleBull(Index startIndex) {
         List<Index> _indexList = GetRange(startIndex);
@@ -430,7 +430,7 @@ public class CreateMesh : MonoBehaviour {
             if (_bubbleOne == null)
             {
                 //每消除一個球就有可能變更狀態，假如此球已被消除，則就跳過
-                return;
+                continue;
             }
 
             Vector3 spawnSite = _bubbleOne.gameObject.transform.position;
@@ -1184,9 +1184,8 @@ public class CreateMesh : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Mirrors ColdEruptionLeft to the right, over four cells. The width limit is chosen by the
-	/// parity of the start column, not the row. For example, an even column stops after column 10
-	/// and an odd one after column 9.
+	/// Mirrors ColdEruptionLeft to the right, over four cells. The width limit follows the row:
+	/// an even row stops after column 10 and an odd one after column 9.
 	/// </summary>
 	private void ColdEruptionRight(Index startIndex){
 		bool isEffect = false;
@@ -1203,11 +1202,11 @@ public class CreateMesh : MonoBehaviour {
 
 		for (int _loop = startIndex.col; _loop < startIndex.col + 4; _loop++)
 		{
-			if (startIndex.col % 2 == 0 && _loop > 10) {
+			if (startIndex.row % 2 == 0 && _loop > 10) {
 				break;
 			}
 
-			if ((startIndex.col % 2) != 0 && _loop > 9) {
+			if ((startIndex.row % 2) != 0 && _loop > 9) {
 				break;
 			}
 
@@ -1713,11 +1712,11 @@ public class CreateMesh : MonoBehaviour {
 		for (int _loop = startIndex.col; _loop <  startIndex.col + 4; _loop++)
 		{
 
-			if (startIndex.col % 2 == 0 && _loop > 10) {
+			if (startIndex.row % 2 == 0 && _loop > 10) {
 				break;
 			}
 
-			if ((startIndex.col % 2) != 0 && _loop > 9) {
+			if ((startIndex.row % 2) != 0 && _loop > 9) {
 				break;
 			}
 
@@ -2620,7 +2619,7 @@ public class CreateMesh : MonoBehaviour {
 
 			} else {
 
-					if (startIndex.col > 0 && startIndex.row - 1 >= 0) {
+					if (startIndex.col >= 0 && startIndex.row - 1 >= 0) {
 						Bubble b = boxGrid.Get(new Index(startIndex.row - 1, startIndex.col));
 						if (b != null && b.type == Bubble.Type.Color58 && !b.isRanged) {
 							b.isRanged = true;

@@ -86,6 +86,8 @@ public class MoveItemBall : MonoBehaviour
 
 	private float MaxMoveTime=40;
 
+	private float StartTime;
+
 	private void Start()
 	{
 		playerControl = Player.GetComponent<PlayerAniController>();
@@ -128,7 +130,7 @@ public class MoveItemBall : MonoBehaviour
 	{
 		// Runs until CurrentTime reaches zero, then reports zero progress and sends the dog back
 		// to its idle spot.
-		CurrentTime-=0.01f;
+		CurrentTime=MaxMoveTime-(Time.time-StartTime);
 		if(CurrentTime<=0){
 			CancelInvoke("DecreaseTime");
 			MoveControl.SetProgress(0);
@@ -160,6 +162,7 @@ public class MoveItemBall : MonoBehaviour
 					{
 						IsFirst=false;
 						IsMove=true;
+						IsBack=false;
 						IsBackIdle=false;
 						// Launch velocity for a ballistic arc from pointA to pointB in `time`
 						// seconds: horizontal parts are distance/time, and the vertical part adds
@@ -167,10 +170,12 @@ public class MoveItemBall : MonoBehaviour
 						// 3 and g -10, vy gains 15 on top of the height difference divided by 3.
 						speed = new Vector3((pointB.x - pointA.x) / time, (pointB.y - pointA.y) / time - 0.5f * g * time, (pointB.z - pointA.z) / time);
 						Gravity = Vector3.zero;
+						dTime = 0;
 						playerControl.PlayAudio(BounceAudio, false, true);
 						BallRotate.enabled=true;
-						// Progress ticks every 0.01s, subtracting 0.01 from CurrentTime each tick,
-						// so MaxMoveTime 40 lasts about 40 seconds before the round ends.
+						// Each tick recomputes CurrentTime from the elapsed game time, so MaxMoveTime
+						// 40 lasts about 40 seconds though ticks are capped by the frame rate.
+						StartTime=Time.time;
 						InvokeRepeating("DecreaseTime",0,0.01f);
 					}
 				}
@@ -356,6 +361,7 @@ public class MoveItemBall : MonoBehaviour
 	public void Stop()
 	{
 		IsMove = false;
+		CancelInvoke("DecreaseTime");
 		TargetCamera.transform.position = DefaultCamera.transform.position;
 		TargetCamera.transform.rotation = DefaultCamera.transform.rotation;
 		DefaultCamera.enabled = true;

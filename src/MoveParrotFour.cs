@@ -47,11 +47,15 @@ public class MoveParrotFour : MonoBehaviour {
         {
                 IsMove = false;
                 CancelInvoke();
+                if (PlayerTween.IsActive())
+                {
+                    PlayerTween.Kill();
+                }
         }
         else if (e == -2 && IsMove)
         {
-            // Code -2 also kills the running tween, while -1 only stops pending invokes and leaves
-            // the tween running.
+            // Code -2 kills every tween on the transform, while -1 kills only this flight's, as
+            // the entry flight may already run its own.
             playerControl.transform.DOKill();
             IsMove = false;
             CancelInvoke();
@@ -74,9 +78,15 @@ public class MoveParrotFour : MonoBehaviour {
         else if (e != CurrentAniType && IsMove)
         {
             playerControl.playerAni.SetBool("Action4_walking", false);
+            playerControl.playerAni.SetBool("Action4_flying", false);
 
             IsMove = false;
             CancelInvoke();
+            // Only this flight's tween: the new action's own may already run on the transform.
+            if (PlayerTween.IsActive())
+            {
+                PlayerTween.Kill();
+            }
             playerControl.ResetPlayerIdlePos();
         }
 	}
@@ -125,6 +135,8 @@ public class MoveParrotFour : MonoBehaviour {
     {
         if (e == 1)
         {
+            playerControl.playerAni.SetBool("Action4_walking", false);
+            playerControl.playerAni.SetBool("Action4_flying", false);
             playerControl.transform.DOKill();
             IsMove = false;
             CancelInvoke();

@@ -207,6 +207,12 @@ public class PetHomeTests : GameTest
         StartAt("Main");
         Assert.Equal(76.5f, PlayerPrefsKey.GetStateHappyData(), 3);
         Assert.Equal(40f, PlayerPrefsKey.GetStateSleepData(), 3);
+
+        // Loaded with the saved flag on, the pet wakes: the next minute lowers sleep.
+        PlayerPrefsKey.SetStatePLayerIsSleepData(true);
+        StartAt("Main");
+        Run("wait 60.1");
+        Assert.Equal(37f, PlayerPrefsKey.GetStateSleepData(), 3);
     }
 
     [Fact]
@@ -299,6 +305,15 @@ public class PetHomeTests : GameTest
         Run("anim OutDoorCamera/Player/Player Idle");
         Assert.Null(Go("UIRoot/PanelUpgrade"));
         Assert.Equal(50, PlayerPrefsKey.GetGameCoins());
+
+        // The next level-up's panel closed at once: the pet still goes back after three seconds.
+        PlayerStateManager.instance.ChangeValueHappy(-90f);
+        PlayerStateManager.instance.ChangeValueHappy(90f);
+        Run("anim OutDoorCamera/Player/Player Idle");
+        Assert.Equal(RepeatStateMachine.AnimalsStates.Stop, Pet("OutDoorCamera").repeatSet.currentState);
+        Run("click UIRoot/PanelUpgrade/ButtonClose");
+        Run("wait 3");
+        Assert.NotEqual(RepeatStateMachine.AnimalsStates.Stop, Pet("OutDoorCamera").repeatSet.currentState);
     }
 
     [Fact]
@@ -396,6 +411,11 @@ public class PetHomeTests : GameTest
         Run("wait 3");
         Assert.Equal(RepeatStateMachine.AnimalsStates.Idle, repeat.currentState);
         Assert.True(Microphone.IsRecording(null));
+        // Closing the ads panel sets Idle again: the recording goes on in the same clip.
+        var clip = repeat.AudioSouceSet.clip;
+        Run("click UIRoot/HUD/ButtonAds");
+        Run("click UIRoot/PanelAds/ButtonClose");
+        Assert.Same(clip, repeat.AudioSouceSet.clip);
 
         // Half a second of quiet, then a second of speech, then quiet again.
         var samples = new float[150000];

@@ -143,10 +143,10 @@ public class PetPlayTests : GameTest, IDisposable
         Run("wait 3");
         Assert.True(Vector3.Distance(tornado.transform.position, ground) < before - 1);
         Assert.True(Vector3.Distance(dog.transform.position, dog.PlayerPos.position) > 1);
-        // 0.01 of 40 a frame (a repeat runs once a frame at most): some 93 frames in.
-        Assert.InRange(bar.value, 0.975f, 0.978f);
+        // 40 s of game time, though a repeat runs once a frame at most: some 3.07 s in.
+        Assert.InRange(bar.value, 0.92f, 0.925f);
 
-        WaitUntil(() => !tornado.activeSelf, 140);
+        WaitUntil(() => !tornado.activeSelf, 40);
         Assert.False(bar.gameObject.activeSelf);
         WaitUntil(ItemButtonsShown, 20);
         Assert.True(Vector3.Distance(dog.transform.position, dog.PlayerPos.position) < 0.4f);
@@ -171,7 +171,7 @@ public class PetPlayTests : GameTest, IDisposable
         Run("wait 1");
         Assert.True(ball.transform.position.z < -76 && ball.transform.position.y > 1);
         var bar = At<UIProgressBar>(Buttons + "Drag/Progress");
-        Assert.InRange(bar.value, 0.99f, 0.995f);
+        Assert.InRange(bar.value, 0.97f, 0.976f);
 
         // It lands by the dog, comes back, and is hit again as it drops into the near band.
         WaitUntil(() => ball.transform.position.z > -75.5f, 6);
@@ -186,6 +186,17 @@ public class PetPlayTests : GameTest, IDisposable
         WaitUntil(() => !camera.activeSelf, 4);
         Assert.True(main.enabled);
         Assert.True(ItemButtonsShown());
+
+        // The next round serves afresh, and leaving it for another room ends its countdown too.
+        Run("click " + Buttons + "ButtonAction4");
+        Run("wait 2.1");
+        Tap(OnScreen(ball.transform.position, cam));
+        Run("wait 1");
+        Assert.True(ball.transform.position.z < -76 && ball.transform.position.y > 1);
+        WaitUntil(() => ball.transform.position.z > -75.5f, 6);
+        LivingRoom();
+        Run("wait 40");
+        Assert.False(Anim(dog).GetBool("Run"));
     }
 
     [Fact]
@@ -271,6 +282,26 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.Equal(paused, parrot.transform.position);
         WaitUntil(() => parrot.transform.position == parrot.PlayerPos.position, 8);
         Assert.False(Anim(parrot).GetBool("Action4_walking"));
+
+        // Another action cuts flight four short: it lands for good, and a flight started so runs on.
+        Run("click " + Buttons + "ButtonAction4");
+        Run("wait 2");
+        Run("click " + Buttons + "ButtonAction5");
+        Assert.False(Anim(parrot).GetBool("Action4_flying"));
+        Run("wait 1");
+        Assert.Equal(parrot.PlayerPos.position, parrot.transform.position);
+        Run("click " + Buttons + "ButtonAction4");
+        Run("wait 2");
+        Run("click " + Buttons + "ButtonAction1");
+        WaitUntil(() => one.Effect.activeSelf, 2.5f);
+
+        // Sent walking by a tap on the ground, it leaves flight one there and goes.
+        var spot = parrot.PlayerPos.position + new Vector3(2, 0, -3);
+        Tap(OnScreen(spot));
+        Assert.False(one.Effect.activeSelf);
+        Run("wait 6");
+        Assert.True(Vector2.Distance(new Vector2(parrot.transform.position.x, parrot.transform.position.z), new Vector2(spot.x, spot.z)) < 0.4f);
+        Assert.False(one.EffectCollision.activeSelf);
     }
 
     [Fact]
@@ -512,6 +543,19 @@ public class PetPlayTests : GameTest, IDisposable
         Assert.Equal(RootMotion.Dynamics.BehaviourPuppet.State.Puppet, puppet.state);
         Assert.Equal(0, cat.GetComponent<RootMotion.Dynamics.PuppetMaster>().mappingWeight);
         Assert.Equal(RepeatStateMachine.AnimalsStates.Idle, cat.repeatSet.currentState);
+
+        // Let go and held again within the second: the first release's get-up does not end the new drag.
+        p = OnScreen(spine.position);
+        Mouse("down", p);
+        Run("wait 0.6");
+        Mouse("up", p);
+        Run("wait 0.2");
+        Mouse("down", p);
+        Run("wait 1.2");
+        Assert.True(cat.IsDrag);
+        Assert.Equal(3, dragEvents);
+        Assert.Equal(1, cat.GetComponent<RootMotion.Dynamics.PuppetMaster>().mappingWeight);
+        Assert.Equal(RepeatStateMachine.AnimalsStates.Stop, cat.repeatSet.currentState);
     }
 
     // ---------- moods and sounds ----------
