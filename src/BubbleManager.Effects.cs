@@ -33,7 +33,7 @@ public partial class BubbleManager : MonoBehaviour
         // 2.8 s.
         if (num * 0.07F > 3)
         {
-            shootTime = 3F / (float)num;
+            shootTime = 3F / num;
         }
         else
         {
@@ -366,7 +366,7 @@ public partial class BubbleManager : MonoBehaviour
         }
         else
         {
-            newParticles = (GameObject)Instantiate(ParticleExamples[var]);
+            newParticles = Instantiate(ParticleExamples[var]);
         }
 
         particlePosition.Set(0.0f, newParticles.transform.position.y, 0.0f);

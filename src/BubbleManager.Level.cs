@@ -225,7 +225,7 @@ public partial class BubbleManager : MonoBehaviour {
                 }
             }else{//第一次进入
                 for (var i = 0; i < 11; i++){
-                    GameObject set = (GameObject)Instantiate(SavaAnimation_dogbone);
+                    GameObject set = Instantiate(SavaAnimation_dogbone);
                     set.transform.parent = ball_parent.transform;
                     top_nume.Add(set);
                     set.SetActive(false);

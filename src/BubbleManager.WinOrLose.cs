@@ -312,7 +312,7 @@ public partial class BubbleManager : MonoBehaviour
             // second.
             if (chain.Count >= 8 && _shooter)
             {
-                GameObject pp = (GameObject)Instantiate(PrefectPopPrefab, _shooter.transform.position, Quaternion.identity);
+                GameObject pp = Instantiate(PrefectPopPrefab, _shooter.transform.position, Quaternion.identity);
                 Destroy(pp, 1f);
             }
             // The combo counter never goes past 5. When it reaches 5 it grants the reward and is

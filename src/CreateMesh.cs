@@ -247,7 +247,7 @@ public class CreateMesh : MonoBehaviour {
                 {
 
                     // 泡泡背板設定
-                    GameObject box = (GameObject)Instantiate(boxPrefab);
+                    GameObject box = Instantiate(boxPrefab);
 
                     // For example, with r = 1, row 2, line 3 sits at x = -10 + 6 + 0 = -4 and y =
                     // posY - 1 - 2·sqrt(3) ≈ posY - 4.46.
@@ -264,7 +264,7 @@ public class CreateMesh : MonoBehaviour {
                 else if (line != 10)
                 {
                     // 泡泡背板設定
-                    GameObject box = (GameObject)Instantiate(boxPrefab);
+                    GameObject box = Instantiate(boxPrefab);
 
                     setPoint.Set(posStartX + line * G.radius * 2 + posX, posY - G.radius - Mathf.Sqrt(3) * G.radius * col, 0);
                     box.transform.parent = transform;
@@ -730,7 +730,7 @@ public class CreateMesh : MonoBehaviour {
 					// The target's type is shifted by EditType for 0.7 seconds and shifted back by
 					// EditTypeOfBubble. Nothing in this class undoes the shift if the target is
 					// destroyed first.
-					changeBubble.type = (Bubble.Type)(changeBubble.type + EditType);
+					changeBubble.type = changeBubble.type + EditType;
 
 					Vector3 startPos = _bubbleOne.transform.position;
 					Vector3 endPos = changeBubble.transform.position;
@@ -785,7 +785,7 @@ public class CreateMesh : MonoBehaviour {
 	IEnumerator EditTypeOfBubble(Bubble bull) {
 		yield return new WaitForSeconds (0.7f);
 
-		bull.type = (Bubble.Type)(bull.type - EditType);
+		bull.type = bull.type - EditType;
 
 
 	}
@@ -2325,7 +2325,7 @@ public class CreateMesh : MonoBehaviour {
 
 						if (_bubbleTwo.type == Bubble.Type.Color57 || _bubbleTwo.type == Bubble.Type.Color58)
 						{
-							(_bubbleTwo.render as SpriteRenderer).enabled = true;
+							_bubbleTwo.render.enabled = true;
 
 						}
 						else if (_bubbleTwo.type == Bubble.Type.Color70 || _bubbleTwo.type == Bubble.Type.Color72)
@@ -2796,7 +2796,7 @@ public class CreateMesh : MonoBehaviour {
 					
 					if (_bubbleTwo.type == Bubble.Type.Color57 || _bubbleTwo.type == Bubble.Type.Color58)
 					{
-						(_bubbleTwo.render as SpriteRenderer).enabled = true;
+						_bubbleTwo.render.enabled = true;
 					}
                     
 

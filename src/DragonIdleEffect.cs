@@ -22,7 +22,7 @@ public class DragonIdleEffect : MonoBehaviour {
 
 	public void IdleFire()
 	{
-		GameObject fire = GameObject.Instantiate(FireBall, FirePos.position, FirePos.rotation) as GameObject; //将火球实例化
+		GameObject fire = GameObject.Instantiate(FireBall, FirePos.position, FirePos.rotation); //将火球实例化
 		Rigidbody r = fire.GetComponent<Rigidbody> ();
 		// Keeps the dragon's own vertical forward component; the ball is pushed opposite this
 		// direction with an impulse of 5.

@@ -6,7 +6,7 @@ public class ExtraBall : PowerUpBase {
     protected override void OnPickup() {
         base.OnPickup();
         // The new ball starts at the power-up's position and launches at once.
-        GameObject ball = Instantiate(BallPrefab, transform.position, Quaternion.identity) as GameObject;
+        GameObject ball = Instantiate(BallPrefab, transform.position, Quaternion.identity);
         ball.GetComponent<Ball>().Launch();
     }
 }

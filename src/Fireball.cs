@@ -23,7 +23,7 @@ public class Fireball : MonoBehaviour {
 				r.AddExplosionForce (100 * Force, transform.position, 100 * Radius);
 			}
 			Destroy (gameObject);//destroys proj
-			GameObject g = (GameObject)Instantiate (explotion);
+			GameObject g = Instantiate (explotion);
 			g.transform.position = transform.position;
 			//destroys explosions after 2 seconds
 			Destroy (g, 2);

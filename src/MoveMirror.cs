@@ -42,7 +42,7 @@ public class MoveMirror : MonoBehaviour {
 			IsMove = true;
 			// Spawns a copy of the template at the template's pose so the template itself stays
 			// untouched.
-			Mirror = Instantiate (ChildItem, ChildItem.transform.position, ChildItem.transform.rotation) as GameObject;
+			Mirror = Instantiate (ChildItem, ChildItem.transform.position, ChildItem.transform.rotation);
 			Mirror.transform.parent = transform;
 			Mirror.SetActive (true);
 			Invoke ("HideChildItem", MoveTime);

@@ -320,7 +320,7 @@ public class UIFoodShop : MonoBehaviour
     {
         // The copy is parented to the cart, so CleanSnapFood can destroy every cart item tracked
         // in snap_food_list when the shop closes.
-        GameObject _snap = Instantiate(_obj) as GameObject;
+        GameObject _snap = Instantiate(_obj);
         _snap.transform.parent = cart.transform;
         _snap.transform.position = _obj.transform.position;
         // The drop lands at a random spot above the cart: x offset from -0.5 to 0.5, height from

@@ -99,7 +99,7 @@ namespace Game2048
                     grid[x, y] = 0; //each square starts empty
                     // Cells use z -0.1 and tiles use z -0.2, so tiles are drawn in front of the
                     // background squares.
-                    cells[iterator] = (GameObject)Instantiate(cell, new Vector3(horizontalSpacing + (tileSize + spacing) * (float)x, verticalSpacing - (tileSize + spacing) * (float)y, -0.1f), Quaternion.identity);
+                    cells[iterator] = Instantiate(cell, new Vector3(horizontalSpacing + (tileSize + spacing) * x, verticalSpacing - (tileSize + spacing) * y, -0.1f), Quaternion.identity);
                     cells[iterator].name += (x + "_" + y);
                     iterator++;
                 }
@@ -460,7 +460,7 @@ namespace Game2048
 
         public Vector3 gridToWorldPosition(int x, int y) //function to convert a position relative to the grid to a position relative to the world
         {
-            return new Vector3(horizontalSpacing + (tileSize + spacing) * (float)x, verticalSpacing - (tileSize + spacing) * (float)y, -0.2f);
+            return new Vector3(horizontalSpacing + (tileSize + spacing) * x, verticalSpacing - (tileSize + spacing) * y, -0.2f);
         }
 
         public GameObject getObjectAtGridPosition(int x, int y) //returns with a specified tile, given its grid position; raycast is used to find the tile object
@@ -514,7 +514,7 @@ namespace Game2048
                     {
                         // The 180-degree Z rotation matches generateRandomTile, so rebuilt tiles
                         // face the same way as newly spawned ones.
-                        slider1 = (GameObject)Instantiate(slider, gridToWorldPosition(x, y), Quaternion.Euler(new Vector3(0, 0, 180)));
+                        slider1 = Instantiate(slider, gridToWorldPosition(x, y), Quaternion.Euler(new Vector3(0, 0, 180)));
                         // The name must stay "x_y" in screen coordinates, because slideArray finds
                         // tiles with GameObject.Find on exactly this form.
                         slider1.name = x + "_" + y;
@@ -554,7 +554,7 @@ namespace Game2048
                 // availableTiles is never empty here, because the guard above ensures at least one
                 // zero cell.
                 Vector2 randomGridPosition = availableTiles[Random.Range(0, availableTiles.Count)]; //a random available tile is chosen to spawn a new tile on
-                GameObject tileToUse = (GameObject)Instantiate(slider, gridToWorldPosition((int)randomGridPosition.x, (int)randomGridPosition.y),
+                GameObject tileToUse = Instantiate(slider, gridToWorldPosition((int)randomGridPosition.x, (int)randomGridPosition.y),
                     Quaternion.Euler(new Vector3(0, 0, 180)));
                 // Whole-number floats print without decimals, so the name comes out as "x_y", such
                 // as "1_3".
