@@ -139,12 +139,12 @@ public class RepeatStateMachine : MonoBehaviour
         if (!lookup.TryGetValue(methodRoot, out del))
         {
             // NonPublic is needed because every state handler is declared private.
-            int flags = (int)(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.InvokeMethod);
+            BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.InvokeMethod;
 
             // build a method name to lookup
             var methodName = this.state.currentState + "_" + methodRoot;
 
-            MethodInfo methodInfo = GetType().GetMethod(methodName, (BindingFlags)flags);
+            MethodInfo methodInfo = GetType().GetMethod(methodName, flags);
             if (methodInfo != null)
             {
                 del = Delegate.CreateDelegate(typeof(T), this, methodInfo);
