@@ -168,46 +168,46 @@ public class RepeatStateMachine : MonoBehaviour
 
     float CalAvgVolJudge(bool IsListen = true)
     {
-        int num = m_dataForJudge.Length;
+        int sampleCount = m_dataForJudge.Length;
         // Reads the latest 1024 samples before the microphone position. Near the start of the clip
-        // fewer are valid: at position 600, num is 600 and the read starts at 0.
-        int num2 = Microphone.GetPosition(null) - m_dataForJudge.Length;
-        if (num2 < 0)
+        // fewer are valid: at position 600, sampleCount is 600 and the read starts at 0.
+        int readStart = Microphone.GetPosition(null) - m_dataForJudge.Length;
+        if (readStart < 0)
         {
-            num += num2;
-            num2 = 0;
+            sampleCount += readStart;
+            readStart = 0;
         }
         if (Microphone.devices.Length > 0)
         {
-            AudioSouceSet.clip.GetData(m_dataForJudge, num2);
+            AudioSouceSet.clip.GetData(m_dataForJudge, readStart);
         }
 
-        float num3 = 0f;
+        float peak = 0f;
         if (IsListen == true)
         {
             // With 1000 samples or fewer the peak stays 0 and is then raised to the floor below.
-            if (num > 1000)
+            if (sampleCount > 1000)
             {
-                num3 = 0;
-                for (int i = 0; i < num; i++)
+                peak = 0;
+                for (int i = 0; i < sampleCount; i++)
                 {
-                    if (num3 < Mathf.Abs(m_dataForJudge[i]))
+                    if (peak < Mathf.Abs(m_dataForJudge[i]))
                     {
-                        num3 = Mathf.Abs(m_dataForJudge[i]);
+                        peak = Mathf.Abs(m_dataForJudge[i]);
                     }
                 }
             }
         }
         else
         {
-            if (num > 1000)
+            if (sampleCount > 1000)
             {
-                num3 = 0;
-                for (int i = 0; i < num - 500; i++)
+                peak = 0;
+                for (int i = 0; i < sampleCount - 500; i++)
                 {
-                    if (num3 < Mathf.Abs(m_dataForJudge[i]))
+                    if (peak < Mathf.Abs(m_dataForJudge[i]))
                     {
-                        num3 = Mathf.Abs(m_dataForJudge[i]);
+                        peak = Mathf.Abs(m_dataForJudge[i]);
                     }
                 }
             }
@@ -217,9 +217,9 @@ public class RepeatStateMachine : MonoBehaviour
         //初始默认为上面0.08f
         if (IsListen == true)
         {
-            if (num3 < _RecCurrent)
+            if (peak < _RecCurrent)
             {
-                num3 = _RecCurrent;
+                peak = _RecCurrent;
             }
         }
         else
@@ -240,14 +240,14 @@ public class RepeatStateMachine : MonoBehaviour
                     _RecStaThre = 0.15f;
                 }
             }
-            if (num3 <= _RecStaThre)
+            if (peak <= _RecStaThre)
             {
-                num3 = _RecStaThre;
+                peak = _RecStaThre;
             }
         }
         // _RecCurrent is the noise baseline used by Idle and Listen; it never falls below the
         // floor.
-        _RecCurrent = num3;
+        _RecCurrent = peak;
         return _RecCurrent;
     }
 
@@ -256,30 +256,30 @@ public class RepeatStateMachine : MonoBehaviour
     /// </summary>
     float CalAvgVol()
     {
-        int num = m_dataForCalAvgVol.Length;
-        int num2 = Microphone.GetPosition(null) - m_dataForCalAvgVol.Length;
-        if (num2 < 0)
+        int sampleCount = m_dataForCalAvgVol.Length;
+        int readStart = Microphone.GetPosition(null) - m_dataForCalAvgVol.Length;
+        if (readStart < 0)
         {
-            num += num2;
-            num2 = 0;
+            sampleCount += readStart;
+            readStart = 0;
         }
         if (Microphone.devices.Length > 0)
         {
-            AudioSouceSet.clip.GetData(m_dataForCalAvgVol, num2);
+            AudioSouceSet.clip.GetData(m_dataForCalAvgVol, readStart);
         }
 
-        float num3 = 0f;
-        if (num > 100)
+        float peak = 0f;
+        if (sampleCount > 100)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < sampleCount; i++)
             {
-                if (num3 < Mathf.Abs(m_dataForCalAvgVol[i]))
+                if (peak < Mathf.Abs(m_dataForCalAvgVol[i]))
                 {
-                    num3 = Mathf.Abs(m_dataForCalAvgVol[i]);
+                    peak = Mathf.Abs(m_dataForCalAvgVol[i]);
                 }
             }
         }
-        _AvgVol = num3;
+        _AvgVol = peak;
         return _AvgVol;
     }
 
@@ -445,23 +445,23 @@ public class RepeatStateMachine : MonoBehaviour
             // The span may wrap the loop. Example: start 148000 and end 2000 in 150000 samples
             // give 4000 samples, 2000 read from 148000 and 2000 from 0, rewritten at 0 so playback
             // begins at the speech onset.
-            int num = (m_rec_end_pos - m_rec_start_pos);
-            if (num < 0) num += AudioSouceSet.clip.samples;
-            int num2 = AudioSouceSet.clip.samples - m_rec_start_pos;
-            int num3 = (num > num2) ? num2 : num;
-            int num4 = num - num3;
+            int recordedCount = (m_rec_end_pos - m_rec_start_pos);
+            if (recordedCount < 0) recordedCount += AudioSouceSet.clip.samples;
+            int samplesToEnd = AudioSouceSet.clip.samples - m_rec_start_pos;
+            int firstCount = (recordedCount > samplesToEnd) ? samplesToEnd : recordedCount;
+            int secondCount = recordedCount - firstCount;
 
-            float[] dataList = new float[num];
-            float[] dataList2 = new float[num3];
+            float[] dataList = new float[recordedCount];
+            float[] dataList2 = new float[firstCount];
 
             // first part
             AudioSouceSet.clip.GetData(dataList2, m_rec_start_pos);
             dataList2.CopyTo(dataList, 0);
 
             // second part
-            if (num4 != 0)
+            if (secondCount != 0)
             {
-                float[] dataList3 = new float[num4];
+                float[] dataList3 = new float[secondCount];
                 AudioSouceSet.clip.GetData(dataList3, 0);
                 dataList3.CopyTo(dataList, dataList2.Length);
             }
