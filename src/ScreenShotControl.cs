@@ -86,7 +86,7 @@ public class ScreenShotControl : MonoBehaviour {
 			finalRenderWidth = 240;
 			finalRenderHeight = 400;
 			
-			tempTexture = new Texture2D(240, 400, TextureFormat.RGB24, false);
+			tempTexture = new Texture2D(finalRenderWidth, finalRenderHeight, TextureFormat.RGB24, false);
 		}
 		
 		// Order matters: the camera draws into the RenderTexture, and ReadPixels copies from
