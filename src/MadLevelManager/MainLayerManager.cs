@@ -690,7 +690,7 @@ namespace MadLevelManager
 		{
 			// Game type 1 is the timed mode, which uses the time panel; every other type uses the
 			// bubble panel.
-			if (CommonDataBubble.current_game_type == 1) {
+			if (CommonDataBubble.current_game_type == CommonDataBubble.GAME_TYPE.限时挑战) {
 				plan_time.SetActive (false);
 			} else {
 				plan_bubble.SetActive (false);
