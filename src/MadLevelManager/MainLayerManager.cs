@@ -379,39 +379,39 @@ namespace MadLevelManager
 			// Find throws if no child named Buttonmusic exists under planset, and Start calls this
 			// too.
 			GameObject music_obj = planset.transform.Find ("Buttonmusic").gameObject;
-			UIButton tweenKit = music_obj.GetComponent<UIButton> ();
+			UIButton button = music_obj.GetComponent<UIButton> ();
 			// Values other than 0 or 1 leave the button sprites unchanged.
 			if (CommonDataBubble.game_music == 1) {
-				tweenKit.normalSprite = music_image [0].name;
-				tweenKit.hoverSprite = music_image [0].name;
+				button.normalSprite = music_image [0].name;
+				button.hoverSprite = music_image [0].name;
 
-				tweenKit.pressedSprite = music_image [0].name;
-				tweenKit.disabledSprite = music_image [0].name;
+				button.pressedSprite = music_image [0].name;
+				button.disabledSprite = music_image [0].name;
 			} else if (CommonDataBubble.game_music == 0) {
 				
-				tweenKit.normalSprite = music_image [1].name;
-				tweenKit.hoverSprite = music_image [1].name;
-				tweenKit.pressedSprite = music_image [1].name;
-				tweenKit.disabledSprite = music_image [1].name;
+				button.normalSprite = music_image [1].name;
+				button.hoverSprite = music_image [1].name;
+				button.pressedSprite = music_image [1].name;
+				button.disabledSprite = music_image [1].name;
 			}
 		}
 
 		public void updataSound()
 		{
-			GameObject music_obj = planset.transform.Find ("Buttonsound").gameObject;
-			UIButton tweenKit = music_obj.GetComponent<UIButton> ();
+			GameObject sound_obj = planset.transform.Find ("Buttonsound").gameObject;
+			UIButton button = sound_obj.GetComponent<UIButton> ();
 			if (CommonDataBubble.game_sound == 1) {
-				tweenKit.normalSprite = sound_image [0].name;
-				tweenKit.hoverSprite = sound_image [0].name;
+				button.normalSprite = sound_image [0].name;
+				button.hoverSprite = sound_image [0].name;
 
-				tweenKit.pressedSprite = sound_image [0].name;
-				tweenKit.disabledSprite = sound_image [0].name;
+				button.pressedSprite = sound_image [0].name;
+				button.disabledSprite = sound_image [0].name;
 			} else if (CommonDataBubble.game_sound == 0) {
 
-				tweenKit.normalSprite = sound_image [1].name;
-				tweenKit.hoverSprite = sound_image [1].name;
-				tweenKit.pressedSprite = sound_image [1].name;
-				tweenKit.disabledSprite = sound_image [1].name;
+				button.normalSprite = sound_image [1].name;
+				button.hoverSprite = sound_image [1].name;
+				button.pressedSprite = sound_image [1].name;
+				button.disabledSprite = sound_image [1].name;
 			}
 		}
 
