@@ -62,9 +62,9 @@ namespace MadLevelManager
 
 
 
-		IEnumerator WaitForTime (float d_w)
+		IEnumerator WaitForTime (float delay)
 		{
-			yield return new WaitForSeconds (d_w);
+			yield return new WaitForSeconds (delay);
 			// Exchange appears from level 1 and DaoJU from level 5.
 			if (CommonDataBubble.level_number>=1) 
 			{
