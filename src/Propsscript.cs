@@ -3,10 +3,10 @@ using MadLevelManager;
 
 public class Propsscript : MonoBehaviour {
 
-	private UILabel bullemanage01;
+	private UILabel countLabel;
 	// Use this for initialization
 	void Start () {	
-		bullemanage01 = this.gameObject.GetComponent<UILabel>();
+		countLabel = this.gameObject.GetComponent<UILabel>();
 		// The GameObject's name picks which prop count this label shows; other names show nothing.
 		if(this.gameObject.name == "Image_clour")
 		{
@@ -29,11 +29,11 @@ public class Propsscript : MonoBehaviour {
 		}
 		if(this.gameObject.name == "Image_clour")
 		{
-			bullemanage01.text = CommonDataBubble.current_clourbull_num.ToString() ;
+			countLabel.text = CommonDataBubble.current_clourbull_num.ToString() ;
 		}
 		else if(this.gameObject.name == "Image_clean")
 		{
-			bullemanage01.text = CommonDataBubble.current_cleanbull_num.ToString() ;
+			countLabel.text = CommonDataBubble.current_cleanbull_num.ToString() ;
 		}
 	}
 }
