@@ -74,7 +74,7 @@ public class ProductFood : MonoBehaviour
     {
         // If no prefab by this name exists under Resources, Resources.Load returns null and
         // Instantiate throws.
-        GameObject neddenduijiang = Instantiate(Resources.Load(_food_name, typeof(GameObject))) as GameObject;
+        GameObject foodTemplate = Instantiate(Resources.Load(_food_name, typeof(GameObject))) as GameObject;
         // For IK types, a copy of the side's pivot is parented to the food, so the hand target
         // travels with it.
         if (!IsCanMove)
@@ -89,48 +89,48 @@ public class ProductFood : MonoBehaviour
                 Interactionobj = Instantiate(interactionSystem.transform.Find("Target PivotRight").gameObject);
             }
 
-            Interactionobj.transform.parent = neddenduijiang.transform;
+            Interactionobj.transform.parent = foodTemplate.transform;
             // This sets a local position, applied after the pivot is parented.
             Interactionobj.transform.localPosition = Vector3.zero;
         }
         // The clone carries the pivot child. Its name is reset to _food_name without "(Clone)",
         // because ClickFoodTrigger and TouchMoveTrigger match on name substrings.
-        GameObject needenduijiang_temp = Instantiate(neddenduijiang);
-        needenduijiang_temp.name = _food_name;
-        needenduijiang_temp.transform.parent = transform;
-        needenduijiang_temp.transform.localPosition = ItemPos;
+        GameObject foodObj = Instantiate(foodTemplate);
+        foodObj.name = _food_name;
+        foodObj.transform.parent = transform;
+        foodObj.transform.localPosition = ItemPos;
         // The template is removed at once, so only the clone stays in the scene.
-        DestroyImmediate(neddenduijiang);
+        DestroyImmediate(foodTemplate);
         // Tag 1 slides the food in from +2 on x and tag 2 from -2, both over 0.3 s. With ItemPos.x
         // = 0, tag 1 starts at x = 2 and ends at x = 0. Any other tag places the food directly.
         if (_move_tag == 1)
         {
-            needenduijiang_temp.transform.localPosition = ItemPos + new Vector3(2, 0, 0);
-            needenduijiang_temp.transform.DOLocalMoveX(ItemPos.x, 0.3f);
+            foodObj.transform.localPosition = ItemPos + new Vector3(2, 0, 0);
+            foodObj.transform.DOLocalMoveX(ItemPos.x, 0.3f);
         }
         else if (_move_tag == 2)
         {
-            needenduijiang_temp.transform.localPosition = ItemPos - new Vector3(2, 0, 0);
-            needenduijiang_temp.transform.DOLocalMoveX(ItemPos.x, 0.3f);
+            foodObj.transform.localPosition = ItemPos - new Vector3(2, 0, 0);
+            foodObj.transform.DOLocalMoveX(ItemPos.x, 0.3f);
         }
         // The prefab must carry ClickFoodTrigger, DelayRemoveFood and InteractionObject.
-        ClickFoodTrigger clickfoodtrigger = needenduijiang_temp.GetComponent<ClickFoodTrigger>();
+        ClickFoodTrigger clickfoodtrigger = foodObj.GetComponent<ClickFoodTrigger>();
         clickfoodtrigger.EatFoodValue = _eatfoodvalue;
         clickfoodtrigger.playreactioncollection = clickreactioncollection;
         clickfoodtrigger.move_target = move_target;
         clickfoodtrigger.ClickIsMove = IsCanMove;
 
-        DelayRemoveFood delayremovefood = needenduijiang_temp.GetComponent<DelayRemoveFood>();
+        DelayRemoveFood delayremovefood = foodObj.GetComponent<DelayRemoveFood>();
         delayremovefood.move_target = move_target;
 
         // reactions[0] and reactions[1] must be PLayerFinalIkEnterReaction; otherwise the cast
         // yields null and the next line throws.
-        PLayerFinalIkEnterReaction _01 = clickreactioncollection.reactions[0] as PLayerFinalIkEnterReaction;
-        _01.interactionObj = needenduijiang_temp.GetComponent<InteractionObject>();
-        _01.interactionSystem = interactionSystem;
+        PLayerFinalIkEnterReaction foodReaction = clickreactioncollection.reactions[0] as PLayerFinalIkEnterReaction;
+        foodReaction.interactionObj = foodObj.GetComponent<InteractionObject>();
+        foodReaction.interactionSystem = interactionSystem;
 
-        PLayerFinalIkEnterReaction _02 = clickreactioncollection.reactions[1] as PLayerFinalIkEnterReaction;
-        _02.interactionSystem = interactionSystem;
+        PLayerFinalIkEnterReaction endReaction = clickreactioncollection.reactions[1] as PLayerFinalIkEnterReaction;
+        endReaction.interactionSystem = interactionSystem;
 
         // The previous end object for this side is destroyed first, so at most one exists per
         // side.
@@ -146,7 +146,7 @@ public class ProductFood : MonoBehaviour
                 // Instantiate without a parent does not keep the source's placement, so the copy
                 // is moved onto the original.
                 _interactionobjleftend.transform.position = interactionSystem.transform.Find("LeftInteraction").transform.position;
-                _02.interactionObj = _interactionobjleftend.GetComponent<InteractionObject>();
+                endReaction.interactionObj = _interactionobjleftend.GetComponent<InteractionObject>();
             }
             else
             {
@@ -156,7 +156,7 @@ public class ProductFood : MonoBehaviour
                 }
                 _interactionobjrightend = Instantiate(interactionSystem.transform.Find("RightInteraction").gameObject);
                 _interactionobjrightend.transform.position = interactionSystem.transform.Find("RightInteraction").transform.position;
-                _02.interactionObj = _interactionobjrightend.GetComponent<InteractionObject>();
+                endReaction.interactionObj = _interactionobjrightend.GetComponent<InteractionObject>();
             }
         }
     }
