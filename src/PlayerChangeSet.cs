@@ -86,10 +86,10 @@ public class PlayerChangeSet : MonoBehaviour {
 			return;
 		}
 		NGUITools.DestroyChildren(OutDoorPos);
-		GameObject oldobj = NGUITools.AddChild(OutDoorPos.gameObject, OutDoorPlayers[playerid]);
+		GameObject objOutDoor = NGUITools.AddChild(OutDoorPos.gameObject, OutDoorPlayers[playerid]);
 		// Outdoor UI and later calls drive the new instance, so these references must be
 		// reassigned after the old child is destroyed.
-		UIOut.playerSet = oldobj.GetComponentInChildren<PlayerAniController>(true);
+		UIOut.playerSet = objOutDoor.GetComponentInChildren<PlayerAniController>(true);
 
 		NGUITools.DestroyChildren(LivingPos);
 		GameObject objLiving = NGUITools.AddChild(LivingPos.gameObject, LivingPlayers[playerid]);
@@ -213,9 +213,9 @@ public class PlayerChangeSet : MonoBehaviour {
 		PlayerName = dogName;
 		int playerid = GetPlayerId (dogName);
 		NGUITools.DestroyChildren(OutDoorPos);
-		GameObject oldobj = NGUITools.AddChild(OutDoorPos.gameObject, OutDoorPlayers[playerid]);
-		UIOut.playerSet = oldobj.GetComponentInChildren<PlayerAniController>();
-		this.DragPlayer.DragPlayerSet = oldobj.GetComponentInChildren<DragPlayerAni> ();
+		GameObject objOutDoor = NGUITools.AddChild(OutDoorPos.gameObject, OutDoorPlayers[playerid]);
+		UIOut.playerSet = objOutDoor.GetComponentInChildren<PlayerAniController>();
+		this.DragPlayer.DragPlayerSet = objOutDoor.GetComponentInChildren<DragPlayerAni> ();
 
 		NGUITools.DestroyChildren(LivingPos);
 		GameObject objLiving = NGUITools.AddChild(LivingPos.gameObject, LivingPlayers[playerid]);
