@@ -98,9 +98,9 @@ public class PlayerChangeSet : MonoBehaviour {
 		NGUITools.DestroyChildren(BedPos);
 		GameObject objBed = NGUITools.AddChild(BedPos.gameObject, BedPlayers[playerid]);
 		// Assumes the first sleep reaction is a PlayerSleepReaction; the cast throws otherwise.
-		PlayerSleepReaction mobj = (PlayerSleepReaction)SleepReaction.reactions[0];
-		mobj.skinnedmeshrender = objBed.GetComponentInChildren<SkinnedMeshRenderer>(true);
-		mobj.PlayerAni = objBed.GetComponentInChildren<Animator>(true);
+		PlayerSleepReaction sleepReaction = (PlayerSleepReaction)SleepReaction.reactions[0];
+		sleepReaction.skinnedmeshrender = objBed.GetComponentInChildren<SkinnedMeshRenderer>(true);
+		sleepReaction.PlayerAni = objBed.GetComponentInChildren<Animator>(true);
 
 		NGUITools.DestroyChildren(KitchenPos);
 		GameObject objKitchen = NGUITools.AddChild(KitchenPos.gameObject, KitchenPlayers[playerid]);
@@ -115,26 +115,26 @@ public class PlayerChangeSet : MonoBehaviour {
 		GameObject objDress = NGUITools.AddChild(DressPos.gameObject, DressPlayers[playerid]);
 		PlayerDressPoint mDressPoint = objDress.GetComponentInChildren<PlayerDressPoint>(true);
 
-		ReplacFurnitureReaction ReplaceO =  HatReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO.replacefurnitureparent[0] = mDressPoint.HatCollect;
+		ReplacFurnitureReaction hatReplace =  HatReaction.reactions[0] as ReplacFurnitureReaction;
+		hatReplace.replacefurnitureparent[0] = mDressPoint.HatCollect;
 		// The hat suffix picks a size-specific hat prefab; ids above 2 leave the previous suffix
 		// in place.
 		if (playerid == 0) {
-			ReplaceO.AddHat = "_Small";
+			hatReplace.AddHat = "_Small";
 		} else if (playerid == 1) {
-			ReplaceO.AddHat = "_Middle";
+			hatReplace.AddHat = "_Middle";
 		} else if (playerid == 2) {
-			ReplaceO.AddHat = string.Empty;
+			hatReplace.AddHat = string.Empty;
 		}
 
-		ReplacFurnitureReaction ReplaceO1 =  GlassesReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO1.replacefurnitureparent[0] = mDressPoint.GlassesCollect;
+		ReplacFurnitureReaction glassesReplace =  GlassesReaction.reactions[0] as ReplacFurnitureReaction;
+		glassesReplace.replacefurnitureparent[0] = mDressPoint.GlassesCollect;
 
-		ReplacFurnitureReaction ReplaceO2 =  SkinReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO2.replacefurnitureparent[0] = mDressPoint.SkinCollect;
+		ReplacFurnitureReaction skinReplace =  SkinReaction.reactions[0] as ReplacFurnitureReaction;
+		skinReplace.replacefurnitureparent[0] = mDressPoint.SkinCollect;
 
-		ReplacFurnitureReaction ReplaceO3 = EyeReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO3.replacefurnitureparent[0] = mDressPoint.EyeCollect;
+		ReplacFurnitureReaction eyeReplace = EyeReaction.reactions[0] as ReplacFurnitureReaction;
+		eyeReplace.replacefurnitureparent[0] = mDressPoint.EyeCollect;
 	}
 
 	/// <summary>
@@ -156,14 +156,14 @@ public class PlayerChangeSet : MonoBehaviour {
 			objDress.GetComponentInChildren<SkinnedMeshRenderer> ().material.SetColor ("_Color", new Color (0, 0, 0, 255));
 		}
 
-		ReplacFurnitureReaction ReplaceO =  HatReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO.replacefurnitureparent[0] = mDressPoint.HatCollect;
+		ReplacFurnitureReaction hatReplace =  HatReaction.reactions[0] as ReplacFurnitureReaction;
+		hatReplace.replacefurnitureparent[0] = mDressPoint.HatCollect;
 
-		ReplacFurnitureReaction ReplaceO1 =  GlassesReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO1.replacefurnitureparent[0] = mDressPoint.GlassesCollect;
+		ReplacFurnitureReaction glassesReplace =  GlassesReaction.reactions[0] as ReplacFurnitureReaction;
+		glassesReplace.replacefurnitureparent[0] = mDressPoint.GlassesCollect;
 
-		ReplacFurnitureReaction ReplaceO2 =  SkinReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO2.replacefurnitureparent[0] = mDressPoint.SkinCollect;
+		ReplacFurnitureReaction skinReplace =  SkinReaction.reactions[0] as ReplacFurnitureReaction;
+		skinReplace.replacefurnitureparent[0] = mDressPoint.SkinCollect;
 		// Only the default dog (id 0) gets its skin material replaced here, in slot 0 of the skin
 		// renderer.
 		if (playerid == 0) {
@@ -177,29 +177,29 @@ public class PlayerChangeSet : MonoBehaviour {
 		// them unchanged.
 		if (playerid == 0) {
 		} else if (playerid == 1) {
-			ReplaceO.AddHat = "_BullDog";
-			ReplaceO1.AddGlasses = "_BullDog";
+			hatReplace.AddHat = "_BullDog";
+			glassesReplace.AddGlasses = "_BullDog";
 		} else if (playerid == 2) {
-			ReplaceO.AddHat = "_Cocker";
-			ReplaceO1.AddGlasses = "_Cocker";
+			hatReplace.AddHat = "_Cocker";
+			glassesReplace.AddGlasses = "_Cocker";
 		} else if (playerid == 3) {
-			ReplaceO.AddHat = "_Malamute";
-			ReplaceO1.AddGlasses = "_BullDog";
+			hatReplace.AddHat = "_Malamute";
+			glassesReplace.AddGlasses = "_BullDog";
 		} else if (playerid == 4) {
-			ReplaceO.AddHat = "_Shihtzu";
-			ReplaceO1.AddGlasses = "_Cocker";
+			hatReplace.AddHat = "_Shihtzu";
+			glassesReplace.AddGlasses = "_Cocker";
 		} else if (playerid == 5) {
-			ReplaceO.AddHat = "_Third";
-			ReplaceO1.AddGlasses = "_Third";
+			hatReplace.AddHat = "_Third";
+			glassesReplace.AddGlasses = "_Third";
 		} else if (playerid == 6) {
-			ReplaceO.AddHat = "_Third";
-			ReplaceO1.AddGlasses = "_Third";
+			hatReplace.AddHat = "_Third";
+			glassesReplace.AddGlasses = "_Third";
 		} else if (playerid == 7) {
-			ReplaceO.AddHat = "_Third";
-			ReplaceO1.AddGlasses = "_Third";
+			hatReplace.AddHat = "_Third";
+			glassesReplace.AddGlasses = "_Third";
 		} else if (playerid == 8) {
-			ReplaceO.AddHat = "_Third";
-			ReplaceO1.AddGlasses = "_Third";
+			hatReplace.AddHat = "_Third";
+			glassesReplace.AddGlasses = "_Third";
 		}
 	}
 
@@ -223,9 +223,9 @@ public class PlayerChangeSet : MonoBehaviour {
 
 		NGUITools.DestroyChildren(BedPos);
 		GameObject objBed = NGUITools.AddChild(BedPos.gameObject, BedPlayers[playerid]);
-		PlayerSleepReaction mobj = (PlayerSleepReaction)SleepReaction.reactions[0];
-		mobj.skinnedmeshrender = objBed.GetComponentInChildren<SkinnedMeshRenderer>();
-		mobj.PlayerAni = objBed.GetComponentInChildren<Animator>();
+		PlayerSleepReaction sleepReaction = (PlayerSleepReaction)SleepReaction.reactions[0];
+		sleepReaction.skinnedmeshrender = objBed.GetComponentInChildren<SkinnedMeshRenderer>();
+		sleepReaction.PlayerAni = objBed.GetComponentInChildren<Animator>();
 
 		NGUITools.DestroyChildren(KitchenPos);
 		GameObject objKitchen = NGUITools.AddChild(KitchenPos.gameObject, KitchenPlayers[playerid]);
@@ -239,14 +239,14 @@ public class PlayerChangeSet : MonoBehaviour {
 		GameObject objDress = NGUITools.AddChild(DressPos.gameObject, DressPlayers[playerid]);
 		PlayerDressPoint mDressPoint = objDress.GetComponentInChildren<PlayerDressPoint>();
 
-		ReplacFurnitureReaction ReplaceO =  HatReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO.replacefurnitureparent[0] = mDressPoint.HatCollect;
+		ReplacFurnitureReaction hatReplace =  HatReaction.reactions[0] as ReplacFurnitureReaction;
+		hatReplace.replacefurnitureparent[0] = mDressPoint.HatCollect;
 
-		ReplacFurnitureReaction ReplaceO1 =  GlassesReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO1.replacefurnitureparent[0] = mDressPoint.GlassesCollect;
+		ReplacFurnitureReaction glassesReplace =  GlassesReaction.reactions[0] as ReplacFurnitureReaction;
+		glassesReplace.replacefurnitureparent[0] = mDressPoint.GlassesCollect;
 
-		ReplacFurnitureReaction ReplaceO2 =  SkinReaction.reactions[0] as ReplacFurnitureReaction;
-		ReplaceO2.replacefurnitureparent[0] = mDressPoint.SkinCollect;
+		ReplacFurnitureReaction skinReplace =  SkinReaction.reactions[0] as ReplacFurnitureReaction;
+		skinReplace.replacefurnitureparent[0] = mDressPoint.SkinCollect;
 		if (playerid == 0 && !string.IsNullOrEmpty (path)) {
 			Material mAddmaterial = Resources.Load (path, typeof(Material)) as Material;
 			Material[] tempMats = mDressPoint.SkinCollect.GetComponent<SkinnedMeshRenderer> ().materials;
@@ -256,29 +256,29 @@ public class PlayerChangeSet : MonoBehaviour {
 
 		if (playerid == 0) {
 		} else if (playerid == 1) {
-			ReplaceO.AddHat = "_BullDog";
-			ReplaceO1.AddGlasses = "_BullDog";
+			hatReplace.AddHat = "_BullDog";
+			glassesReplace.AddGlasses = "_BullDog";
 		} else if (playerid == 2) {
-			ReplaceO.AddHat = "_Cocker";
-			ReplaceO1.AddGlasses = "_Cocker";
+			hatReplace.AddHat = "_Cocker";
+			glassesReplace.AddGlasses = "_Cocker";
 		} else if (playerid == 3) {
-			ReplaceO.AddHat = "_Malamute";
-			ReplaceO1.AddGlasses = "_BullDog";
+			hatReplace.AddHat = "_Malamute";
+			glassesReplace.AddGlasses = "_BullDog";
 		} else if (playerid == 4) {
-			ReplaceO.AddHat = "_Shihtzu";
-			ReplaceO1.AddGlasses = "_Cocker";
+			hatReplace.AddHat = "_Shihtzu";
+			glassesReplace.AddGlasses = "_Cocker";
 		} else if (playerid == 5) {
-			ReplaceO.AddHat = "_Third";
-			ReplaceO1.AddGlasses = "_Third";
+			hatReplace.AddHat = "_Third";
+			glassesReplace.AddGlasses = "_Third";
 		} else if (playerid == 6) {
-			ReplaceO.AddHat = "_Third";
-			ReplaceO1.AddGlasses = "_Third";
+			hatReplace.AddHat = "_Third";
+			glassesReplace.AddGlasses = "_Third";
 		} else if (playerid == 7) {
-			ReplaceO.AddHat = "_Third";
-			ReplaceO1.AddGlasses = "_Third";
+			hatReplace.AddHat = "_Third";
+			glassesReplace.AddGlasses = "_Third";
 		} else if (playerid == 8) {
-			ReplaceO.AddHat = "_Third";
-			ReplaceO1.AddGlasses = "_Third";
+			hatReplace.AddHat = "_Third";
+			glassesReplace.AddGlasses = "_Third";
 		}
 		return;
 	}
