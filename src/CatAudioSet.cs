@@ -27,7 +27,7 @@ public class CatAudioSet : MonoBehaviour
         AudioClip _result = null;
 
         var _isHappy = PlayerPrefsKey.GetStateHappyData() >= 30 ? true : false;
-        var _isHungry = PlayerPrefsKey.GetStateHungerData() >= 30 ? true : false;
+        var _isFed = PlayerPrefsKey.GetStateHungerData() >= 30 ? true : false;
 
         switch (index)
         {
@@ -38,25 +38,25 @@ public class CatAudioSet : MonoBehaviour
                     _result = CatSounds1[0];
                 break;
             case 1:
-                if (_isHungry)
+                if (_isFed)
                     _result = CatSounds2[1];
                 else
                     _result = CatSounds2[0];
                 break;
             case 2:
-                if (_isHungry)
+                if (_isFed)
                     _result = CatSounds3[1];
                 else
                     _result = CatSounds3[0];
                 break;
             case 3:
-                if (_isHungry)
+                if (_isFed)
                     _result = CatSounds4[1];
                 else
                     _result = CatSounds4[0];
                 break;
             case 4:
-                if (_isHungry)
+                if (_isFed)
                     _result = CatSounds5[1];
                 else
                     _result = CatSounds5[0];
