@@ -50,10 +50,10 @@ public class EnergyMoveControl : MonoBehaviour {
 			{
 				if(raycastHitList[i] != null)
 				{
-					Bubble temp = raycastHitList[i].gameObject.GetComponent<Bubble>();
+					Bubble bubble = raycastHitList[i].gameObject.GetComponent<Bubble>();
 					// Each bubble is flagged once, and bubbles already flagged are skipped on
 					// later frames.
-					if(temp && temp.isCollision == false)
+					if(bubble && bubble.isCollision == false)
 					{
 						raycastHitList[i].gameObject.GetComponent<Bubble>().isCollision = true;
 					}
