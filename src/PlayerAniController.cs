@@ -338,12 +338,12 @@ public class PlayerAniController : MonoBehaviour
     
     void CheckSlipBody()
     {
-        // BeginTime is reset every held frame, so distance is pointer movement per second since
+        // BeginTime is reset every held frame, so speed is pointer movement per second since
         // the previous frame.
         float axis = Mathf.Abs(Input.GetAxis("Mouse X")) + Mathf.Abs(Input.GetAxis("Mouse Y"));
         float time = Time.time - BeginTime;
         BeginTime = Time.time;
-        float distance = axis / time;
+        float speed = axis / time;
         TouchTime += Time.deltaTime;
         // The raycast and effect update run only once every 0.5 s of holding.
         if (TouchTime > MaxTouchTime)
@@ -374,7 +374,7 @@ public class PlayerAniController : MonoBehaviour
                         EmiCount = 3;
                     }
 
-                    SetParticleEmission(distance);
+                    SetParticleEmission(speed);
                 }
             }
             else
@@ -388,20 +388,20 @@ public class PlayerAniController : MonoBehaviour
 
     }
 
-    private void SetParticleEmission(float distance)
+    private void SetParticleEmission(float speed)
     {
         var emission = SlipBodyPar.emission;
         var rate = emission.rateOverTime;
         // Thresholds scale with width. On 1080 px, a speed above 45 raises emission by 1 up to 10,
         // and above 135 it also adds 0.1 happiness. Slower speeds lower it to no less than 0.
-        if (distance > 7.5f * Screen.width / 180)
+        if (speed > 7.5f * Screen.width / 180)
         {
             EmiCount++;
             if (EmiCount > 10)
             {
                 EmiCount = 10;
             }
-            if (distance > 22.5f * Screen.width / 180)
+            if (speed > 22.5f * Screen.width / 180)
             {
                 AddPlayerStateValue(0.1f);
             }
