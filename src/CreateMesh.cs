@@ -720,9 +720,9 @@ public class CreateMesh : MonoBehaviour {
 				{
 					// Picks only from the first seven candidates, or from all of them when there
 					// are fewer than seven. The list order decides which seven.
-					int ballType = Random.Range(0, allBubbles.Count - 7 >= 0 ? 7 : allBubbles.Count); // 可換移的泡泡數量限制
+					int pick = Random.Range(0, allBubbles.Count - 7 >= 0 ? 7 : allBubbles.Count); // 可換移的泡泡數量限制
 
-					Bubble changeBubble = allBubbles[ballType];
+					Bubble changeBubble = allBubbles[pick];
 
 					moveCloudTemp.transform.parent = changeBubble.transform;
 					changeBubble.moveColudCh = moveCloudTemp;
