@@ -2433,7 +2433,7 @@ public class CreateMesh : MonoBehaviour {
 	/// </summary>
 	private void SaveAnimalFriend(Bubble b, bool isScale = false, int type = 1)
 	{
-		float txt = 0;
+		float flyTime = 0;
 		float sca = 0;
 		GameObject saveAni = null;
 
@@ -2443,25 +2443,25 @@ public class CreateMesh : MonoBehaviour {
 			}
 
 			if (type == 1) {
-				txt = 1.4f;
+				flyTime = 1.4f;
 				sca = 0.8f;
 				saveAni = Instantiate(Resources.Load("SaveAnimals/SaveOne"), b.transform.position, Quaternion.identity) as GameObject;
 			} else if (type == 3) {
 				sca = 0.2f;
-				txt = 1.5f;
+				flyTime = 1.5f;
 				saveAni = Instantiate(Resources.Load("SaveAnimals/SaveThreeImage"), b.transform.position, Quaternion.identity) as GameObject;
 			} else if (type == 7) {
-				txt = 1.6f;
+				flyTime = 1.6f;
 				sca = 0.15f;
 				saveAni = Instantiate(Resources.Load("SaveAnimals/SaveSevenImage"), b.transform.position, Quaternion.identity) as GameObject;
 
 			}
 
 
-			saveAni.transform.DOMove (SavaAnimationEndPos.position, txt).SetEase(Ease.InCubic).OnStepComplete( () => BallComeplete(saveAni));
+			saveAni.transform.DOMove (SavaAnimationEndPos.position, flyTime).SetEase(Ease.InCubic).OnStepComplete( () => BallComeplete(saveAni));
 			// The scale tween starts after one second and lasts the rest of the flight. For
 			// example, 1.5 − 1 = 0.5 s for type 3.
-			saveAni.transform.DOScale (new Vector3(sca, sca, sca), txt-1f).SetDelay(1f).SetEase(Ease.InOutSine);
+			saveAni.transform.DOScale (new Vector3(sca, sca, sca), flyTime-1f).SetDelay(1f).SetEase(Ease.InOutSine);
 
 		}
 	}
