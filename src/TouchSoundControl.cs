@@ -20,14 +20,14 @@ public class TouchSoundControl : MonoBehaviour
     
     void Start()
     {
-        playerControl.TouchCall += new PlayerAniController.EventHandler(HandleMoveComplete);
+        playerControl.TouchCall += new PlayerAniController.EventHandler(HandleTouch);
         playerSound.TouchSoundCall += new PlayerSoundControl.EventHandler(TouchHead);
     }
     /// <summary>
     /// The same part advances TouchNumber. A new part resets it to 0, so playback starts from that
     /// part's first clip.
     /// </summary>
-    void HandleMoveComplete(object sender, int e)
+    void HandleTouch(object sender, int e)
     {
         if (e == CurrentType)
         {
