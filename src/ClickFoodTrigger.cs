@@ -112,8 +112,7 @@ public class ClickFoodTrigger : ClickTrigger
         }
         else
         {
-            Vector3 _move_posi = MouthZone().FoodMovePos.position;
-            transform.DOMove(_move_posi, 0.5f);
+            transform.DOMove(MouthZone().FoodMovePos.position, 0.5f);
             // The collider is disabled so the food can't be tapped again mid-flight.
             transform.GetComponent<Collider>().enabled = false;
         }
@@ -141,8 +140,7 @@ public class ClickFoodTrigger : ClickTrigger
         }
         else
         {
-            MouseZoon _mouthzone = move_target.GetComponent<MouseZoon>();
-            return _mouthzone;
+            return move_target.GetComponent<MouseZoon>();
         }
     }
 }
