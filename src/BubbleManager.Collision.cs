@@ -437,9 +437,9 @@ public partial class BubbleManager : MonoBehaviour
 				// The board is never scrolled above show_rows. With r as G.radius, top =
 				// sqrt(3)*r*rows + 2*r, one hex row height per row plus one bubble diameter.
 				if (current_max_rows < show_rows) {
-						_boundRect.top = (float)Mathf.Sqrt (3) * G.radius * show_rows + 2 * G.radius;
+						_boundRect.top = Mathf.Sqrt (3) * G.radius * show_rows + 2 * G.radius;
 				} else {
-						_boundRect.top = (float)Mathf.Sqrt (3) * G.radius * current_max_rows + 2 * G.radius;
+						_boundRect.top = Mathf.Sqrt (3) * G.radius * current_max_rows + 2 * G.radius;
 				}
 				ball_parent.transform.DOMoveY (_boundRect.top, distance).SetEase (Ease.OutQuad);
 				StartCoroutine (checkMove (distance + 0.1f));
