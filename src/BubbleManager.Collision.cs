@@ -731,7 +731,7 @@ public partial class BubbleManager : MonoBehaviour
 														_falling.initialVelocity = Random.Range (100f, 500f);
 												}
 										}
-								} else if (type == 0) {
+								} else if (type == RemoveType.ChainRemoval) {
 										// The explosion effect grows with group size: up to 4 uses
 										// boom0, up to 6 boom1, up to 8 boom2 and more than 8
 										// boom3. Each bubble is staggered by 0.05 s.
