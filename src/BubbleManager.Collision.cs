@@ -199,14 +199,14 @@ public partial class BubbleManager : MonoBehaviour
 		{
 
 				Index index;
-				if (CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7) {
+				if (CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven) {
 						index = park_index;
 				} else {
 						index = Misc.PositionToIndex (_boundRect, currentPosition);
 				}
 
 				Vector3 center;
-				if (CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7) {
+				if (CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven) {
 						center = Misc.IndexToRotalPosition (index, this);
 				} else {
 						center = Misc.IndexToPosition (_boundRect, index);
@@ -264,7 +264,7 @@ public partial class BubbleManager : MonoBehaviour
 						}
 						// Modes 5, 51 and 52 need a collider on parked bubbles, so one is added
 						// with radius 20 if it is missing.
-						if (CommonDataBubble.current_game_type == 5 || CommonDataBubble.current_game_type == 51 || CommonDataBubble.current_game_type == 52) {
+						if (CommonDataBubble.current_game_type == G.gameTypeFive || CommonDataBubble.current_game_type == G.gameTypeFiveLeft || CommonDataBubble.current_game_type == G.gameTypeFiveRight) {
 								if (circle == null) {
 										circle = _shooter.gameObject.AddComponent<CircleCollider2D> ();
 								}
@@ -285,7 +285,7 @@ public partial class BubbleManager : MonoBehaviour
 				// The bubble must be in _grid before OnChain and the fixed checks run, because
 				// they look up neighbours through the grid.
 				_grid.Set (index, _shooter);
-				if (CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7) {
+				if (CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven) {
 						_shooter.SetGrid (index.row, index.col);
 						_shooter.transform.parent = Meshes.transform;
 				} else {
@@ -294,7 +294,7 @@ public partial class BubbleManager : MonoBehaviour
 						}
 						_shooter.gameObject.transform.parent = ball_parent.transform;
 				}
-				if (CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7) {
+				if (CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven) {
 						// In rotating modes the board turns around the landed bubble after it is
 						// parked.
 						RoundedLevel.Instance.Rotate (shoot_point_move, center, _boundRect, _grid);
@@ -367,7 +367,7 @@ public partial class BubbleManager : MonoBehaviour
 		/// </summary>
 		public void GetMoveDistance ()
 		{
-				if (CommonDataBubble.current_game_type != 4 && CommonDataBubble.current_game_type != 7) {
+				if (CommonDataBubble.current_game_type != G.gameTypeFour && CommonDataBubble.current_game_type != G.gameTypeSeven) {
 						GetMax_Cross ();
 						// An empty board (0 rows) falls back to the stored rowsInData so the board
 						// does not jump to the top.
@@ -389,7 +389,7 @@ public partial class BubbleManager : MonoBehaviour
 								}				
 						}
 						// Mode 6 never scrolls here.
-						if (CommonDataBubble.current_game_type != 6) {
+						if (CommonDataBubble.current_game_type != G.gameTypeSix) {
 								if (last_row_count != current_max_rows) {
 										StartCoroutine (resetLayer (0.2f));		
 								}
@@ -399,7 +399,7 @@ public partial class BubbleManager : MonoBehaviour
 		}
 		public void resetLayerBuyAdd ()
 		{
-				if (CommonDataBubble.current_game_type != 4 && CommonDataBubble.current_game_type != 7) {
+				if (CommonDataBubble.current_game_type != G.gameTypeFour && CommonDataBubble.current_game_type != G.gameTypeSeven) {
 						numberTemp = 0;
 						if (CommonDataBubble.moveModeAlive) {
 								numberTemp = rowOfMoveR + createMesh.GetMax_boxCross () + AddLine;
@@ -455,7 +455,7 @@ public partial class BubbleManager : MonoBehaviour
 		IEnumerator checkMove (float dt)
 		{
 				yield return new WaitForSeconds (dt);
-				if (CommonDataBubble.current_game_type == 5 || CommonDataBubble.current_game_type == 51 || CommonDataBubble.current_game_type == 52) {
+				if (CommonDataBubble.current_game_type == G.gameTypeFive || CommonDataBubble.current_game_type == G.gameTypeFiveLeft || CommonDataBubble.current_game_type == G.gameTypeFiveRight) {
 						monster_54.SetActive (true);
 				}
 				setColliderCloseTrigger ();
@@ -488,7 +488,7 @@ public partial class BubbleManager : MonoBehaviour
 				yield return new WaitForSeconds (dt);
 			// Mode 1 rewards Color14; every other mode rewards Color13.
 			switch (CommonDataBubble.current_game_type) {
-			case 1:
+			case G.gameTypeOne:
 				reward_ball = GetShooterBubbleAtPosition (Vector3.zero, Bubble.Type.Color14);
 				break;
 			default:
@@ -517,7 +517,7 @@ public partial class BubbleManager : MonoBehaviour
 				_shooter.RemoveForDespawn (false);
 				_shooter = null;
 			switch (CommonDataBubble.current_game_type) {
-			case 1:
+			case G.gameTypeOne:
 				_shooter = GetShooterBubbleAtPosition (GetShooterPosition (), Bubble.Type.Color14);
 				break;
 			default:
@@ -530,7 +530,7 @@ public partial class BubbleManager : MonoBehaviour
 		/// </summary>
 		private void resetTop ()
 		{
-				if (CommonDataBubble.current_game_type == 2) {
+				if (CommonDataBubble.current_game_type == G.gameTypeTwo) {
 						for (int i = 0; i < top_nume.Count; i++) {
 								Bubble bubble = _grid.Get (new Index (0, i));
 								if (bubble != null) {
@@ -661,7 +661,7 @@ public partial class BubbleManager : MonoBehaviour
 										//消除特殊球
 										RemoveCreateBomb (bubbles [i]);
 								}
-								if (CommonDataBubble.current_game_type == 2) {
+								if (CommonDataBubble.current_game_type == G.gameTypeTwo) {
 										if (bubbles [i].row == 0) {
 												StartCoroutine (showAfterRemove (b.gameObject.transform.position, i * 0.06f));
 										}

@@ -873,7 +873,7 @@ public partial class BubbleManager : MonoBehaviour
     void loseCallback()
     {
         CommonDataBubble.game_win_or_lose = false;
-        if (CommonDataBubble.current_game_type == 1)
+        if (CommonDataBubble.current_game_type == G.gameTypeOne)
         {
             planbuytime.SetActive(true);
             if (Advertisement.IsReady("rewardedVideo"))

@@ -16,12 +16,12 @@ public class ModelShow : MonoBehaviour
     void changeModel()
     {
         // Type 1 shows the time object, type 6 shows neither, and all others show other_gamobj.
-        if (CommonDataBubble.current_game_type == 1)
+        if (CommonDataBubble.current_game_type == G.gameTypeOne)
         {
             time_gameobj.SetActive(true);
         }
         else
-        if (CommonDataBubble.current_game_type != 6)
+        if (CommonDataBubble.current_game_type != G.gameTypeSix)
         {
             other_gamobj.SetActive(true);
         }
