@@ -354,19 +354,19 @@ public partial class BubbleManager : MonoBehaviour
 
 
     // 生产特效的方法
-    public void createEffect(int var, Vector3 effect_pos)
+    public void createEffect(int effectIndex, Vector3 effect_pos)
     {
-        // var indexes ParticleExamples directly, so it must be in range. Only G.effect_boom2 comes
+        // effectIndex indexes ParticleExamples directly, so it must be in range. Only G.effect_boom2 comes
         // from the pool; every other effect is a new instance.
         GameObject newParticles;
 
-        if (var == G.effect_boom2)
+        if (effectIndex == G.effect_boom2)
         {
-            newParticles = ballPool.Spawn(ParticleExamples[var]).gameObject;
+            newParticles = ballPool.Spawn(ParticleExamples[effectIndex]).gameObject;
         }
         else
         {
-            newParticles = Instantiate(ParticleExamples[var]);
+            newParticles = Instantiate(ParticleExamples[effectIndex]);
         }
 
         particlePosition.Set(0.0f, newParticles.transform.position.y, 0.0f);
@@ -375,7 +375,7 @@ public partial class BubbleManager : MonoBehaviour
         // Instantiated effects are tracked in onScreenParticles, and looping ones get auto-stop
         // and auto-destruct components so they do not run forever. Pooled ones are not tracked and
         // go back to the pool through HideEffect.
-        if (var != G.effect_boom2)
+        if (effectIndex != G.effect_boom2)
         {
             ParticleSystem parSys = newParticles.GetComponent<ParticleSystem>();
             if (parSys != null)
