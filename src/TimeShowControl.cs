@@ -17,7 +17,7 @@ public class TimeShowControl : MonoBehaviour
 	private int current_num = 0;
 	private int last_num = 0;
 	private bool time_start = false;
-	private bool time_is = false;
+	private bool time_counting_down = false;
 	private float time = 0f;
 	private Vector3 SetPoint ;
 	private Vector3 setVec;
@@ -38,7 +38,7 @@ public class TimeShowControl : MonoBehaviour
 			current_num = 0;
 			CommonDataBubble.time_model_show = false;
 			time_start = true;
-			time_is = false;
+			time_counting_down = false;
 			for(int i =0;i<image_list.Length;i++)
 			{
 				image_list [i].transform.DOKill ();
@@ -54,11 +54,11 @@ public class TimeShowControl : MonoBehaviour
 				current_num += 1;
 				if (current_num == CommonDataBubble.current_target_quliity) {
 					time_start = false;
-					time_is = true;
+					time_counting_down = true;
 				}
 			}
 		}
-		if (time_is) {
+		if (time_counting_down) {
 			// After the count-up, shows target minus elapsed game time, clamped at 0.
 			current_num = CommonDataBubble.current_target_quliity - CommonDataBubble.current_game_time ;
 			if (current_num <= 0) {
