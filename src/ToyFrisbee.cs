@@ -24,7 +24,7 @@ public class ToyFrisbee : MonoBehaviour
 	private bool is_top;
 	private bool is_checktoget = true;
 	private Vector3 _Toyposition = Vector3.zero;
-	private Vector2 randomposition = Vector2.zero;
+	private Vector2 sample_screen_position = Vector2.zero;
 	void  Awake()
 	{
 		instance = this;
@@ -230,8 +230,8 @@ public class ToyFrisbee : MonoBehaviour
 		Vector3 _pos = Vector3.zero;
 		// Samples the floor at the bottom-centre of the screen; returns Vector3.zero when the ray
 		// misses or hits anything but the floor.
-		randomposition = new Vector2(Screen.width/2,Screen.height/8);
-		Ray ray = Camera.main.ScreenPointToRay(randomposition);
+		sample_screen_position = new Vector2(Screen.width/2,Screen.height/8);
+		Ray ray = Camera.main.ScreenPointToRay(sample_screen_position);
 		RaycastHit hit;
 		if (Physics.Raycast(ray, out hit))
 		{
