@@ -208,16 +208,16 @@ public partial class BubbleManager : MonoBehaviour
         }
         needGiveBubble.Clear();
     }
-    private void GiveBombComplete(Bubble set,GameObject tempMove)
+    private void GiveBombComplete(Bubble bubble,GameObject flyingEffect)
     {
         // Unity's overloaded null check also treats an already destroyed object as missing.
-        if (tempMove)
+        if (flyingEffect)
         {
-            Destroy(tempMove);
+            Destroy(flyingEffect);
         }
-        if (set.render)
+        if (bubble.render)
         {
-            set.render.sprite = getBubbleSprite(Bubble.Type.Color34);
+            bubble.render.sprite = getBubbleSprite(Bubble.Type.Color34);
         }
     }
     //移动云朵泡泡
