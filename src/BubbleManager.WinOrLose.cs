@@ -240,8 +240,8 @@ public partial class BubbleManager : MonoBehaviour
                 //随机取得前7个可以到达的地方 
                 List<Bubble> BubbleCanTo = _grid.GetAllBubbleCanMoveTo();
                 //随机取得 可以到达的泡泡
-                int canMoveBubble = Random.Range(0, (BubbleCanTo.Count - 7 > 0) ? 7 : BubbleCanTo.Count);
-                Bubble randomBubble = BubbleCanTo[canMoveBubble];
+                int randomIndex = Random.Range(0, (BubbleCanTo.Count - 7 > 0) ? 7 : BubbleCanTo.Count);
+                Bubble randomBubble = BubbleCanTo[randomIndex];
                 // The cloud is re-parented to the target bubble. The path below still moves it in
                 // world space, and onMoveCloudEnd then snaps it to the bubble's centre.
                 moveCloudTemp.transform.parent = randomBubble.transform;
