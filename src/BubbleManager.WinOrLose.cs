@@ -208,16 +208,16 @@ public partial class BubbleManager : MonoBehaviour
         }
         needGiveBubble.Clear();
     }
-    private void GiveBombComplete(Bubble set,GameObject tempMove)
+    private void GiveBombComplete(Bubble bubble,GameObject flyingEffect)
     {
         // Unity's overloaded null check also treats an already destroyed object as missing.
-        if (tempMove)
+        if (flyingEffect)
         {
-            Destroy(tempMove);
+            Destroy(flyingEffect);
         }
-        if (set.render)
+        if (bubble.render)
         {
-            set.render.sprite = getBubbleSprite(Bubble.Type.Color34);
+            bubble.render.sprite = getBubbleSprite(Bubble.Type.Color34);
         }
     }
     //移动云朵泡泡
@@ -240,8 +240,8 @@ public partial class BubbleManager : MonoBehaviour
                 //随机取得前7个可以到达的地方 
                 List<Bubble> BubbleCanTo = _grid.GetAllBubbleCanMoveTo();
                 //随机取得 可以到达的泡泡
-                int canMoveBubble = Random.Range(0, (BubbleCanTo.Count - 7 > 0) ? 7 : BubbleCanTo.Count);
-                Bubble randomBubble = BubbleCanTo[canMoveBubble];
+                int randomIndex = Random.Range(0, (BubbleCanTo.Count - 7 > 0) ? 7 : BubbleCanTo.Count);
+                Bubble randomBubble = BubbleCanTo[randomIndex];
                 // The cloud is re-parented to the target bubble. The path below still moves it in
                 // world space, and onMoveCloudEnd then snaps it to the bubble's centre.
                 moveCloudTemp.transform.parent = randomBubble.transform;
@@ -873,7 +873,7 @@ public partial class BubbleManager : MonoBehaviour
     void loseCallback()
     {
         CommonDataBubble.game_win_or_lose = false;
-        if (CommonDataBubble.current_game_type == 1)
+        if (CommonDataBubble.current_game_type == G.gameTypeOne)
         {
             planbuytime.SetActive(true);
             if (Advertisement.IsReady("rewardedVideo"))
