@@ -341,19 +341,19 @@ public partial class BubbleManager : MonoBehaviour
         // reset.
         switch (CommonDataBubble.current_game_type)
         {
-            case 1:
+            case G.gameTypeOne:
                 LoadShoottype_one();
                 break;
-            case 2:
-            case 3:
-            case 4:
-            case 5:
-            case 7:
-            case 51:
-            case 52:
+            case G.gameTypeTwo:
+            case G.gameTypeThree:
+            case G.gameTypeFour:
+            case G.gameTypeFive:
+            case G.gameTypeSeven:
+            case G.gameTypeFiveLeft:
+            case G.gameTypeFiveRight:
                 LoadShoottype_two();
                 break;
-            case 6:
+            case G.gameTypeSix:
                 LoadShoottype_one();
                 break;
             default:

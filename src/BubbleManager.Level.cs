@@ -276,7 +276,7 @@ public partial class BubbleManager : MonoBehaviour {
 
             // Game types 4 and 7 use the square-mesh layout. They keep ball_parent where it is,
             // and their rect is moved up four radii further down.
-            if(CommonDataBubble.current_game_type != 4 && CommonDataBubble.current_game_type != 7){
+            if(CommonDataBubble.current_game_type != G.gameTypeFour && CommonDataBubble.current_game_type != G.gameTypeSeven){
                 ball_parent.transform.position = new Vector3(ball_parent.transform.position.x,_boundRect.top,ball_parent.transform.position.z);
             }
 
@@ -284,7 +284,7 @@ public partial class BubbleManager : MonoBehaviour {
             ShowLevelTarget();
             //初始化移动块
 
-            if(CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7){//方格图
+            if(CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven){//方格图
                 Meshes = GameObject.Find("-Ball");
                 _Meshes = GameObject.Find("-Meshes");
                 ball_is_move = true;
@@ -292,18 +292,18 @@ public partial class BubbleManager : MonoBehaviour {
             // 格子数据
             rectWidth = G.cols * G.radius * 2;
             rectHeight = Mathf.Sqrt(3) * (G.rows - 1) * G.radius + 2 * G.radius;
-            if(CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7){
+            if(CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven){
                 _boundRect = new LBRect(-rectWidth / 2f, -rectHeight / 2f + 4 * G.radius, rectWidth, rectHeight);
             }else{
                 _boundRect = new LBRect(-rectWidth / 2f, -rectHeight / 2f, rectWidth, rectHeight);
             }
-            if(CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7){
+            if(CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven){
                 _Meshes.transform.position = Misc.IndexToPosition(_boundRect, new Index(4,5), -1);
             }
 
             Target_quantity =  CommonDataBubble.current_target_quliity;
             _grid.Reset();
-            if(CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7){
+            if(CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven){
                 ResetSquare();
             }
             // CreateParent is detached here so that the bubble loop can re-parent it under
@@ -328,7 +328,7 @@ public partial class BubbleManager : MonoBehaviour {
                 //按照行列遍历
                 for (int row = 0; row < G.rows; row++) {
                     for (int col = 0; col < G.cols; col++) {
-                        if(CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7){//方格图
+                        if(CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven){//方格图
                             Vector3 setMesh = Misc.IndexToPosition(_boundRect, new Index(row, col), -1);
                             // Odd rows hold one cell fewer: column 10 is skipped. GetSquare relies
                             // on this exact count when it indexes the squares list.
@@ -357,7 +357,7 @@ public partial class BubbleManager : MonoBehaviour {
                         if (type != "-" && type != "-" && type != string.Empty) {
                             Vector3 pos;
                             Bubble next;
-                            if(CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7){//方格图
+                            if(CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven){//方格图
                                 pos = Misc.IndexToPosition(_boundRect, new Index(row, col), -1);
                             }else{
                                 pos = Misc.IndexToPosition(_boundRect, new Index(row, col), -1);
@@ -415,7 +415,7 @@ public partial class BubbleManager : MonoBehaviour {
                                         ball_98_list.Add(temp);
                                     }
                                 }
-                                if(CommonDataBubble.current_game_type == 5 || CommonDataBubble.current_game_type == 51 ||CommonDataBubble.current_game_type == 52 ){
+                                if(CommonDataBubble.current_game_type == G.gameTypeFive || CommonDataBubble.current_game_type == G.gameTypeFiveLeft ||CommonDataBubble.current_game_type == G.gameTypeFiveRight ){
                                     // In types 5, 51 and 52, codes 101–200 get their own circle
                                     // collider. Color54, Color59 and Color60 are kept as monsters
                                     // outside the grid.
@@ -432,7 +432,7 @@ public partial class BubbleManager : MonoBehaviour {
                                 }else{
                                    _grid.Set(row, col, next);
                                 }
-                                if(CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7){
+                                if(CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven){
                                     next.row = row;
                                     next.col = col;
                                    next.transform.parent = Meshes.transform;
@@ -459,7 +459,7 @@ public partial class BubbleManager : MonoBehaviour {
             }else if(CommonDataBubble.current_game_addType == 2){
                 createMesh.startCreate();
             }
-            if(CommonDataBubble.current_game_type != 4 && CommonDataBubble.current_game_type != 7){
+            if(CommonDataBubble.current_game_type != G.gameTypeFour && CommonDataBubble.current_game_type != G.gameTypeSeven){
                 // After loading, the board is raised so that only show_rows rows plus two sit in
                 // view.
                 _boundRect.top = - Mathf.Sqrt(3) * 2 * G.radius * (show_rows + 2) + 2 * G.radius;
@@ -479,18 +479,18 @@ public partial class BubbleManager : MonoBehaviour {
                 }
 
             }
-            if(CommonDataBubble.current_game_type == 5 || CommonDataBubble.current_game_type == 51 || CommonDataBubble.current_game_type == 52){
+            if(CommonDataBubble.current_game_type == G.gameTypeFive || CommonDataBubble.current_game_type == G.gameTypeFiveLeft || CommonDataBubble.current_game_type == G.gameTypeFiveRight){
                  setColliderTrigger();
              }
-             else if(CommonDataBubble.current_game_type == 6){
+             else if(CommonDataBubble.current_game_type == G.gameTypeSix){
                 pressLine.SetActive(true);
                 TopParent.SetActive(true);
                 redLine.SetActive(false);
                 blueLine.SetActive(true);
             }
             last_row_count = current_max_rows;
-            if(CommonDataBubble.current_game_type != 4){
-                if(CommonDataBubble.current_game_type == 7){
+            if(CommonDataBubble.current_game_type != G.gameTypeFour){
+                if(CommonDataBubble.current_game_type == G.gameTypeSeven){
                     CircleCollider2D circleCollider_set = _Meshes.GetComponent<CircleCollider2D>();
                     if(circleCollider_set){
                         circleCollider_set.enabled = true;
@@ -527,7 +527,7 @@ public partial class BubbleManager : MonoBehaviour {
             float tempFraction = G.each_bull_fraction;
             if(CommonDataBubble.level_number < 10){ //前10关
                 tempFraction -= 100;
-            }else if(CommonDataBubble.current_game_type == 1){
+            }else if(CommonDataBubble.current_game_type == G.gameTypeOne){
                 tempFraction += 100;
             }else{
                 tempFraction -= 50;
@@ -733,13 +733,13 @@ public partial class BubbleManager : MonoBehaviour {
             gamecanstar = true;
             isLineTouch = false;
             switch(CommonDataBubble.current_game_type ){
-            case 2:
-            case 3:
-            case 4:
-            case 5:
-            case 7:
-            case 51:
-            case 52:
+            case G.gameTypeTwo:
+            case G.gameTypeThree:
+            case G.gameTypeFour:
+            case G.gameTypeFive:
+            case G.gameTypeSeven:
+            case G.gameTypeFiveLeft:
+            case G.gameTypeFiveRight:
                 startFireTypeTwo();
                 break;
                 default:

@@ -115,7 +115,7 @@ public partial class BubbleManager:MonoBehaviour{
 				// use ball_parent.
 				Transform trans = b.transform.Find ("schemeLight");
 				if (trans) {
-					if (CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7) {
+					if (CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven) {
 						trans.parent = _Meshes.transform;
 					} else {
 						trans.parent = ball_parent.transform;
@@ -126,7 +126,7 @@ public partial class BubbleManager:MonoBehaviour{
 			} else {
 				Transform trans = b.transform.Find ("schemeLight");
 				if (trans) {
-					if (CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7) {
+					if (CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven) {
 						trans.parent = _Meshes.transform;
 					} else {
 						trans.parent = ball_parent.transform;

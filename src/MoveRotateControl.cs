@@ -1888,7 +1888,7 @@ public class MoveRotateControl : MonoBehaviour
 			// within four rows of rowOfMoveR.
 			int largest = 0;
 			int minimum = 0;
-			if(CommonDataBubble.current_game_type == 4){
+			if(CommonDataBubble.current_game_type == G.gameTypeFour){
 				largest = G.moverows;
 				minimum = 0;
 			}else{
