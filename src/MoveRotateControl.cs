@@ -146,14 +146,14 @@ public class MoveRotateControl : MonoBehaviour
 	     		}
 
 				//加载珠子数据
-			    string namesArray = levelData.data [row,col];
+			    string type = levelData.data [row,col];
 
 				// "-" and empty cells stay free.
-				if(namesArray != "-" && namesArray != string.Empty)
+				if(type != "-" && type != string.Empty)
 				{
 
 					GameObject squareB = GetSquare (row, col); 				//获取当前行、列的虚线框
-					Bubble bubble = bullmanger.GetOneBubbleAtPosition(squareB.transform.position, Bubble.CharToType(namesArray));//设置珠子类型			
+					Bubble bubble = bullmanger.GetOneBubbleAtPosition(squareB.transform.position, Bubble.CharToType(type));//设置珠子类型			
 
 					bubble.gameObject.transform.parent = BallOfContain.transform;
 					bubble.tag = "moveball";
@@ -163,7 +163,7 @@ public class MoveRotateControl : MonoBehaviour
 
 					// The level cell must parse as an integer, or int.Parse throws. Codes above
 					// 100 get a collider.
-					if (int.Parse(namesArray) > 100) {
+					if (int.Parse(type) > 100) {
 						bubble.gameObject.AddComponent<CircleCollider2D>();
 					}
 
@@ -1499,12 +1499,12 @@ public class MoveRotateControl : MonoBehaviour
 	}
 
 	private bool CheckShootBull (Index index, Vector3 pos) {
-		bool int_1 = false;
+		bool removed = false;
 		
 		// Returns false when there is no shooter. Otherwise returns true when the special shot
 		// removed something.
 		if (bullmanger._shooter == null) {
-			return int_1;
+			return removed;
 		}
 
 		switch (bullmanger._shooter.type)
@@ -1516,13 +1516,13 @@ public class MoveRotateControl : MonoBehaviour
 
 				RemoveBubbles (clerarlist, RemoveType.OtherRemoval);
 				if (clerarlist.Count > 0) {
-					int_1 = true;
+					removed = true;
 				}
 				break;
 			case Bubble.Type.Color12:
 				GetWithball (index);
 				Singleton<AudioManager>.Instance.PlaySound (bullmanger.boom_color);
-				int_1 = true;
+				removed = true;
 				break;
 			case Bubble.Type.Color13:
 				List<Index> doub = GetDoubleRange (index);
@@ -1537,7 +1537,7 @@ public class MoveRotateControl : MonoBehaviour
 				Singleton<AudioManager>.Instance.PlaySound (bullmanger.boom_blast);
 				RemoveBubbles (doub, RemoveType.OtherRemoval);
 				if (doub.Count > 0) {
-					int_1 = true;
+					removed = true;
 				}
 				break;
 			case Bubble.Type.Color14:
@@ -1549,11 +1549,11 @@ public class MoveRotateControl : MonoBehaviour
 				Singleton<AudioManager>.Instance.PlaySound (bullmanger.boom_transverse);
 				RemoveBubbles (hor, RemoveType.OtherRemoval);
 				if (hor.Count > 0) {
-					int_1 = true;
+					removed = true;
 				}
 				break;
 		}
-		return int_1;
+		return removed;
 	}
 
 	private List<Index> GetClearobstacles (Index startIndex) {
@@ -1567,22 +1567,22 @@ public class MoveRotateControl : MonoBehaviour
 				}
 				if (ii % 2 == 0) {
 					if (startIndex.col < 10) {
-						Bubble dd = boxGrid.Get (new Index (ii, startIndex.col));
+						Bubble bubble = boxGrid.Get (new Index (ii, startIndex.col));
 						// Color15 is never included, in any of the range helpers.
-						if (dd != null && dd.type != Bubble.Type.Color15) {
+						if (bubble != null && bubble.type != Bubble.Type.Color15) {
 							range.Add (new Index (ii, startIndex.col));
 						}
 					}
 				} else {
 					if (startIndex.col < 11) {
-						Bubble dd = boxGrid.Get (new Index (ii, startIndex.col));
-						if (dd != null && dd.type != Bubble.Type.Color15) {
+						Bubble bubble = boxGrid.Get (new Index (ii, startIndex.col));
+						if (bubble != null && bubble.type != Bubble.Type.Color15) {
 							range.Add (new Index (ii, startIndex.col));
 						}
 					}
 					if (startIndex.col - 1 >= 0 && startIndex.col - 1 < 11) {
-						Bubble dd = boxGrid.Get (new Index (ii, startIndex.col - 1));
-						if (dd != null && dd.type != Bubble.Type.Color15) {
+						Bubble bubble = boxGrid.Get (new Index (ii, startIndex.col - 1));
+						if (bubble != null && bubble.type != Bubble.Type.Color15) {
 							range.Add (new Index (ii, startIndex.col - 1));
 						}
 					}
@@ -1595,21 +1595,21 @@ public class MoveRotateControl : MonoBehaviour
 				}
 				if (ii % 2 == 0) {
 					if (startIndex.col < 10) {
-						Bubble dd = boxGrid.Get (new Index (ii, startIndex.col));
-						if (dd != null && dd.type != Bubble.Type.Color15) {
+						Bubble bubble = boxGrid.Get (new Index (ii, startIndex.col));
+						if (bubble != null && bubble.type != Bubble.Type.Color15) {
 							range.Add (new Index (ii, startIndex.col));
 						}
 					}
 					if (startIndex.col + 1 < 10) {
-						Bubble dd = boxGrid.Get (new Index (ii, startIndex.col + 1));
-						if (dd != null && dd.type != Bubble.Type.Color15) {
+						Bubble bubble = boxGrid.Get (new Index (ii, startIndex.col + 1));
+						if (bubble != null && bubble.type != Bubble.Type.Color15) {
 							range.Add (new Index (ii, startIndex.col + 1));
 						}
 					}
 				} else {
 					if (startIndex.col < 11) {
-						Bubble dd = boxGrid.Get (new Index (ii, startIndex.col));
-						if (dd != null && dd.type != Bubble.Type.Color15) {
+						Bubble bubble = boxGrid.Get (new Index (ii, startIndex.col));
+						if (bubble != null && bubble.type != Bubble.Type.Color15) {
 							range.Add (new Index (ii, startIndex.col));
 						}
 					}
@@ -1715,14 +1715,14 @@ public class MoveRotateControl : MonoBehaviour
 
 	private List<Index> GetWithChain (Index startIndex)
 	{
-		Bubble shooterBubble = boxGrid.Get(startIndex);
+		Bubble bubble = boxGrid.Get(startIndex);
 		
-		if (shooterBubble == null)
+		if (bubble == null)
 		{
 			return null;
 		}
 		
-		Bubble.Type type = shooterBubble.type;
+		Bubble.Type type = bubble.type;
 		
 		//定义返回列表
 		List<Index> chain = new List<Index>();
