@@ -157,7 +157,7 @@ public class MoveRotateControl : MonoBehaviour
 
 					bubble.gameObject.transform.parent = BallOfContain.transform;
 					bubble.tag = "moveball";
-					bubble.gameObject.layer = 9;
+					bubble.gameObject.layer = G.MoveRotateLayer;
 					bubble.row = row;
 					bubble.col = col;
 
