@@ -10,67 +10,67 @@ public partial class BubbleManager : MonoBehaviour
         var range = GetRange(startIndex);
         for (int j = 0; j < range.Count; j++)
         {
-            var _remove = _grid.Get(range[j]);
-            if (_remove == null) continue;
-            Vector3 pos = _remove.gameObject.transform.position; pos.z = -2;
-            SpriteRenderer bullletter = _remove.GetComponent<SpriteRenderer>();
+            var bubble = _grid.Get(range[j]);
+            if (bubble == null) continue;
+            Vector3 pos = bubble.gameObject.transform.position; pos.z = -2;
+            SpriteRenderer bullletter = bubble.GetComponent<SpriteRenderer>();
             // Each Color21..Color28 bubble gets stripped to its base colour Color1..Color8. Its
             // "child" overlay is hidden, the base sprite is set and the scale is reset to 1.08,
             // and the effect plays with the new base type. Color33 recolours through ChangeColors,
             // and every other type is left as it is.
-            switch (_remove.type)
+            switch (bubble.type)
             {
                 case Bubble.Type.Color21:
-                    _remove.transform.Find("child").gameObject.SetActive(false);
-                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color1); _remove.transform.localScale = new Vector3(1.08f, 1.08f, 0);
-                    _remove.type = Bubble.Type.Color1;
-                    AddBullBoomEffect(_remove.type, pos);
+                    bubble.transform.Find("child").gameObject.SetActive(false);
+                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color1); bubble.transform.localScale = new Vector3(1.08f, 1.08f, 0);
+                    bubble.type = Bubble.Type.Color1;
+                    AddBullBoomEffect(bubble.type, pos);
                     break;
                 case Bubble.Type.Color22:
-                    _remove.transform.Find("child").gameObject.SetActive(false);
-                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color2); _remove.type = Bubble.Type.Color2;
-                    _remove.transform.localScale = new Vector3(1.08f, 1.08f, 0);
-                    AddBullBoomEffect(_remove.type, pos);
+                    bubble.transform.Find("child").gameObject.SetActive(false);
+                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color2); bubble.type = Bubble.Type.Color2;
+                    bubble.transform.localScale = new Vector3(1.08f, 1.08f, 0);
+                    AddBullBoomEffect(bubble.type, pos);
                     break;
                 case Bubble.Type.Color23:
-                    _remove.transform.Find("child").gameObject.SetActive(false);
-                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color3); _remove.type = Bubble.Type.Color3;
-                    _remove.transform.localScale = new Vector3(1.08f, 1.08f, 0);
-                    AddBullBoomEffect(_remove.type, pos);
+                    bubble.transform.Find("child").gameObject.SetActive(false);
+                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color3); bubble.type = Bubble.Type.Color3;
+                    bubble.transform.localScale = new Vector3(1.08f, 1.08f, 0);
+                    AddBullBoomEffect(bubble.type, pos);
                     break;
                 case Bubble.Type.Color24:
-                    _remove.transform.Find("child").gameObject.SetActive(false);
-                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color4); _remove.type = Bubble.Type.Color4;
-                    _remove.transform.localScale = new Vector3(1.08f, 1.08f, 0);
-                    AddBullBoomEffect(_remove.type, pos);
+                    bubble.transform.Find("child").gameObject.SetActive(false);
+                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color4); bubble.type = Bubble.Type.Color4;
+                    bubble.transform.localScale = new Vector3(1.08f, 1.08f, 0);
+                    AddBullBoomEffect(bubble.type, pos);
                     break;
                 case Bubble.Type.Color25:
-                    _remove.transform.Find("child").gameObject.SetActive(false);
-                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color5); _remove.type = Bubble.Type.Color5;
-                    _remove.transform.localScale = new Vector3(1.08f, 1.08f, 0);
-                    AddBullBoomEffect(_remove.type, pos);
+                    bubble.transform.Find("child").gameObject.SetActive(false);
+                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color5); bubble.type = Bubble.Type.Color5;
+                    bubble.transform.localScale = new Vector3(1.08f, 1.08f, 0);
+                    AddBullBoomEffect(bubble.type, pos);
                     break;
                 case Bubble.Type.Color26:
-                    _remove.transform.Find("child").gameObject.SetActive(false);
-                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color6); _remove.type = Bubble.Type.Color6;
-                    _remove.transform.localScale = new Vector3(1.08f, 1.08f, 0);
-                    AddBullBoomEffect(_remove.type, pos);
+                    bubble.transform.Find("child").gameObject.SetActive(false);
+                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color6); bubble.type = Bubble.Type.Color6;
+                    bubble.transform.localScale = new Vector3(1.08f, 1.08f, 0);
+                    AddBullBoomEffect(bubble.type, pos);
                     break;
                 case Bubble.Type.Color27:
-                    _remove.transform.Find("child").gameObject.SetActive(false);
-                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color7); _remove.type = Bubble.Type.Color7;
-                    _remove.transform.localScale = new Vector3(1.08f, 1.08f, 0);
-                    AddBullBoomEffect(_remove.type, pos);
+                    bubble.transform.Find("child").gameObject.SetActive(false);
+                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color7); bubble.type = Bubble.Type.Color7;
+                    bubble.transform.localScale = new Vector3(1.08f, 1.08f, 0);
+                    AddBullBoomEffect(bubble.type, pos);
                     break;
                 case Bubble.Type.Color28:
-                    _remove.transform.Find("child").gameObject.SetActive(false);
-                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color8); _remove.type = Bubble.Type.Color8;
-                    _remove.transform.localScale = new Vector3(1.08f, 1.08f, 0);
-                    AddBullBoomEffect(_remove.type, pos);
+                    bubble.transform.Find("child").gameObject.SetActive(false);
+                    bullletter.sprite = getBubbleSprite(Bubble.Type.Color8); bubble.type = Bubble.Type.Color8;
+                    bubble.transform.localScale = new Vector3(1.08f, 1.08f, 0);
+                    AddBullBoomEffect(bubble.type, pos);
                     break;
                 case Bubble.Type.Color33:
                     ChangeColors(range[j]);
-                    AddBullBoomEffect(_remove.type, pos);
+                    AddBullBoomEffect(bubble.type, pos);
                     break;
                 default: break;
             }
@@ -83,23 +83,23 @@ public partial class BubbleManager : MonoBehaviour
     IEnumerator CheckEffectByMoveBall2(Index start, float time)
     {
         yield return new WaitForSeconds(time);
-        var _shooter = _grid.Get(start);
-        if (_shooter == null) yield break;
-        if (_shooter.type == Bubble.Type.Color34)
+        var bubble = _grid.Get(start);
+        if (bubble == null) yield break;
+        if (bubble.type == Bubble.Type.Color34)
         {
             // The bomb bubble is destroyed and taken off the grid before its blast spreads. That
             // way RangeBoomNext or HorizontalBoomNext cannot find it again at start, and OnUnlink
             // then drops whatever has lost its hold.
-            AddBullBoomEffect(_shooter.type, _shooter.gameObject.transform.position);
-            Destroy(_shooter.gameObject);
+            AddBullBoomEffect(bubble.type, bubble.gameObject.transform.position);
+            Destroy(bubble.gameObject);
             _grid.Remove(start);
             RangeBoomNext(start);
             OnUnlink();
         }
-        else if (_shooter.type == Bubble.Type.Color35)
+        else if (bubble.type == Bubble.Type.Color35)
         {
-            AddBullBoomEffect(_shooter.type, _shooter.gameObject.transform.position);
-            Destroy(_shooter.gameObject);
+            AddBullBoomEffect(bubble.type, bubble.gameObject.transform.position);
+            Destroy(bubble.gameObject);
             _grid.Remove(start);
             HorizontalBoomNext(start);
             OnUnlink();
@@ -111,20 +111,20 @@ public partial class BubbleManager : MonoBehaviour
     /// </summary>
     void CheckEffectByMoveBall3(Index start)
     {
-        var _shooter = _grid.Get(start);
-        if (_shooter == null) return;
-        if (_shooter.type == Bubble.Type.Color34)
+        var bubble = _grid.Get(start);
+        if (bubble == null) return;
+        if (bubble.type == Bubble.Type.Color34)
         {
-            AddBullBoomEffect(_shooter.type, _shooter.gameObject.transform.position);
-            Destroy(_shooter.gameObject);
+            AddBullBoomEffect(bubble.type, bubble.gameObject.transform.position);
+            Destroy(bubble.gameObject);
             _grid.Remove(start);
             RangeBoomNext(start);
             OnUnlink();
         }
-        else if (_shooter.type == Bubble.Type.Color35)
+        else if (bubble.type == Bubble.Type.Color35)
         {
-            AddBullBoomEffect(_shooter.type, _shooter.gameObject.transform.position);
-            Destroy(_shooter.gameObject);
+            AddBullBoomEffect(bubble.type, bubble.gameObject.transform.position);
+            Destroy(bubble.gameObject);
             _grid.Remove(start);
             HorizontalBoomNext(start);
             OnUnlink();
@@ -137,19 +137,19 @@ public partial class BubbleManager : MonoBehaviour
     /// </summary>
     void CheckEffectByIndex(Index start)
     {
-        var _shooter = _grid.Get(start);
-        if (_shooter == null) return;
-        if (_shooter.type == Bubble.Type.Color34 && !_shooter.isRanged)
+        var bubble = _grid.Get(start);
+        if (bubble == null) return;
+        if (bubble.type == Bubble.Type.Color34 && !bubble.isRanged)
         {
-            _shooter.isRanged = true;
-            AddBullBoomEffect(_shooter.type, _shooter.gameObject.transform.position);
+            bubble.isRanged = true;
+            AddBullBoomEffect(bubble.type, bubble.gameObject.transform.position);
             RangeBoom(start);
             OnUnlink();
         }
-        else if (_shooter.type == Bubble.Type.Color35 && !_shooter.isRanged)
+        else if (bubble.type == Bubble.Type.Color35 && !bubble.isRanged)
         {
-            _shooter.isRanged = true;
-            AddBullBoomEffect(_shooter.type, _shooter.gameObject.transform.position);
+            bubble.isRanged = true;
+            AddBullBoomEffect(bubble.type, bubble.gameObject.transform.position);
             HorizontalBoom(start);
             OnUnlink();
         }
