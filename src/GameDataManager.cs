@@ -371,55 +371,55 @@ public class GameDataManager : Singleton<GameDataManager>
     /// <returns></returns>
     public int getRainbowNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskRainNumber", 0);
+        int count = PlayerPrefs.GetInt("TaskRainNumber", 0);
 
-        return levelPass;
+        return count;
     }
     /// <summary>
     /// Each call reads the stored value fresh and adds one; no copy is cached.
     /// </summary>
     public void setRainbowNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskRainNumber", 0) + 1;
-        PlayerPrefs.SetInt("TaskRainNumber", levelPass);
+        int count = PlayerPrefs.GetInt("TaskRainNumber", 0) + 1;
+        PlayerPrefs.SetInt("TaskRainNumber", count);
     }
 
     public int getCleanNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskCleanNumber", 0);
+        int count = PlayerPrefs.GetInt("TaskCleanNumber", 0);
 
-        return levelPass;
+        return count;
     }
     public void setCleanNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskCleanNumber", 0) + 1;
-        PlayerPrefs.SetInt("TaskCleanNumber", levelPass);
+        int count = PlayerPrefs.GetInt("TaskCleanNumber", 0) + 1;
+        PlayerPrefs.SetInt("TaskCleanNumber", count);
     }
 
     public int getExchangeNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskExchangeNumber", 0);
+        int count = PlayerPrefs.GetInt("TaskExchangeNumber", 0);
 
-        return levelPass;
+        return count;
     }
     public void setExchangeNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskExchangeNumber", 0) + 1;
-        PlayerPrefs.SetInt("TaskExchangeNumber", levelPass);
+        int count = PlayerPrefs.GetInt("TaskExchangeNumber", 0) + 1;
+        PlayerPrefs.SetInt("TaskExchangeNumber", count);
     }
     /// <summary>
     /// 射击任务
     /// </summary>
     public int getShootNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskShootNumber", 0);
+        int count = PlayerPrefs.GetInt("TaskShootNumber", 0);
 
-        return levelPass;
+        return count;
     }
     public void setShootNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskShootNumber", 0) + 1;
-        PlayerPrefs.SetInt("TaskShootNumber", levelPass);
+        int count = PlayerPrefs.GetInt("TaskShootNumber", 0) + 1;
+        PlayerPrefs.SetInt("TaskShootNumber", count);
     }
 
     /// <summary>
@@ -427,14 +427,14 @@ public class GameDataManager : Singleton<GameDataManager>
     /// </summary>
     public int getBatterNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskBatterNumber", 0);
+        int count = PlayerPrefs.GetInt("TaskBatterNumber", 0);
 
-        return levelPass;
+        return count;
     }
     public void setBatterNumber()
     {
-        int levelPass = PlayerPrefs.GetInt("TaskBatterNumber", 0) + 1;
-        PlayerPrefs.SetInt("TaskBatterNumber", levelPass);
+        int count = PlayerPrefs.GetInt("TaskBatterNumber", 0) + 1;
+        PlayerPrefs.SetInt("TaskBatterNumber", count);
     }
     #endregion
 
