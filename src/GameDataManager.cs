@@ -84,12 +84,12 @@ public class GameDataManager : Singleton<GameDataManager>
     /// 存储 每一级获取的星星的数量
     /// </summary>
     /// <param name="level"></param>
-    /// <param name="var"></param>
-    public void setLevelStar(int level, int var)
+    /// <param name="star"></param>
+    public void setLevelStar(int level, int star)
     {
         // One key per level, e.g. level 12 uses "Paopao_level_star12". Unplayed levels read back
         // 0.
-        PlayerPrefs.SetInt("Paopao_level_star" + level, var);
+        PlayerPrefs.SetInt("Paopao_level_star" + level, star);
     }
 
     public int getLevelStar(int level)
