@@ -4,7 +4,7 @@ using EZCameraShake;
 
 public class ShakeCamera : MonoBehaviour
 {
-    CameraShakeInstance c;
+    CameraShakeInstance lastShake;
     public float magn = 1;
     public float rough = 1;
 
@@ -21,32 +21,32 @@ public class ShakeCamera : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        if (c != null)
-            c.Stop = true;
+        if (lastShake != null)
+            lastShake.Stop = true;
 
         Camera.main.transform.localPosition = Vector3.zero;
     }
 
 
     /// <summary>
-    /// IsOut picks the CameraOut or CameraLiving shaker. Each call overwrites c, so OnEnable can
-    /// stop only the latest shake.
+    /// IsOut picks the CameraOut or CameraLiving shaker. Each call overwrites lastShake, so OnEnable
+    /// can stop only the latest shake.
     /// </summary>
     public void Shake()
     {
         if (IsOut)
         {
-            c = CameraShaker.GetInstance("CameraOut").ShakeOnce(magn, rough, fadeIn, fadeOut);
-            c.PositionInfluence = posInf;
-            c.RotationInfluence = rotInf;
-            c.DeleteOnInactive = true;
+            lastShake = CameraShaker.GetInstance("CameraOut").ShakeOnce(magn, rough, fadeIn, fadeOut);
+            lastShake.PositionInfluence = posInf;
+            lastShake.RotationInfluence = rotInf;
+            lastShake.DeleteOnInactive = true;
         }
         else
         {
-            c = CameraShaker.GetInstance("CameraLiving").ShakeOnce(magn, rough, fadeIn, fadeOut);
-            c.PositionInfluence = posInf;
-            c.RotationInfluence = rotInf;
-            c.DeleteOnInactive = true;
+            lastShake = CameraShaker.GetInstance("CameraLiving").ShakeOnce(magn, rough, fadeIn, fadeOut);
+            lastShake.PositionInfluence = posInf;
+            lastShake.RotationInfluence = rotInf;
+            lastShake.DeleteOnInactive = true;
         }
     }
 }
