@@ -333,21 +333,21 @@ public partial class BubbleManager : MonoBehaviour {
                             // Odd rows hold one cell fewer: column 10 is skipped. GetSquare relies
                             // on this exact count when it indexes the squares list.
                             if(row % 2 == 0){
-                                GameObject test = Instantiate(thePrefab);
-                                test.transform.position = setMesh;
-                                test.transform.parent = _Meshes.transform;
+                                GameObject square = Instantiate(thePrefab);
+                                square.transform.position = setMesh;
+                                square.transform.parent = _Meshes.transform;
                                 GameObject[] gameobjs = GameObject.FindGameObjectsWithTag("Mesh");
                                 // Each mesh is named with the number of "Mesh"-tagged objects
                                 // found when it is created.
-                                test.name = test.name + gameobjs.Length.ToString();
-                                squares.Add(test);
+                                square.name = square.name + gameobjs.Length.ToString();
+                                squares.Add(square);
                             }else if( col != 10){
-                                GameObject test = Instantiate(thePrefab);
-                                test.transform.position = setMesh;
-                                test.transform.parent = _Meshes.transform;
+                                GameObject square = Instantiate(thePrefab);
+                                square.transform.position = setMesh;
+                                square.transform.parent = _Meshes.transform;
                                 GameObject[] gameobjs = GameObject.FindGameObjectsWithTag("Mesh");
-                                test.name = test.name + gameobjs.Length.ToString();
-                                squares.Add(test);
+                                square.name = square.name + gameobjs.Length.ToString();
+                                squares.Add(square);
                             }
                         }
 
