@@ -390,7 +390,7 @@ public partial class BubbleManager : MonoBehaviour {
                                 // wider the column span of these cells, the fewer extra rows are
                                 // added: a span of 9 or more gives 2, and a span of 6 to 8 gives
                                 // 3.
-                                if(CommonDataBubble.current_game_addType == 2 && (int)next.type >= 81 && (int)next.type <= 88){
+                                if(CommonDataBubble.current_game_addType == 2 && next.type >= Bubble.Type.Color81 && next.type <= Bubble.Type.Color88){
                                     if(colMax < col){
                                         colMax = col;
                                     }
