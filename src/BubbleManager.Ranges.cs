@@ -25,27 +25,27 @@ public partial class BubbleManager : MonoBehaviour {
 			
 			if (indexOfb.row % 2 == 0) {
 				
-				Bubble bubbleLeft = _grid.Get(indexOfb.row - 1,indexOfb.col - 1);
+				Bubble partner = _grid.Get(indexOfb.row - 1,indexOfb.col - 1);
 				
-				if (bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color70 && bubbleLeft.isRanged == false) {
+				if (partner != null && partner.type == Bubble.Type.Color70 && partner.isRanged == false) {
 					
 					// isRanged is set before Destroy so that a second pass over the same pair sees
 					// it as already handled and doesn't remove it twice.
-					bubbleLeft.isRanged = true;
+					partner.isRanged = true;
 					
-					Destroy(bubbleLeft.gameObject);
+					Destroy(partner.gameObject);
 					
 					_grid.Remove(indexOfb.row - 1 ,indexOfb.col - 1);
 				}
 			} else {
 				
-				Bubble bubbleLeft = _grid.Get(indexOfb.row - 1,indexOfb.col);
+				Bubble partner = _grid.Get(indexOfb.row - 1,indexOfb.col);
 				
-				if (bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color70 && bubbleLeft.isRanged == false) {
+				if (partner != null && partner.type == Bubble.Type.Color70 && partner.isRanged == false) {
 					
-					bubbleLeft.isRanged = true;
+					partner.isRanged = true;
 					
-					Destroy(bubbleLeft.gameObject);
+					Destroy(partner.gameObject);
 					
 					_grid.Remove(indexOfb.row - 1 ,indexOfb.col);
 				}
@@ -55,25 +55,25 @@ public partial class BubbleManager : MonoBehaviour {
 			
 			if (indexOfb.row % 2 == 0) {
 				
-				Bubble bubbleLeft = _grid.Get(indexOfb.row + 1,indexOfb.col);
+				Bubble partner = _grid.Get(indexOfb.row + 1,indexOfb.col);
 				
-				if (bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color69 && bubbleLeft.isRanged == false) {
+				if (partner != null && partner.type == Bubble.Type.Color69 && partner.isRanged == false) {
 					
-					bubbleLeft.isRanged = true;
+					partner.isRanged = true;
 					
-					Destroy(bubbleLeft.gameObject);
+					Destroy(partner.gameObject);
 					
 					_grid.Remove(indexOfb.row + 1 ,indexOfb.col);
 				}
 			} else {
 				
-				Bubble bubbleLeft = _grid.Get(indexOfb.row + 1,indexOfb.col + 1);
+				Bubble partner = _grid.Get(indexOfb.row + 1,indexOfb.col + 1);
 				
-				if (bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color69 && bubbleLeft.isRanged == false) {
+				if (partner != null && partner.type == Bubble.Type.Color69 && partner.isRanged == false) {
 					
-					bubbleLeft.isRanged = true;
+					partner.isRanged = true;
 					
-					Destroy(bubbleLeft.gameObject);
+					Destroy(partner.gameObject);
 					
 					_grid.Remove(indexOfb.row + 1 ,indexOfb.col + 1);
 				}
@@ -83,25 +83,25 @@ public partial class BubbleManager : MonoBehaviour {
 			
 			if (indexOfb.row % 2 == 0) {
 				
-				Bubble bubbleLeft = _grid.Get(indexOfb.row - 1,indexOfb.col);
+				Bubble partner = _grid.Get(indexOfb.row - 1,indexOfb.col);
 				
-				if (bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color72 && bubbleLeft.isRanged == false) {
+				if (partner != null && partner.type == Bubble.Type.Color72 && partner.isRanged == false) {
 					
-					bubbleLeft.isRanged = true;
+					partner.isRanged = true;
 					
-					Destroy(bubbleLeft.gameObject);
+					Destroy(partner.gameObject);
 					
 					_grid.Remove(indexOfb.row - 1 ,indexOfb.col);
 				}
 			} else {
 				
-				Bubble bubbleLeft = _grid.Get(indexOfb.row - 1,indexOfb.col + 1);
+				Bubble partner = _grid.Get(indexOfb.row - 1,indexOfb.col + 1);
 				
-				if (bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color72 && bubbleLeft.isRanged == false) {
+				if (partner != null && partner.type == Bubble.Type.Color72 && partner.isRanged == false) {
 					
-					bubbleLeft.isRanged = true;
+					partner.isRanged = true;
 					
-					Destroy(bubbleLeft.gameObject);
+					Destroy(partner.gameObject);
 					
 					_grid.Remove(indexOfb.row - 1 ,indexOfb.col + 1);
 				}
@@ -111,25 +111,25 @@ public partial class BubbleManager : MonoBehaviour {
 			
 			if (indexOfb.row % 2 == 0) {
 				
-				Bubble bubbleLeft = _grid.Get(indexOfb.row + 1,indexOfb.col - 1);
+				Bubble partner = _grid.Get(indexOfb.row + 1,indexOfb.col - 1);
 				
-				if (bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color71 && bubbleLeft.isRanged == false) {
+				if (partner != null && partner.type == Bubble.Type.Color71 && partner.isRanged == false) {
 					
-					bubbleLeft.isRanged = true;
+					partner.isRanged = true;
 					
-					Destroy(bubbleLeft.gameObject);
+					Destroy(partner.gameObject);
 					
 					_grid.Remove(indexOfb.row + 1 ,indexOfb.col - 1);
 				}
 			} else {
 				
-				Bubble bubbleLeft = _grid.Get(indexOfb.row + 1,indexOfb.col);
+				Bubble partner = _grid.Get(indexOfb.row + 1,indexOfb.col);
 				
-				if (bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color71 && bubbleLeft.isRanged == false) {
+				if (partner != null && partner.type == Bubble.Type.Color71 && partner.isRanged == false) {
 					
-					bubbleLeft.isRanged = true;
+					partner.isRanged = true;
 					
-					Destroy(bubbleLeft.gameObject);
+					Destroy(partner.gameObject);
 					
 					_grid.Remove(indexOfb.row + 1 ,indexOfb.col);
 				}
@@ -308,11 +308,11 @@ public partial class BubbleManager : MonoBehaviour {
 		
 		if (startIndex.col - 1 >= 0)
 		{
-			Bubble bubbleLeft = _grid.Get(new Index(startIndex.row, startIndex.col - 1));
-			if(bubbleLeft != null)
+			Bubble neighbour = _grid.Get(new Index(startIndex.row, startIndex.col - 1));
+			if(neighbour != null)
 			{
-				if(!(CommonDataBubble.current_game_type == 4 && bubbleLeft.type == Bubble.Type.Color53) &&
-					!(CommonDataBubble.current_game_type == 7 && bubbleLeft.type == Bubble.Type.Color50))
+				if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
+					!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
 				{
 					results.Add(new Index(startIndex.row, startIndex.col - 1));
 				}
@@ -320,11 +320,11 @@ public partial class BubbleManager : MonoBehaviour {
 		}
 		if (startIndex.col + 1 < G.cols)
 		{
-			Bubble bubbleLeft = _grid.Get(new Index(startIndex.row, startIndex.col + 1));
-			if(bubbleLeft != null)
+			Bubble neighbour = _grid.Get(new Index(startIndex.row, startIndex.col + 1));
+			if(neighbour != null)
 			{
-				if(!(CommonDataBubble.current_game_type == 4 && bubbleLeft.type == Bubble.Type.Color53) &&
-					!(CommonDataBubble.current_game_type == 7 && bubbleLeft.type == Bubble.Type.Color50))
+				if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
+					!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
 				{
 					results.Add(new Index(startIndex.row, startIndex.col + 1));
 				}
@@ -338,11 +338,11 @@ public partial class BubbleManager : MonoBehaviour {
 			
 			if (startIndex.col - 1 >= 0)
 			{
-				Bubble bubbleLeft = _grid.Get(new Index(startIndex.row + 1, startIndex.col - 1));
-				if(bubbleLeft != null)
+				Bubble neighbour = _grid.Get(new Index(startIndex.row + 1, startIndex.col - 1));
+				if(neighbour != null)
 				{
-					if(!(CommonDataBubble.current_game_type == 4 && bubbleLeft.type == Bubble.Type.Color53) &&
-						!(CommonDataBubble.current_game_type == 7 && bubbleLeft.type == Bubble.Type.Color50))
+					if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
+						!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
 					{
 						results.Add(new Index(startIndex.row + 1, startIndex.col - 1));
 					}
@@ -355,11 +355,11 @@ public partial class BubbleManager : MonoBehaviour {
 			
 			if (startIndex.col + 1 < G.cols)
 			{
-				Bubble bubbleLeft = _grid.Get(new Index(startIndex.row + 1, startIndex.col + 1));
-				if(bubbleLeft != null)
+				Bubble neighbour = _grid.Get(new Index(startIndex.row + 1, startIndex.col + 1));
+				if(neighbour != null)
 				{
-					if(!(CommonDataBubble.current_game_type == 4 && bubbleLeft.type == Bubble.Type.Color53) &&
-						!(CommonDataBubble.current_game_type == 7 && bubbleLeft.type == Bubble.Type.Color50))
+					if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
+						!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
 					{
 						results.Add(new Index(startIndex.row + 1, startIndex.col + 1));
 					}
@@ -368,11 +368,11 @@ public partial class BubbleManager : MonoBehaviour {
 		}
 		
 		// Only the row + 1 cells here are looked up without an upper row bound.
-		Bubble bubbleLeft1 = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
-		if(bubbleLeft1 != null)
+		Bubble below = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
+		if(below != null)
 		{
-			if(!(CommonDataBubble.current_game_type == 4 && bubbleLeft1.type == Bubble.Type.Color53) &&
-				!(CommonDataBubble.current_game_type == 7 && bubbleLeft1.type == Bubble.Type.Color50))
+			if(!(CommonDataBubble.current_game_type == 4 && below.type == Bubble.Type.Color53) &&
+				!(CommonDataBubble.current_game_type == 7 && below.type == Bubble.Type.Color50))
 			{
 				results.Add(new Index(startIndex.row + 1, startIndex.col));
 			}
@@ -385,11 +385,11 @@ public partial class BubbleManager : MonoBehaviour {
 			
 			if (startIndex.col - 1 >= 0 && startIndex.row - 1 >= 0)
 			{
-				Bubble bubbleLeft = _grid.Get(new Index(startIndex.row - 1, startIndex.col - 1));
-				if(bubbleLeft != null)
+				Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col - 1));
+				if(neighbour != null)
 				{
-					if(!(CommonDataBubble.current_game_type == 4 && bubbleLeft.type == Bubble.Type.Color53) &&
-						!(CommonDataBubble.current_game_type == 7 && bubbleLeft.type == Bubble.Type.Color50))
+					if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
+						!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
 					{
 						results.Add(new Index(startIndex.row - 1, startIndex.col - 1));
 					}
@@ -401,11 +401,11 @@ public partial class BubbleManager : MonoBehaviour {
 			
 			if (startIndex.col + 1 < G.cols && startIndex.row - 1 >= 0)
 			{
-				Bubble bubbleLeft = _grid.Get(new Index(startIndex.row - 1, startIndex.col + 1));
-				if(bubbleLeft != null)
+				Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col + 1));
+				if(neighbour != null)
 				{
-					if(!(CommonDataBubble.current_game_type == 4 && bubbleLeft.type == Bubble.Type.Color53) &&
-						!(CommonDataBubble.current_game_type == 7 && bubbleLeft.type == Bubble.Type.Color50))
+					if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
+						!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
 					{
 						results.Add(new Index(startIndex.row - 1, startIndex.col + 1));
 					}
@@ -415,11 +415,11 @@ public partial class BubbleManager : MonoBehaviour {
 		
 		if (startIndex.row - 1 >= 0)
 		{
-			Bubble bubbleLeft = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
-			if(bubbleLeft != null)
+			Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
+			if(neighbour != null)
 			{
-				if(!(CommonDataBubble.current_game_type == 4 && bubbleLeft.type == Bubble.Type.Color53) &&
-					!(CommonDataBubble.current_game_type == 7 && bubbleLeft.type == Bubble.Type.Color50))
+				if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
+					!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
 				{
 					results.Add(new Index(startIndex.row - 1, startIndex.col));
 				}
@@ -496,28 +496,28 @@ public partial class BubbleManager : MonoBehaviour {
 		// on even rows and at col + 1 on odd rows.
 		if(ballNumber == 97)
 		{
-			Bubble bubbleLeft = _grid.Get(new Index(startIndex.row, startIndex.col + 1));
-			if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color99 && bubbleLeft.isRanged == false)
+			Bubble piece99 = _grid.Get(new Index(startIndex.row, startIndex.col + 1));
+			if(piece99 != null && piece99.type == Bubble.Type.Color99 && piece99.isRanged == false)
 			{
-				bubbleLeft.isRanged = true;
+				piece99.isRanged = true;
 				aroundBubblesList.Add(new Index(startIndex.row, startIndex.col + 1));
 			}
 
 			if(startIndex.row % 2 == 0)
 			{
-				Bubble bubbleLeft1 = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
-				if(bubbleLeft1 != null && bubbleLeft1.type == Bubble.Type.Color98 && bubbleLeft1.isRanged == false)
+				Bubble piece98 = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
+				if(piece98 != null && piece98.type == Bubble.Type.Color98 && piece98.isRanged == false)
 				{
-					bubbleLeft1.isRanged = true;
+					piece98.isRanged = true;
 					aroundBubblesList.Add(new Index(startIndex.row - 1, startIndex.col));
 				}
 			}
 			else
 			{
-				Bubble bubbleLeft1 = _grid.Get(new Index(startIndex.row - 1, startIndex.col + 1));
-				if(bubbleLeft1 != null && bubbleLeft1.type == Bubble.Type.Color98 && bubbleLeft1.isRanged == false)
+				Bubble piece98 = _grid.Get(new Index(startIndex.row - 1, startIndex.col + 1));
+				if(piece98 != null && piece98.type == Bubble.Type.Color98 && piece98.isRanged == false)
 				{
-					bubbleLeft1.isRanged = true;
+					piece98.isRanged = true;
 					aroundBubblesList.Add(new Index(startIndex.row - 1, startIndex.col + 1));
 				}
 			}
@@ -526,61 +526,61 @@ public partial class BubbleManager : MonoBehaviour {
 		{
 			if(startIndex.row % 2 == 0) 
 			{
-				Bubble bubbleLeft = _grid.Get(new Index(startIndex.row + 1, startIndex.col - 1));
-				if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color97 && bubbleLeft.isRanged == false)
+				Bubble piece97 = _grid.Get(new Index(startIndex.row + 1, startIndex.col - 1));
+				if(piece97 != null && piece97.type == Bubble.Type.Color97 && piece97.isRanged == false)
 				{
-					bubbleLeft.isRanged = true;
+					piece97.isRanged = true;
 					aroundBubblesList.Add(new Index(startIndex.row + 1, startIndex.col - 1));
 				}
 
-				Bubble bubbleLeft1 = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
-				if(bubbleLeft1 != null && bubbleLeft1.type == Bubble.Type.Color99 && bubbleLeft1.isRanged == false)
+				Bubble piece99 = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
+				if(piece99 != null && piece99.type == Bubble.Type.Color99 && piece99.isRanged == false)
 				{
-					bubbleLeft1.isRanged = true;
+					piece99.isRanged = true;
 					aroundBubblesList.Add(new Index(startIndex.row + 1, startIndex.col));
 				}
 			}
 			else
 			{
-				Bubble bubbleLeft = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
-				if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color97 && bubbleLeft.isRanged == false)
+				Bubble piece97 = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
+				if(piece97 != null && piece97.type == Bubble.Type.Color97 && piece97.isRanged == false)
 				{
-					bubbleLeft.isRanged = true;
+					piece97.isRanged = true;
 					aroundBubblesList.Add(new Index(startIndex.row + 1, startIndex.col));
 				}
 
-				Bubble bubbleLeft1 = _grid.Get(new Index(startIndex.row + 1, startIndex.col + 1));
-				if(bubbleLeft1 != null && bubbleLeft1.type == Bubble.Type.Color99 && bubbleLeft1.isRanged == false)
+				Bubble piece99 = _grid.Get(new Index(startIndex.row + 1, startIndex.col + 1));
+				if(piece99 != null && piece99.type == Bubble.Type.Color99 && piece99.isRanged == false)
 				{
-					bubbleLeft1.isRanged = true;
+					piece99.isRanged = true;
 					aroundBubblesList.Add(new Index(startIndex.row + 1, startIndex.col + 1));
 				}
 			}
 		}
 		else if(ballNumber == 99)
 		{
-			Bubble bubbleLeft = _grid.Get(new Index(startIndex.row, startIndex.col - 1));
-			if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color97 && bubbleLeft.isRanged == false)
+			Bubble piece97 = _grid.Get(new Index(startIndex.row, startIndex.col - 1));
+			if(piece97 != null && piece97.type == Bubble.Type.Color97 && piece97.isRanged == false)
 			{
-				bubbleLeft.isRanged = true;
+				piece97.isRanged = true;
 				aroundBubblesList.Add(new Index(startIndex.row, startIndex.col - 1));
 			}
 
 			if(startIndex.row % 2 == 0)
 			{
-				Bubble bubbleLeft1 = _grid.Get(new Index(startIndex.row - 1, startIndex.col - 1));
-				if(bubbleLeft1 != null && bubbleLeft1.type == Bubble.Type.Color98 && bubbleLeft1.isRanged == false)
+				Bubble piece98 = _grid.Get(new Index(startIndex.row - 1, startIndex.col - 1));
+				if(piece98 != null && piece98.type == Bubble.Type.Color98 && piece98.isRanged == false)
 				{
-					bubbleLeft1.isRanged = true;
+					piece98.isRanged = true;
 					aroundBubblesList.Add(new Index(startIndex.row - 1, startIndex.col - 1));
 				}
 			}
 			else
 			{
-				Bubble bubbleLeft1 = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
-				if(bubbleLeft1 != null && bubbleLeft1.type == Bubble.Type.Color98 && bubbleLeft1.isRanged == false)
+				Bubble piece98 = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
+				if(piece98 != null && piece98.type == Bubble.Type.Color98 && piece98.isRanged == false)
 				{
-					bubbleLeft1.isRanged = true;
+					piece98.isRanged = true;
 					aroundBubblesList.Add(new Index(startIndex.row - 1, startIndex.col));
 				}
 			}
@@ -651,19 +651,19 @@ public partial class BubbleManager : MonoBehaviour {
 		{
 			if (startIndex.col - 1 >= 0)
 			{
-				Bubble bubbleLeft1 = _grid.Get(new Index(startIndex.row, startIndex.col - 1));
-				if(bubbleLeft1 != null && bubbleLeft1.type == Bubble.Type.Color58 && bubbleLeft1.isRanged == false)
+				Bubble neighbour = _grid.Get(new Index(startIndex.row, startIndex.col - 1));
+				if(neighbour != null && neighbour.type == Bubble.Type.Color58 && neighbour.isRanged == false)
 				{
-					bubbleLeft1.isRanged = true;
+					neighbour.isRanged = true;
 					results.Add(new Index(startIndex.row, startIndex.col - 1));
 				}
 			}
 			if (startIndex.col + 1 < G.cols)
 			{
-				Bubble bubbleLeft = _grid.Get(new Index(startIndex.row, startIndex.col + 1));
-				if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color58 && bubbleLeft.isRanged == false)
+				Bubble neighbour = _grid.Get(new Index(startIndex.row, startIndex.col + 1));
+				if(neighbour != null && neighbour.type == Bubble.Type.Color58 && neighbour.isRanged == false)
 				{
-					bubbleLeft.isRanged = true;
+					neighbour.isRanged = true;
 					results.Add(new Index(startIndex.row, startIndex.col + 1));
 				}
 			}
@@ -673,20 +673,20 @@ public partial class BubbleManager : MonoBehaviour {
 				
 				if (startIndex.col < G.cols && startIndex.row + 1 < _grid.MaxRow)
 				{
-					Bubble bubbleLeft = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
-					if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color55 && bubbleLeft.isRanged == false)
+					Bubble neighbour = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
+					if(neighbour != null && neighbour.type == Bubble.Type.Color55 && neighbour.isRanged == false)
 					{
-						bubbleLeft.isRanged = true;
+						neighbour.isRanged = true;
 						results.Add(new Index(startIndex.row + 1, startIndex.col));
 					}
 				}
 
 				if (startIndex.col - 1 >= 0 && startIndex.row + 1 < _grid.MaxRow)
 				{
-					Bubble bubbleLeft = _grid.Get(new Index(startIndex.row + 1, startIndex.col - 1));
-					if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color55 && bubbleLeft.isRanged == false)
+					Bubble neighbour = _grid.Get(new Index(startIndex.row + 1, startIndex.col - 1));
+					if(neighbour != null && neighbour.type == Bubble.Type.Color55 && neighbour.isRanged == false)
 					{
-						bubbleLeft.isRanged = true;
+						neighbour.isRanged = true;
 						results.Add(new Index(startIndex.row + 1, startIndex.col - 1));
 					}
 				}
@@ -696,20 +696,20 @@ public partial class BubbleManager : MonoBehaviour {
 			{
 				if (startIndex.col < G.cols && startIndex.row + 1 < _grid.MaxRow)
 				{
-					Bubble bubbleLeft = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
-					if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color55 && bubbleLeft.isRanged == false)
+					Bubble neighbour = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
+					if(neighbour != null && neighbour.type == Bubble.Type.Color55 && neighbour.isRanged == false)
 					{
-						bubbleLeft.isRanged = true;
+						neighbour.isRanged = true;
 						results.Add(new Index(startIndex.row + 1, startIndex.col));
 					}
 				}
 				
 				if (startIndex.col + 1 < G.cols && startIndex.row + 1 < _grid.MaxRow)
 				{
-					Bubble bubbleLeft = _grid.Get(new Index(startIndex.row + 1, startIndex.col + 1));
-					if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color55 && bubbleLeft.isRanged == false)
+					Bubble neighbour = _grid.Get(new Index(startIndex.row + 1, startIndex.col + 1));
+					if(neighbour != null && neighbour.type == Bubble.Type.Color55 && neighbour.isRanged == false)
 					{
-						bubbleLeft.isRanged = true;
+						neighbour.isRanged = true;
 						results.Add(new Index(startIndex.row + 1, startIndex.col + 1));
 					}
 
@@ -722,19 +722,19 @@ public partial class BubbleManager : MonoBehaviour {
 			{
 				if (startIndex.col - 1 >= 0 && startIndex.row - 1 >= 0)
 				{
-					Bubble bubbleLeft = _grid.Get(new Index(startIndex.row - 1, startIndex.col - 1));
-					if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color58 && bubbleLeft.isRanged == false)
+					Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col - 1));
+					if(neighbour != null && neighbour.type == Bubble.Type.Color58 && neighbour.isRanged == false)
 					{
-						bubbleLeft.isRanged = true;
+						neighbour.isRanged = true;
 						results.Add(new Index(startIndex.row - 1, startIndex.col - 1));
 					}
 				}
 				if (startIndex.col >= 0 && startIndex.row - 1 >= 0)
 				{
-					Bubble bubbleLeft = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
-					if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color58 && bubbleLeft.isRanged == false)
+					Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
+					if(neighbour != null && neighbour.type == Bubble.Type.Color58 && neighbour.isRanged == false)
 					{
-						bubbleLeft.isRanged = true;
+						neighbour.isRanged = true;
 						results.Add(new Index(startIndex.row - 1, startIndex.col));
 					}
 				}
@@ -743,20 +743,20 @@ public partial class BubbleManager : MonoBehaviour {
 			{
 				if (startIndex.col >= 0 && startIndex.row - 1 >= 0)
 				{
-					Bubble bubbleLeft = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
-					if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color58 && bubbleLeft.isRanged == false)
+					Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
+					if(neighbour != null && neighbour.type == Bubble.Type.Color58 && neighbour.isRanged == false)
 					{
-						bubbleLeft.isRanged = true;
+						neighbour.isRanged = true;
 						results.Add(new Index(startIndex.row - 1, startIndex.col));
 					}
 				}
 				
 				if(startIndex.col + 1 < G.cols && startIndex.row - 1 >= 0)
 				{
-					Bubble bubbleLeft = _grid.Get(new Index(startIndex.row - 1, startIndex.col + 1));
-					if(bubbleLeft != null && bubbleLeft.type == Bubble.Type.Color58 && bubbleLeft.isRanged == false)
+					Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col + 1));
+					if(neighbour != null && neighbour.type == Bubble.Type.Color58 && neighbour.isRanged == false)
 					{
-						bubbleLeft.isRanged = true;
+						neighbour.isRanged = true;
 						results.Add(new Index(startIndex.row - 1, startIndex.col + 1));
 					}
 				}
