@@ -438,9 +438,9 @@ public partial class BubbleManager : MonoBehaviour {
 	{
 		List<Index> aroundBubblesList = new List<Index>();
 		aroundBubblesList.Add(startIndex);
-		Bubble curBubble1 = _grid.Get(startIndex);
+		Bubble startBubble = _grid.Get(startIndex);
 		
-		if (curBubble1 == null) {
+		if (startBubble == null) {
 			
 			return aroundBubblesList;
 		}
@@ -469,7 +469,7 @@ public partial class BubbleManager : MonoBehaviour {
 				Bubble curBubble = _grid.Get(new Index(i,j));
 				// Distance is measured between world positions, not grid steps, so the staggered
 				// offset is handled by the geometry.
-				if(curBubble != null && IsDoubleRangeCloseEnough(curBubble.gameObject.transform.position, curBubble1.gameObject.transform.position))
+				if(curBubble != null && IsDoubleRangeCloseEnough(curBubble.gameObject.transform.position, startBubble.gameObject.transform.position))
 				{
 					// Only Color30 and the plain colours 1..8 are affected by a splash.
 					if(curBubble.type == Bubble.Type.Color30 || ((int)curBubble.type >= 1 && (int)curBubble.type <= 8))
@@ -598,7 +598,7 @@ public partial class BubbleManager : MonoBehaviour {
 	{
 		List<Index> aroundBubblesList = new List<Index>();
 		
-		Bubble curBubble1 = _grid.Get(startIndex);
+		Bubble startBubble = _grid.Get(startIndex);
 		
 		for (int i = startIndex.row - 2; i <= startIndex.row + 2; ++i) {
 			if(i < 0 || i >= G.rows)
@@ -617,7 +617,7 @@ public partial class BubbleManager : MonoBehaviour {
 			for (int j = 0; j < curMaxCol; ++j) {
 				
 				Bubble curBubble = _grid.Get(new Index(i,j));
-				if(curBubble != null && IsDoubleRangeCloseEnough(curBubble.gameObject.transform.position, curBubble1.gameObject.transform.position))
+				if(curBubble != null && IsDoubleRangeCloseEnough(curBubble.gameObject.transform.position, startBubble.gameObject.transform.position))
 				{
 					if(!(CommonDataBubble.current_game_type == 4 && curBubble.type == Bubble.Type.Color53) &&
 						!(CommonDataBubble.current_game_type == 7 && curBubble.type == Bubble.Type.Color50))
@@ -935,19 +935,19 @@ public partial class BubbleManager : MonoBehaviour {
 
 				if (_next && (int)_next.type >= 1 && (int)_next.type <= 8) {
 
-					Bubble curBubble1 = GetOneBubbleAtPosition(_grid.Get(aroundBubblesList[i]).transform.position, _next.type);
-					curBubble1.transform.SetParent(_grid.Get(aroundBubblesList[i]).transform.parent);
+					Bubble replacement = GetOneBubbleAtPosition(_grid.Get(aroundBubblesList[i]).transform.position, _next.type);
+					replacement.transform.SetParent(_grid.Get(aroundBubblesList[i]).transform.parent);
 
 					Destroy(_grid.Get(aroundBubblesList[i]).gameObject);
-					_grid.Set(aroundBubblesList[i],curBubble1);
+					_grid.Set(aroundBubblesList[i],replacement);
 				}
 				else
 				{
-					Bubble curBubble1 = GetOneBubbleAtPosition(_grid.Get(aroundBubblesList[i]).transform.position, getBullType(randomcolor));
-					curBubble1.transform.SetParent(_grid.Get(aroundBubblesList[i]).transform.parent);
+					Bubble replacement = GetOneBubbleAtPosition(_grid.Get(aroundBubblesList[i]).transform.position, getBullType(randomcolor));
+					replacement.transform.SetParent(_grid.Get(aroundBubblesList[i]).transform.parent);
 					
 					Destroy(_grid.Get(aroundBubblesList[i]).gameObject);
-					_grid.Set(aroundBubblesList[i], curBubble1);
+					_grid.Set(aroundBubblesList[i], replacement);
 				}
 				
 			}
