@@ -147,7 +147,7 @@ public partial class BubbleManager : MonoBehaviour {
 			// top cells give a count of 4.
 			case 2:
 				int num = 0;
-				for (int i = 0; i < 11; ++i) {
+				for (int i = 0; i < G.cols; ++i) {
 					Bubble curBubble = _grid.Get(new Index(0,i));
 					if(curBubble == null)
 					{
