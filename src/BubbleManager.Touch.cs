@@ -1088,16 +1088,15 @@ public partial class BubbleManager : MonoBehaviour
         List<Index> exploded = GetRange(index);
         for (int i = 0; i < exploded.Count; i++)
         {
-            Bubble sjbll = _grid.Get(exploded[i]);
-            if (sjbll == null)
+            Bubble neighbour = _grid.Get(exploded[i]);
+            if (neighbour == null)
             {
                 continue;
             }
-            Bubble.Type typeb = sjbll.type;
-            switch (typeb)
+            switch (neighbour.type)
             {
                 case Bubble.Type.Color36:
-                    AddBullBoomEffect(sjbll.type, sjbll.gameObject.transform.position);
+                    AddBullBoomEffect(neighbour.type, neighbour.gameObject.transform.position);
                     return AddBull(exploded[i]);
             }
         }
