@@ -852,7 +852,7 @@ public partial class BubbleManager : MonoBehaviour
     /// </summary>
     private bool getLineofsightPoint(float speed, float epsilon, float x, float y, float dx, float dy)
     {
-        bool huanka = true;
+        bool keepTracing = true;
         float origin_x = x;
         float origin_y = y;
 
@@ -875,7 +875,7 @@ public partial class BubbleManager : MonoBehaviour
             left_point++;
             if (left_point > 7)
             {
-                huanka = false;
+                keepTracing = false;
             }
         }
 
@@ -893,7 +893,7 @@ public partial class BubbleManager : MonoBehaviour
             right_point++;
             if (right_point > 7)
             {
-                huanka = false;
+                keepTracing = false;
             }
         }
 
@@ -901,22 +901,22 @@ public partial class BubbleManager : MonoBehaviour
         if (y > _boundRect.top - G.radius)
         {
             y = _boundRect.top - G.radius;
-            huanka = false;
+            keepTracing = false;
         }
 
 
-        if (huanka)
+        if (keepTracing)
         {
             if (IsCollidingOthers2(new Vector3(x, y), epsilon))
             {
-                huanka = false;
+                keepTracing = false;
             }
         }
 
 
 
 
-        if (!huanka)
+        if (!keepTracing)
         {
             Index index;
 
@@ -953,7 +953,7 @@ public partial class BubbleManager : MonoBehaviour
 
         _dx = dx;
         _dy = dy;
-        return huanka;
+        return keepTracing;
     }
 
     public void HandleTouchCanceled(Finger f)
