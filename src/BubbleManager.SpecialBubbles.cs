@@ -833,7 +833,7 @@ public partial class BubbleManager : MonoBehaviour
 
             // Find returns null when there is no "child", so reading child.gameObject in that case
             // would throw before this test runs.
-            if ((bool)child.gameObject) {
+            if (child.gameObject) {
                 child.gameObject.SetActive (false);
             }
         } else if (bubble.type == Bubble.Type.Color32) {
@@ -848,7 +848,7 @@ public partial class BubbleManager : MonoBehaviour
         } else if (bubble.type >= Bubble.Type.Color39 && bubble.type <= Bubble.Type.Color40) {
             Transform child = bubble.gameObject.transform.Find ("child");
 
-            if ((bool)child.gameObject) {
+            if (child.gameObject) {
                 child.gameObject.SetActive (false);
             }
         }

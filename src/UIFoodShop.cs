@@ -119,7 +119,7 @@ public class UIFoodShop : MonoBehaviour
             RepeatStateMachine repeatStateMachine = FindObjectOfType<RepeatStateMachine>();
             // Returning the pet to Idle lets it leave whatever state it held while the shop was
             // open.
-            if ((bool)repeatStateMachine)
+            if (repeatStateMachine)
                 repeatStateMachine.currentState = RepeatStateMachine.AnimalsStates.Idle;
 
         }
