@@ -144,7 +144,7 @@ public partial class BubbleManager : MonoBehaviour
         Bubble _b = _grid.Get (startIndex);
 
         if (_b != null) {
-            UILabel obj = Instantiate (popNumPrefab);
+            Instantiate (popNumPrefab);
             list.Add (startIndex);
             // The shot count rises only when the first bubble exists, so a missing bubble gives no
             // bonus.
