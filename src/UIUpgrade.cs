@@ -185,9 +185,9 @@ public class UIUpgrade : MonoBehaviour
 	/// </summary>
 	void GetFurinTureList(ReactionCollection[] _reaction_list,int _level)
 	{
-		string name = string.Empty;
-		string name2 = string.Empty;
-		string name3 = string.Empty;
+		string typeName = string.Empty;
+		string sceneName = string.Empty;
+		string furnitureName = string.Empty;
 
 		int num = 0;
 
@@ -203,14 +203,14 @@ public class UIUpgrade : MonoBehaviour
 			ReplacFurnitureReaction _replacFurnitureReaction = reaction.reactions[0] as ReplacFurnitureReaction;
 			for (int j = 0; j < _replacFurnitureReaction.furnituredatas.Length; j++) {
 				if (_replacFurnitureReaction.furnituredatas [j].furniture_unlocklevel == _level) {
-					if (name == string.Empty) {
-						name = _replacFurnitureReaction.GetFurntureTypeName ();
+					if (typeName == string.Empty) {
+						typeName = _replacFurnitureReaction.GetFurntureTypeName ();
 					}
-					if (name2 == string.Empty) {
-						name2 = _replacFurnitureReaction.GetFurntureSceneName ();
+					if (sceneName == string.Empty) {
+						sceneName = _replacFurnitureReaction.GetFurntureSceneName ();
 					}
-					if (name3 == string.Empty) {
-						name3 = _replacFurnitureReaction.furnituredatas [j].furniture_name;
+					if (furnitureName == string.Empty) {
+						furnitureName = _replacFurnitureReaction.furnituredatas [j].furniture_name;
 					}
 
 					num++;
@@ -223,9 +223,9 @@ public class UIUpgrade : MonoBehaviour
 		}
 
 		if (num != 0) {
-			furinturetypename.Add (name);
-			furinturescenename.Add (name2);
-			furinturename.Add (name3);
+			furinturetypename.Add (typeName);
+			furinturescenename.Add (sceneName);
+			furinturename.Add (furnitureName);
 			furtnturenum.Add (num);
 		}
 
