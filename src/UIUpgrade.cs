@@ -119,12 +119,12 @@ public class UIUpgrade : MonoBehaviour
 		GetFurinTureList (_replaceFurniturereaction_livingroom,_level);
 		GetFurinTureList (_replaceFurniturereaction_kitchenroom,_level);
 		GetFurinTureList (_replaceFurniturereaction_dressroom,_level);
-		int i = furinturetypename.Count;
+		int rowCount = furinturetypename.Count;
 
 		// The BGDown updates sit inside the loop but depend only on the row count, so they repeat
 		// each pass with the same result.
 		for (int j = 0; j < unlocked.Length; j++) {
-			if (j < i) {
+			if (j < rowCount) {
 				unlocked [j].SetActive (true);
 				unlocked [j].transform.Find ("SpriteIcon").GetComponent<UISprite> ().spriteName = furinturetypename [j];
 				unlocked [j].transform.Find ("ButtonScene").GetComponent<UISprite> ().spriteName = furinturescenename [j];
@@ -135,7 +135,7 @@ public class UIUpgrade : MonoBehaviour
 			}
 
 			//根据数量确定背景底部图片的显示状态
-			if (i == 0) {
+			if (rowCount == 0) {
 				if (BGDown.activeSelf) {
 					BGDown.SetActive (false);
 				}
@@ -145,16 +145,16 @@ public class UIUpgrade : MonoBehaviour
 				}
 			}
 			//根据数量确定背景底部图片的长度
-			if (i == 1) {
+			if (rowCount == 1) {
 				BGDown.GetComponent<UI2DSprite> ().height = 300;
 				BGDown.transform.localPosition = new Vector3 (0f, 87f, 0f);
-			} else if (i == 2) {
+			} else if (rowCount == 2) {
 				BGDown.GetComponent<UI2DSprite> ().height = 370;
 				BGDown.transform.localPosition = new Vector3 (0f, 87f, 0f);
-			} else if (i == 3) {
+			} else if (rowCount == 3) {
 				BGDown.GetComponent<UI2DSprite> ().height = 465;
 				BGDown.transform.localPosition = new Vector3 (0f, 87f, 0f);
-			} else if (i == 4) {
+			} else if (rowCount == 4) {
 				BGDown.GetComponent<UI2DSprite> ().height = 540;
 				BGDown.transform.localPosition = new Vector3 (0f, 160f, 0f);
 			} 
