@@ -45,9 +45,7 @@ public class BounceControl : MonoBehaviour {
 						// the result.
 						setPointTemp -= bullManager.BouncePosition;
 					
-						Vector3 temp = setPointTemp;
-					
-						bullManager.PositionOfCollider = Vector2.Reflect(temp,-point.normal);
+						bullManager.PositionOfCollider = Vector2.Reflect(setPointTemp,-point.normal);
 						Singleton<AudioManager>.Instance.PlaySound(bomb);
 
 						//set weapen scale
