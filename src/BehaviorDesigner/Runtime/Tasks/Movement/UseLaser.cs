@@ -26,8 +26,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Movement
 			// Only when no transform is bound does the pet fall back to its Ball.
 			if (targetTransform.Value == null)
 			{
-				PlayerAniController temp = GetComponent<PlayerAniController>();
-				targetTransform.Value = temp.Ball.transform;
+				targetTransform.Value = GetComponent<PlayerAniController>().Ball.transform;
 			}
 
 			base.OnStart();
