@@ -67,7 +67,6 @@ public class numChanged : MonoBehaviour
 			num_string2 = (number_1 / 10).ToString () + number_1 % 10;
 		}
 		
-		string string1 = num_string1 + "/" + num_string2;
-		score_text.text = string1;
+		score_text.text = num_string1 + "/" + num_string2;
 	}
 }
