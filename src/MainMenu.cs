@@ -39,8 +39,7 @@ public class MainMenu : MonoBehaviour
 	public void ExitLittleGame()
 	{
 		// Back key and the end of play both leave for the game list scene.
-		string scene_name = "Games";
-		SceneManager.LoadScene(scene_name);
+		SceneManager.LoadScene("Games");
 	}
 	public void RestartGame()
 	{
