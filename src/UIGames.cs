@@ -14,7 +14,7 @@ public class UIGames : MonoBehaviour
     public GameObject LoadingPanel;
     public GameObject LoadAniPanel;
 
-    private string SmallGameIndex;
+    private string SmallGameScene;
 
     public GameObject NoEnergyPanel;
     public UILabel Content;
@@ -40,9 +40,9 @@ public class UIGames : MonoBehaviour
         }
        
     }
-    public void SelectGames(string number)
+    public void SelectGames(string sceneName)
     {
-        SmallGameIndex = number;
+        SmallGameScene = sceneName;
         // A sleep value of 30 or less blocks play; the selected scene name is kept so that a
         // refill can launch it afterwards.
         if (PlayerPrefsKey.GetStateSleepData() <= 30)
@@ -51,7 +51,7 @@ public class UIGames : MonoBehaviour
             return;
         }
         LoadingPanel.SetActive(true);
-        SceneManager.LoadSceneAsync(number);
+        SceneManager.LoadSceneAsync(sceneName);
     }
     public void OpenGameLink(string indexSet)
     {
@@ -108,7 +108,7 @@ public class UIGames : MonoBehaviour
             PlayerPrefsKey.SetStateSleepData(Sleep);
             // After the refill the sleep value is above 30, so the re-check inside SelectGames
             // lets the game load.
-            SelectGames(SmallGameIndex);
+            SelectGames(SmallGameScene);
         }
     }
     void Update()
@@ -130,7 +130,7 @@ public class UIGames : MonoBehaviour
                 Sleep += 50;
                 if (Sleep > 100) Sleep = 100;
                 PlayerPrefsKey.SetStateSleepData(Sleep);
-                SelectGames(SmallGameIndex);
+                SelectGames(SmallGameScene);
                 break;
         }
     }
