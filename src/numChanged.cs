@@ -41,9 +41,9 @@ public class numChanged : MonoBehaviour
 		}
 		ChangeNumLabel();
     }
-    private void setImageVisible(bool var)
+    private void setImageVisible(bool visible)
     {
-        score.SetActive(var);
+        score.SetActive(visible);
     }
     public void ChangeNumLabel()
 	{

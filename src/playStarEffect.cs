@@ -138,19 +138,19 @@ public class playStarEffect: MonoBehaviour
     /// <summary>
     /// Null checks allow panels where some star objects are not assigned.
     /// </summary>
-    public void setVisbile(bool var)
+    public void setVisbile(bool visible)
     {
         if (winStarLeft != null)
         {
-            winStarLeft.SetActive(var);
+            winStarLeft.SetActive(visible);
         }
         if (winStarMiddle != null)
         {
-            winStarMiddle.SetActive(var);
+            winStarMiddle.SetActive(visible);
         }
         if (winStarRight != null )
         {
-            winStarRight.SetActive(var);
+            winStarRight.SetActive(visible);
         }
     }
 
