@@ -11,7 +11,7 @@ public class UIMoreGames : MonoBehaviour
 	/// Nothing in this class changes the index, so ClickDownLoad always opens the first entry of
 	/// GameLink.
 	/// </summary>
-	private int CurrentIndex2 = 0;
+	private int CurrentIndex = 0;
 
 	private string[] GameLink = {
 		"com.friends.catbubble","com.forestfruit.crush","talking.myasia.girl"
@@ -29,7 +29,7 @@ public class UIMoreGames : MonoBehaviour
 
 	public void ClickDownLoad ()
 	{
-		Application.OpenURL("market://details?id=" + GameLink [CurrentIndex2]);
+		Application.OpenURL("market://details?id=" + GameLink [CurrentIndex]);
 	}
 
 	public void CloseMore ()
