@@ -144,7 +144,7 @@ public partial class BubbleManager : MonoBehaviour
         Bubble _b = _grid.Get (startIndex);
 
         if (_b != null) {
-            UILabel obj = Instantiate (popNumPrefab);
+            Instantiate (popNumPrefab);
             list.Add (startIndex);
             // The shot count rises only when the first bubble exists, so a missing bubble gives no
             // bonus.
@@ -833,7 +833,7 @@ public partial class BubbleManager : MonoBehaviour
 
             // Find returns null when there is no "child", so reading child.gameObject in that case
             // would throw before this test runs.
-            if ((bool)child.gameObject) {
+            if (child.gameObject) {
                 child.gameObject.SetActive (false);
             }
         } else if (bubble.type == Bubble.Type.Color32) {
@@ -848,7 +848,7 @@ public partial class BubbleManager : MonoBehaviour
         } else if (bubble.type >= Bubble.Type.Color39 && bubble.type <= Bubble.Type.Color40) {
             Transform child = bubble.gameObject.transform.Find ("child");
 
-            if ((bool)child.gameObject) {
+            if (child.gameObject) {
                 child.gameObject.SetActive (false);
             }
         }

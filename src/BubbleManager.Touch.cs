@@ -852,7 +852,7 @@ public partial class BubbleManager : MonoBehaviour
     /// </summary>
     private bool getLineofsightPoint(float speed, float epsilon, float x, float y, float dx, float dy)
     {
-        bool huanka = true;
+        bool keepTracing = true;
         float origin_x = x;
         float origin_y = y;
 
@@ -875,7 +875,7 @@ public partial class BubbleManager : MonoBehaviour
             left_point++;
             if (left_point > 7)
             {
-                huanka = false;
+                keepTracing = false;
             }
         }
 
@@ -893,7 +893,7 @@ public partial class BubbleManager : MonoBehaviour
             right_point++;
             if (right_point > 7)
             {
-                huanka = false;
+                keepTracing = false;
             }
         }
 
@@ -901,22 +901,22 @@ public partial class BubbleManager : MonoBehaviour
         if (y > _boundRect.top - G.radius)
         {
             y = _boundRect.top - G.radius;
-            huanka = false;
+            keepTracing = false;
         }
 
 
-        if (huanka)
+        if (keepTracing)
         {
             if (IsCollidingOthers2(new Vector3(x, y), epsilon))
             {
-                huanka = false;
+                keepTracing = false;
             }
         }
 
 
 
 
-        if (!huanka)
+        if (!keepTracing)
         {
             Index index;
 
@@ -953,7 +953,7 @@ public partial class BubbleManager : MonoBehaviour
 
         _dx = dx;
         _dy = dy;
-        return huanka;
+        return keepTracing;
     }
 
     public void HandleTouchCanceled(Finger f)
@@ -1088,16 +1088,15 @@ public partial class BubbleManager : MonoBehaviour
         List<Index> exploded = GetRange(index);
         for (int i = 0; i < exploded.Count; i++)
         {
-            Bubble sjbll = _grid.Get(exploded[i]);
-            if (sjbll == null)
+            Bubble neighbour = _grid.Get(exploded[i]);
+            if (neighbour == null)
             {
                 continue;
             }
-            Bubble.Type typeb = sjbll.type;
-            switch (typeb)
+            switch (neighbour.type)
             {
                 case Bubble.Type.Color36:
-                    AddBullBoomEffect(sjbll.type, sjbll.gameObject.transform.position);
+                    AddBullBoomEffect(neighbour.type, neighbour.gameObject.transform.position);
                     return AddBull(exploded[i]);
             }
         }

@@ -119,12 +119,12 @@ public class UIUpgrade : MonoBehaviour
 		GetFurinTureList (_replaceFurniturereaction_livingroom,_level);
 		GetFurinTureList (_replaceFurniturereaction_kitchenroom,_level);
 		GetFurinTureList (_replaceFurniturereaction_dressroom,_level);
-		int i = furinturetypename.Count;
+		int rowCount = furinturetypename.Count;
 
 		// The BGDown updates sit inside the loop but depend only on the row count, so they repeat
 		// each pass with the same result.
 		for (int j = 0; j < unlocked.Length; j++) {
-			if (j < i) {
+			if (j < rowCount) {
 				unlocked [j].SetActive (true);
 				unlocked [j].transform.Find ("SpriteIcon").GetComponent<UISprite> ().spriteName = furinturetypename [j];
 				unlocked [j].transform.Find ("ButtonScene").GetComponent<UISprite> ().spriteName = furinturescenename [j];
@@ -135,7 +135,7 @@ public class UIUpgrade : MonoBehaviour
 			}
 
 			//根据数量确定背景底部图片的显示状态
-			if (i == 0) {
+			if (rowCount == 0) {
 				if (BGDown.activeSelf) {
 					BGDown.SetActive (false);
 				}
@@ -145,16 +145,16 @@ public class UIUpgrade : MonoBehaviour
 				}
 			}
 			//根据数量确定背景底部图片的长度
-			if (i == 1) {
+			if (rowCount == 1) {
 				BGDown.GetComponent<UI2DSprite> ().height = 300;
 				BGDown.transform.localPosition = new Vector3 (0f, 87f, 0f);
-			} else if (i == 2) {
+			} else if (rowCount == 2) {
 				BGDown.GetComponent<UI2DSprite> ().height = 370;
 				BGDown.transform.localPosition = new Vector3 (0f, 87f, 0f);
-			} else if (i == 3) {
+			} else if (rowCount == 3) {
 				BGDown.GetComponent<UI2DSprite> ().height = 465;
 				BGDown.transform.localPosition = new Vector3 (0f, 87f, 0f);
-			} else if (i == 4) {
+			} else if (rowCount == 4) {
 				BGDown.GetComponent<UI2DSprite> ().height = 540;
 				BGDown.transform.localPosition = new Vector3 (0f, 160f, 0f);
 			} 
@@ -185,9 +185,9 @@ public class UIUpgrade : MonoBehaviour
 	/// </summary>
 	void GetFurinTureList(ReactionCollection[] _reaction_list,int _level)
 	{
-		string name = string.Empty;
-		string name2 = string.Empty;
-		string name3 = string.Empty;
+		string typeName = string.Empty;
+		string sceneName = string.Empty;
+		string furnitureName = string.Empty;
 
 		int num = 0;
 
@@ -203,14 +203,14 @@ public class UIUpgrade : MonoBehaviour
 			ReplacFurnitureReaction _replacFurnitureReaction = reaction.reactions[0] as ReplacFurnitureReaction;
 			for (int j = 0; j < _replacFurnitureReaction.furnituredatas.Length; j++) {
 				if (_replacFurnitureReaction.furnituredatas [j].furniture_unlocklevel == _level) {
-					if (name == string.Empty) {
-						name = _replacFurnitureReaction.GetFurntureTypeName ();
+					if (typeName == string.Empty) {
+						typeName = _replacFurnitureReaction.GetFurntureTypeName ();
 					}
-					if (name2 == string.Empty) {
-						name2 = _replacFurnitureReaction.GetFurntureSceneName ();
+					if (sceneName == string.Empty) {
+						sceneName = _replacFurnitureReaction.GetFurntureSceneName ();
 					}
-					if (name3 == string.Empty) {
-						name3 = _replacFurnitureReaction.furnituredatas [j].furniture_name;
+					if (furnitureName == string.Empty) {
+						furnitureName = _replacFurnitureReaction.furnituredatas [j].furniture_name;
 					}
 
 					num++;
@@ -223,9 +223,9 @@ public class UIUpgrade : MonoBehaviour
 		}
 
 		if (num != 0) {
-			furinturetypename.Add (name);
-			furinturescenename.Add (name2);
-			furinturename.Add (name3);
+			furinturetypename.Add (typeName);
+			furinturescenename.Add (sceneName);
+			furinturename.Add (furnitureName);
 			furtnturenum.Add (num);
 		}
 
