@@ -55,7 +55,7 @@ public class BounceControl : MonoBehaviour {
 						child.transform.DOScale(scaleTemp,0.1f) .SetEase(Ease.InOutSine).OnComplete(scaleComplete);
 						
 						// Game types 4 and 7 also rotate the rounded level from this wall hit.
-						if(CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7)
+						if(CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven)
 						{
 							RoundedLevel.Instance.Rotate(Camera.main.WorldToScreenPoint(bullManager.shoot_point.transform.localPosition),transform.position, bullManager._boundRect, bullManager._grid);
 						}

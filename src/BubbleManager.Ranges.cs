@@ -311,8 +311,8 @@ public partial class BubbleManager : MonoBehaviour {
 			Bubble neighbour = _grid.Get(new Index(startIndex.row, startIndex.col - 1));
 			if(neighbour != null)
 			{
-				if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
-					!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
+				if(!(CommonDataBubble.current_game_type == G.gameTypeFour && neighbour.type == Bubble.Type.Color53) &&
+					!(CommonDataBubble.current_game_type == G.gameTypeSeven && neighbour.type == Bubble.Type.Color50))
 				{
 					results.Add(new Index(startIndex.row, startIndex.col - 1));
 				}
@@ -323,8 +323,8 @@ public partial class BubbleManager : MonoBehaviour {
 			Bubble neighbour = _grid.Get(new Index(startIndex.row, startIndex.col + 1));
 			if(neighbour != null)
 			{
-				if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
-					!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
+				if(!(CommonDataBubble.current_game_type == G.gameTypeFour && neighbour.type == Bubble.Type.Color53) &&
+					!(CommonDataBubble.current_game_type == G.gameTypeSeven && neighbour.type == Bubble.Type.Color50))
 				{
 					results.Add(new Index(startIndex.row, startIndex.col + 1));
 				}
@@ -341,8 +341,8 @@ public partial class BubbleManager : MonoBehaviour {
 				Bubble neighbour = _grid.Get(new Index(startIndex.row + 1, startIndex.col - 1));
 				if(neighbour != null)
 				{
-					if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
-						!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
+					if(!(CommonDataBubble.current_game_type == G.gameTypeFour && neighbour.type == Bubble.Type.Color53) &&
+						!(CommonDataBubble.current_game_type == G.gameTypeSeven && neighbour.type == Bubble.Type.Color50))
 					{
 						results.Add(new Index(startIndex.row + 1, startIndex.col - 1));
 					}
@@ -358,8 +358,8 @@ public partial class BubbleManager : MonoBehaviour {
 				Bubble neighbour = _grid.Get(new Index(startIndex.row + 1, startIndex.col + 1));
 				if(neighbour != null)
 				{
-					if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
-						!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
+					if(!(CommonDataBubble.current_game_type == G.gameTypeFour && neighbour.type == Bubble.Type.Color53) &&
+						!(CommonDataBubble.current_game_type == G.gameTypeSeven && neighbour.type == Bubble.Type.Color50))
 					{
 						results.Add(new Index(startIndex.row + 1, startIndex.col + 1));
 					}
@@ -371,8 +371,8 @@ public partial class BubbleManager : MonoBehaviour {
 		Bubble below = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
 		if(below != null)
 		{
-			if(!(CommonDataBubble.current_game_type == 4 && below.type == Bubble.Type.Color53) &&
-				!(CommonDataBubble.current_game_type == 7 && below.type == Bubble.Type.Color50))
+			if(!(CommonDataBubble.current_game_type == G.gameTypeFour && below.type == Bubble.Type.Color53) &&
+				!(CommonDataBubble.current_game_type == G.gameTypeSeven && below.type == Bubble.Type.Color50))
 			{
 				results.Add(new Index(startIndex.row + 1, startIndex.col));
 			}
@@ -388,8 +388,8 @@ public partial class BubbleManager : MonoBehaviour {
 				Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col - 1));
 				if(neighbour != null)
 				{
-					if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
-						!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
+					if(!(CommonDataBubble.current_game_type == G.gameTypeFour && neighbour.type == Bubble.Type.Color53) &&
+						!(CommonDataBubble.current_game_type == G.gameTypeSeven && neighbour.type == Bubble.Type.Color50))
 					{
 						results.Add(new Index(startIndex.row - 1, startIndex.col - 1));
 					}
@@ -404,8 +404,8 @@ public partial class BubbleManager : MonoBehaviour {
 				Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col + 1));
 				if(neighbour != null)
 				{
-					if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
-						!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
+					if(!(CommonDataBubble.current_game_type == G.gameTypeFour && neighbour.type == Bubble.Type.Color53) &&
+						!(CommonDataBubble.current_game_type == G.gameTypeSeven && neighbour.type == Bubble.Type.Color50))
 					{
 						results.Add(new Index(startIndex.row - 1, startIndex.col + 1));
 					}
@@ -418,8 +418,8 @@ public partial class BubbleManager : MonoBehaviour {
 			Bubble neighbour = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
 			if(neighbour != null)
 			{
-				if(!(CommonDataBubble.current_game_type == 4 && neighbour.type == Bubble.Type.Color53) &&
-					!(CommonDataBubble.current_game_type == 7 && neighbour.type == Bubble.Type.Color50))
+				if(!(CommonDataBubble.current_game_type == G.gameTypeFour && neighbour.type == Bubble.Type.Color53) &&
+					!(CommonDataBubble.current_game_type == G.gameTypeSeven && neighbour.type == Bubble.Type.Color50))
 				{
 					results.Add(new Index(startIndex.row - 1, startIndex.col));
 				}
@@ -619,8 +619,8 @@ public partial class BubbleManager : MonoBehaviour {
 				Bubble curBubble = _grid.Get(new Index(i,j));
 				if(curBubble != null && IsDoubleRangeCloseEnough(curBubble.gameObject.transform.position, startBubble.gameObject.transform.position))
 				{
-					if(!(CommonDataBubble.current_game_type == 4 && curBubble.type == Bubble.Type.Color53) &&
-						!(CommonDataBubble.current_game_type == 7 && curBubble.type == Bubble.Type.Color50))
+					if(!(CommonDataBubble.current_game_type == G.gameTypeFour && curBubble.type == Bubble.Type.Color53) &&
+						!(CommonDataBubble.current_game_type == G.gameTypeSeven && curBubble.type == Bubble.Type.Color50))
 					{
 						// A Color46 in range is not added. Instead it triggers lightningRemove,
 						// once for each Color46 found.

@@ -297,7 +297,7 @@ public partial class BubbleManager : MonoBehaviour
     {
         Bubble.Type types = Bubble.Type.None;
 
-        if ((CommonDataBubble.current_game_type != 4) && (CommonDataBubble.current_game_type != 7))
+        if ((CommonDataBubble.current_game_type != G.gameTypeFour) && (CommonDataBubble.current_game_type != G.gameTypeSeven))
         {
             if (CommonDataBubble.moveModeAlive)
             {
@@ -413,7 +413,7 @@ public partial class BubbleManager : MonoBehaviour
         // In game types 4 and 7 the top edge reflects the shot instead of parking it.
         if (y > _boundRect.top)
         {
-            if (CommonDataBubble.current_game_type == 4)
+            if (CommonDataBubble.current_game_type == G.gameTypeFour)
             {
                 dy *= -1;
                 BouncePosition = _shooter.transform.position;
@@ -422,7 +422,7 @@ public partial class BubbleManager : MonoBehaviour
         // In game type 7 the shot also reflects once y passes 340.
         if (y > 340)
         {
-            if (CommonDataBubble.current_game_type == 7)
+            if (CommonDataBubble.current_game_type == G.gameTypeSeven)
             {
                 dy *= -1;
                 BouncePosition = _shooter.transform.position;
@@ -433,7 +433,7 @@ public partial class BubbleManager : MonoBehaviour
         // new shooter is loaded at once and the combo count resets to zero.
         if (y < _boundRect.bottom - (8 * G.radius))
         {
-            if ((CommonDataBubble.current_game_type == 4) || (CommonDataBubble.current_game_type == 7))
+            if ((CommonDataBubble.current_game_type == G.gameTypeFour) || (CommonDataBubble.current_game_type == G.gameTypeSeven))
             {
                 // Pooled shooters must go back through RemoveForDespawn, not Destroy. The
                 // "poolBall" tag set in GetShooterBubbleAtPosition marks them.
@@ -491,7 +491,7 @@ public partial class BubbleManager : MonoBehaviour
         // one radius below the top.
         if (y > _boundRect.top - G.radius)
         {
-            if (CommonDataBubble.current_game_type != 4 && CommonDataBubble.current_game_type != 7)
+            if (CommonDataBubble.current_game_type != G.gameTypeFour && CommonDataBubble.current_game_type != G.gameTypeSeven)
             {
                 y = _boundRect.top - G.radius;
                 shouldPark = true;
@@ -507,7 +507,7 @@ public partial class BubbleManager : MonoBehaviour
         float nLineY = 0;
         int checkRow = 0;
 
-        if (CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7)
+        if (CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven)
         {
             nLineY = 24 * G.radius;
         }
@@ -560,7 +560,7 @@ public partial class BubbleManager : MonoBehaviour
         // without parking.
         if (y > _boundRect.top + (G.radius * 2))
         {
-            if (CommonDataBubble.current_game_type != 4)
+            if (CommonDataBubble.current_game_type != G.gameTypeFour)
             {
                 if (CommonDataBubble.moveModeAlive)
                 {
@@ -655,7 +655,7 @@ public partial class BubbleManager : MonoBehaviour
             }
             else
             {
-                if ((CommonDataBubble.current_game_type == 4) || (CommonDataBubble.current_game_type == 7))
+                if ((CommonDataBubble.current_game_type == G.gameTypeFour) || (CommonDataBubble.current_game_type == G.gameTypeSeven))
                 {
                     index = Misc.PositionToRotalIndex2(collider_ball, new Vector3(x, y), this);
                 }
@@ -679,7 +679,7 @@ public partial class BubbleManager : MonoBehaviour
                             break;
                         }
                     }
-                    if ((CommonDataBubble.current_game_type == 4) || (CommonDataBubble.current_game_type == 7))
+                    if ((CommonDataBubble.current_game_type == G.gameTypeFour) || (CommonDataBubble.current_game_type == G.gameTypeSeven))
                     {
                         index = Misc.PositionToRotalIndex2(collider_ball, new Vector3(x, y), this);
                     }
@@ -694,7 +694,7 @@ public partial class BubbleManager : MonoBehaviour
 
                 // In game types 4 and 7 the final position snaps to the square at the chosen cell,
                 // and park_index records that cell.
-                if (CommonDataBubble.current_game_type == 4 || CommonDataBubble.current_game_type == 7)
+                if (CommonDataBubble.current_game_type == G.gameTypeFour || CommonDataBubble.current_game_type == G.gameTypeSeven)
                 {
                     GameObject square = GetSquare(index.row, index.col);
                     park_index = index;

@@ -3578,7 +3578,7 @@ public class CreateMesh : MonoBehaviour {
 		if (CommonDataBubble.current_game_addType == 1 && bullmanger._grid.MaxRow <= bullmanger.rowOfMoveR + 4) {
 			int posA;
 			int posB;
-			if (CommonDataBubble.current_game_type == 4) {
+			if (CommonDataBubble.current_game_type == G.gameTypeFour) {
 				posA = G.moverows;
 				posB = 0;
 			} else {
