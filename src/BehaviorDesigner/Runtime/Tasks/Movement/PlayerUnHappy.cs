@@ -24,7 +24,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Movement
 
         private bool IsArrive;
 		private bool IsBack;
-		private float MaxTime;
+		private float WaitedTime;
 		public Vector3 PlayerRotate = Vector3.zero;
 
 		public override void OnAwake()
@@ -53,7 +53,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Movement
 				base.OnStart();
 				IsArrive = false;
 				IsBack = false;
-				MaxTime = 0;
+				WaitedTime = 0;
 				if (navMeshAgent.isOnNavMesh)
 				{
 					navMeshAgent.destination = Target();
@@ -78,10 +78,10 @@ namespace BehaviorDesigner.Runtime.Tasks.Movement
 
 			if (IsArrive)
 			{
-				MaxTime += Time.deltaTime;
+				WaitedTime += Time.deltaTime;
 				// After arriving, it waits more than one second and then until the animator has
 				// left the UnHappy state before heading back.
-				if (MaxTime>1)
+				if (WaitedTime>1)
 				{
 					if (!catAni.GetCurrentAnimatorStateInfo(0).IsName("UnHappy"))
 					{

@@ -24,7 +24,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Movement
 
 		private bool IsArrive;
 		private bool IsBack;
-		private float MaxTime;
+		private float WaitedTime;
 		public Vector3 PlayerRotate = Vector3.zero;
 
 		public override void OnAwake()
@@ -73,7 +73,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Movement
 				base.OnStart();
 				IsArrive = false;
 				IsBack = false;
-				MaxTime = 0;
+				WaitedTime = 0;
 				if (navMeshAgent.isOnNavMesh)
 				{
 					navMeshAgent.destination = Target();
@@ -100,8 +100,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Movement
 			{
 				// Waits more than one second after arriving, and until the UnHappy state has
 				// ended, before walking back.
-				MaxTime += Time.deltaTime;
-				if (MaxTime>1)
+				WaitedTime += Time.deltaTime;
+				if (WaitedTime>1)
 				{
 					if (!catAni.GetCurrentAnimatorStateInfo(0).IsName("UnHappy"))
 					{
