@@ -25,7 +25,7 @@ public partial class PianoTouchScript_v01 : MonoBehaviour
         // zoom, minus one screen. At the right end, the last white key's right edge meets the
         // screen's right edge. For example, with W = 1000 and keys = 10, each white key is 100
         // wide, the keyboard is 5200 wide, and the range is 0..4200. The bound reads keys before
-        // line 19 updates it, so a zoom change reaches this range on the next GUI event.
+        // `keys = vSliderValue` below updates it, so a zoom change reaches this range on the next GUI event.
         hSliderValue = GUI.HorizontalSlider(new Rect(yOffset / 4, yOffset / 2 - yOffset / 10, W / 5, 40), hSliderValue, 0, W * 52 / keys - W);
 
         // This slider sets how many white keys fit across the screen. Its 5..20 range keeps a
