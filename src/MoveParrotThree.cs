@@ -87,7 +87,7 @@ public class MoveParrotThree : MonoBehaviour {
 
             IsMove = false;
             CancelInvoke();
-            if (PlayerTween != null && PlayerTween.IsActive())
+            if (PlayerTween.IsActive())
             {
                 PlayerTween.Kill();
             }
@@ -148,7 +148,7 @@ public class MoveParrotThree : MonoBehaviour {
         CancelInvoke();
         playerControl.playerAni.SetBool("Action3_glide", false);
 
-        if (PlayerTween != null && PlayerTween.IsActive())
+        if (PlayerTween.IsActive())
         {
             PlayerTween.Kill();
         }

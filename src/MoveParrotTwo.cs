@@ -30,7 +30,6 @@ public class MoveParrotTwo : MonoBehaviour {
 		// A -1 or -2 event while flying ends the flight early; -2 kills every tween on the
 		// transform first, while -1 kills only this flight's, as the entry flight may run its own.
 		if(e==-1 && IsMove){
-			if(PlayerTween.IsActive())PlayerTween.Kill();
 			HideCall();
 			return;
 		}
@@ -79,7 +78,6 @@ public class MoveParrotTwo : MonoBehaviour {
 		else{
 			// Any other action type cancels a running flight and snaps the pet back to idle.
 			if(IsMove){
-				if(PlayerTween.IsActive())PlayerTween.Kill();
 				 HideCall();
 				playerControl.ResetPlayerIdlePos();
 				
@@ -104,6 +102,7 @@ public class MoveParrotTwo : MonoBehaviour {
 		
 		IsMove = false;
 		this.CancelInvoke();
+		if(PlayerTween.IsActive())PlayerTween.Kill();
 	}
 
 	void HideChildItem(){

@@ -44,8 +44,7 @@ namespace DG.Tweening
             foreach (Tween t in runner.tweens.ToArray())
             {
                 if (!t.active || !ReferenceEquals(t.target, target)) continue;
-                if (complete) t.Complete();
-                t.active = false;
+                t.Kill(complete);
                 count++;
             }
             return count;
