@@ -335,7 +335,6 @@ public partial class BubbleManager : MonoBehaviour
                     CommonDataBubble.Combo_RewardBull = 1;
                     Singleton<GameDataManager>.Instance.setBatterNumber();
                 }
-                CommonDataBubble.Combo_number = 0;
                 if (CommonDataBubble.current_game_type == G.gameTypeFour)
                 {
                     GameObject ms = GameObject.Find("monsterAC");
@@ -375,6 +374,10 @@ public partial class BubbleManager : MonoBehaviour
                 ChangeFraction(G.destroy_fraction[CommonDataBubble.Combo_number]);
             }
             ChangeFraction(G.additional_reward[CommonDataBubble.Combo_number]);
+            if (CommonDataBubble.Combo_number == 5)
+            {
+                CommonDataBubble.Combo_number = 0;
+            }
         }
         else
         {

@@ -365,7 +365,6 @@ public class CreateMesh : MonoBehaviour {
 					Singleton<GameDataManager>.Instance.setBatterNumber ();
                    
 				}
-                CommonDataBubble.Combo_number = 0;
 
             }
 
@@ -400,6 +399,9 @@ public class CreateMesh : MonoBehaviour {
 			}
 
 			bullmanger.ChangeFraction (G.additional_reward [CommonDataBubble.Combo_number]);
+			if (CommonDataBubble.Combo_number == 5) {
+				CommonDataBubble.Combo_number = 0;
+			}
 
 			bullmanger.levelScore.GetComponent<UILabel> ().text = CommonDataBubble.current_Fraction.ToString();
 
@@ -2903,16 +2905,14 @@ public class CreateMesh : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Same flood fill for rotating boards, starting from cell (4,5). Cell (5,5) is marked as
-	/// visited before the fill starts.
+	/// Same flood fill for rotating boards, starting from cell (4,5), which is not marked: a bubble
+	/// there is kept only through a filled neighbour.
 	/// </summary>
 	public List<Index> GetUnlinkedRotate(){
 		List<Index> unlinkedCandidates = new List<Index>();
 		ClearVisitedList();
 
 		unlinkedCandidates.Add(new Index(4, 5));
-
-		_visited[5, 5] = true;
 
 		while (unlinkedCandidates.Count != 0)
 		{

@@ -213,7 +213,7 @@ public class MoveRotateControl : MonoBehaviour
 			if(CommonDataBubble.Combo_number < 5)
 			{ 
 				// The combo counts up to 5. Reaching 5 grants the reward (from level 3 on) and
-				// resets the combo to 0. After this block the combo is 0..4.
+				// resets the combo to 0 once the chain is scored.
 				CommonDataBubble.Combo_number ++;
 			}
 			
@@ -229,7 +229,6 @@ public class MoveRotateControl : MonoBehaviour
 					CommonDataBubble.Combo_RewardBull = 1;
 			 		Singleton<GameDataManager>.Instance.setBatterNumber();
 				}
-			 	CommonDataBubble.Combo_number = 0;			 
 			 }
 
 			 //播放音效
@@ -254,11 +253,14 @@ public class MoveRotateControl : MonoBehaviour
 			for (int j = 0; j < chain.Count; j++)
 			{
 				// The score is paid per bubble in the chain, plus a flat bonus for the chain. Both
-				// are indexed by the combo, so those tables need entries for 0..4.
+				// are indexed by the combo, so those tables need entries for 0..5.
 				bullmanger.ChangeFraction(G.destroy_fraction[CommonDataBubble.Combo_number]);
 			}
 
 			bullmanger.ChangeFraction(G.additional_reward[CommonDataBubble.Combo_number]);		
+			if (CommonDataBubble.Combo_number == 5) {
+				CommonDataBubble.Combo_number = 0;
+			}
 			bullmanger.levelScore.GetComponent<UILabel>().text = CommonDataBubble.current_Fraction.ToString();
 
 		}

@@ -173,9 +173,10 @@ public class PlayerChangeSet : MonoBehaviour {
 			mDressPoint.SkinCollect.GetComponent<SkinnedMeshRenderer> ().materials = tempMats;
 		}
 
-		// Id 0 keeps whatever hat and glasses suffixes were set before; ids 9 and up also leave
-		// them unchanged.
+		// Id 0 takes the plain hat and glasses; Shihtzu Gray (9) wears the Shihtzu's.
 		if (playerid == 0) {
+			hatReplace.AddHat = string.Empty;
+			glassesReplace.AddGlasses = string.Empty;
 		} else if (playerid == 1) {
 			hatReplace.AddHat = "_BullDog";
 			glassesReplace.AddGlasses = "_BullDog";
@@ -185,7 +186,7 @@ public class PlayerChangeSet : MonoBehaviour {
 		} else if (playerid == 3) {
 			hatReplace.AddHat = "_Malamute";
 			glassesReplace.AddGlasses = "_BullDog";
-		} else if (playerid == 4) {
+		} else if (playerid == 4 || playerid == 9) {
 			hatReplace.AddHat = "_Shihtzu";
 			glassesReplace.AddGlasses = "_Cocker";
 		} else if (playerid == 5) {
@@ -255,6 +256,8 @@ public class PlayerChangeSet : MonoBehaviour {
 		}
 
 		if (playerid == 0) {
+			hatReplace.AddHat = string.Empty;
+			glassesReplace.AddGlasses = string.Empty;
 		} else if (playerid == 1) {
 			hatReplace.AddHat = "_BullDog";
 			glassesReplace.AddGlasses = "_BullDog";
@@ -264,7 +267,7 @@ public class PlayerChangeSet : MonoBehaviour {
 		} else if (playerid == 3) {
 			hatReplace.AddHat = "_Malamute";
 			glassesReplace.AddGlasses = "_BullDog";
-		} else if (playerid == 4) {
+		} else if (playerid == 4 || playerid == 9) {
 			hatReplace.AddHat = "_Shihtzu";
 			glassesReplace.AddGlasses = "_Cocker";
 		} else if (playerid == 5) {

@@ -109,6 +109,15 @@ public class BoardTests : GameTest
         score += 3 * G.destroy_fraction[2] + G.additional_reward[2];
         Assert.Equal(score.ToString(), Text("UI Root/PanelMain/levelScore"));
         Assert.Equal(new Vector2(G.radius, 1), left.size);
+
+        // A fifth chain in a row scores by the tables' top step, then the combo starts again.
+        box.ResetBox();
+        foreach (int c in new[] { 2, 3, 4 }) Put(box, Hanging.GetSquare(0, c), 0, c, Bubble.Type.Color2);
+        CommonDataBubble.Combo_number = 4;
+        Call(Hanging, "OnChain", new Index(0, 3));
+        score += 3 * G.destroy_fraction[5] + G.additional_reward[5];
+        Assert.Equal(score.ToString(), Text("UI Root/PanelMain/levelScore"));
+        Assert.Equal(0, CommonDataBubble.Combo_number);
     }
 
     static Sprite Color(Bubble.Type type) => Bm.getBubbleSprite(type);
@@ -142,6 +151,14 @@ public class BoardTests : GameTest
         Assert.False(board);
         Assert.True(other);
         Assert.NotNull(other.boxGrid.Get(4, 5));
+        // Its fifth chain in a row scores by the tables' top step, then the combo starts again.
+        foreach (int c in new[] { 2, 3, 4 }) Put(other.boxGrid, other.GetSquare(0, c), 0, c, Bubble.Type.Color2);
+        CommonDataBubble.Combo_number = 4;
+        Bm._shooter.type = Bubble.Type.Color2;
+        Call(other, "OnChain", new Index(0, 3));
+        score += 3 * G.destroy_fraction[5] + G.additional_reward[5];
+        Assert.Equal(score, CommonDataBubble.current_Fraction);
+        Assert.Equal(0, CommonDataBubble.Combo_number);
 
         // A ball back from the pool after sitting on the turned board flies straight up as aimed.
         var shot = Bm._shooter;

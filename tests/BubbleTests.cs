@@ -401,6 +401,12 @@ public class BubbleTests : GameTest
         Shoot(new Vector3(-200, 100, 0), Bubble.Type.Color8);
         Assert.Equal(0, CommonDataBubble.Combo_number);
         Assert.Equal(0f, GameObject.Find("UI Root/PanelMain/RewardProgress").GetComponent<UISprite>().fillAmount);
+        // A fifth chain in a row (the 4s at x 40 and 80) scores by the tables' top step, then the combo starts again.
+        float before = CommonDataBubble.current_Fraction;
+        CommonDataBubble.Combo_number = 4;
+        Shoot(new Vector3(60, 100, 0), Bubble.Type.Color4);
+        Assert.Equal(before + 3 * G.destroy_fraction[5] + G.additional_reward[5], CommonDataBubble.current_Fraction);
+        Assert.Equal(0, CommonDataBubble.Combo_number);
     }
 
     [Theory]

@@ -375,5 +375,15 @@ public class PetCareTests : GameTest
         Restart(3);
         Assert.Equal("Bird_Middle(Clone)", PetIn(UIHUD.instance.bedroom_camera1).name);
         Assert.Equal("Bird_Middle(Clone)", PetIn(UIHUD.instance.outdoor_camera).name);
+
+        // The dress room's breed preview puts on a breed's hats and glasses, and the plain dog's again.
+        Restart(4);
+        var set = UnityEngine.Object.FindObjectOfType<PlayerChangeSet>();
+        hats = (ReplacFurnitureReaction)Go("UIRoot/DressReactions/HatReaction").GetComponent<ReactionCollection>().reactions[0];
+        var glasses = (ReplacFurnitureReaction)Go("UIRoot/DressReactions/GlassesReaction").GetComponent<ReactionCollection>().reactions[0];
+        set.ChangePlayerDogDresss("BullDog", "");
+        Assert.Equal(("_BullDog", "_BullDog"), (hats.AddHat, glasses.AddGlasses));
+        set.ChangePlayerDogDresss("", "Skin/Skin_1");
+        Assert.Equal(("", ""), (hats.AddHat, glasses.AddGlasses));
     }
 }
